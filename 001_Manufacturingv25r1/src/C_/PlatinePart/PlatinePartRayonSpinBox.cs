@@ -1,0 +1,42 @@
+using System.Windows.Forms;
+using OblaLio.Api.V251;
+using OblaLio.Api.V251.Extensibility;
+using System.IO;
+using EX = OblaLio.Api.V251.Extensibility;
+
+namespace OblaLio.Api.V251.Examples
+{
+	internal static class PlatinePartRayonSpinBox
+	{
+		// This name matches the Name element in ribbon.xml.
+		private const string commandName = "Manufacturing_v25r1.PlatinePartRayon";
+
+		public static void Initialize()
+		{
+			Command command = Command.Create(commandName);
+			command.ControlState = SpinBoxState.Create(20, 5, 30);
+		}
+
+		public static Command Command
+		{
+			get
+			{
+				return Command.GetCommand(commandName);
+			}
+		}
+
+		public static int Value
+		{
+			get
+			{
+				SpinBoxState state = (SpinBoxState)Command.ControlState;
+				return (int)state.Value;
+			}
+			set
+			{
+				SpinBoxState state = (SpinBoxState)Command.ControlState;
+				Command.ControlState = SpinBoxState.Create(value, state.MinimumValue, state.MaximumValue);
+			}
+		}
+	}
+}
