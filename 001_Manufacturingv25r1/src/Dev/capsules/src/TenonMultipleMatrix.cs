@@ -38,6 +38,8 @@ namespace OblaLio.Api.V251.Examples
             TenonMultipleGapHeigthTextBox.Initialize();
             TenonMultipleHeightTextBox.Initialize();
             TenonMultipleHoleDiameterCornerTextBox.Initialize();
+            HoleDiameterCornerCheckBox.Initialize();
+            CheckBoxHeight.Initialize();
 
         }
 
