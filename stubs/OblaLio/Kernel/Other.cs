@@ -66,7 +66,7 @@ namespace OblaLio.Scripting
 
 namespace OblaLio.Context
 {
-    public static class Api { public static bool IsMainDomain { get { return AppDomain.CurrentDomain.IsDefaultAppDomain(); } } }
+    public sealed class ContextNamespaceAnchor { }
 }
 
 namespace OblaLio.Core

@@ -4,6 +4,7 @@ using Matrix = OblaLio.Api.V251.Geometry.Matrix;
 
 namespace OblaLio.Api.V251.Unsupported
 {
+    using Api = OblaLio.Api;
     /// <summary>
     /// This type covers unsupported methods related to the <see cref="Matrix"/> type.
     /// These exist as a stop-gap until these capabilities are supported and exposed in the API.

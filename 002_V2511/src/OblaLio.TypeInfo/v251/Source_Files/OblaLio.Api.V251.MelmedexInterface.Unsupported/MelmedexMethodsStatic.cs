@@ -25,6 +25,7 @@ using Edge = OblaLio.Api.V251.Modeler.Edge;
 
 namespace OblaLio.Api.V251.Unsupported.Internal
 {
+  using Api = OblaLio.Api;
   //========================================================================
   //  Class: MelmedexMethodsStatic
   //  Internal Class used by Melmedex to provide additional ScriptingWrappers.
