@@ -6,6 +6,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+[assembly: InternalsVisibleTo("Manufacturing.Tests")]
+
 namespace OblaLio.Api.V251
 {
     public abstract class RemoteObject

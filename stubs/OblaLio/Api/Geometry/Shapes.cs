@@ -193,7 +193,7 @@ namespace OblaLio.Api.V251.Geometry
         internal static ICollection<ITrimmedCurve> Wrap(ICollection<K.ITrimmedCurve> curves) { return curves == null ? null : curves.Select(c => (ITrimmedCurve)Wrap(c)).ToList(); }
         internal static K.ITrimmedCurve Unwrap(string argName, ITrimmedCurve curve)
         {
-            Argument.ObjectIsNotNull(argName, curve);
+            if (curve == null) return null;
             var t = curve as TrimmedCurve;
             if (t != null) return t.Subject;
             var e = curve as Modeler.Edge;
