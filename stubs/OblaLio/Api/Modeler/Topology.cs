@@ -8,7 +8,7 @@ using KG = OblaLio.Geometry;
 
 namespace OblaLio.Api.V251.Modeler
 {
-    public enum ProjectionExtent { ClosestFaces, AllFaces }
+    public enum ProjectionExtent { AllFaces, ClosestFaces }
 
     public abstract class Topology : RemoteObject
     {

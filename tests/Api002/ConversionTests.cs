@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using OblaLio.Api.V251.Geometry;
+using OblaLio.Api.V251.Modeler;
+using OblaLio.Api.V251.Unsupported;
+using Xunit;
+using KM = OblaLio.Modeler;
+
+namespace Manufacturing.Tests.Api002
+{
+    // 002's own conversion and mapping rules of its option, outcome and error classes
+    public class ConversionTests
+    {
+        static Body Box() { return Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 2, 1), 1); }
+
+        [Fact]
+        public void TessellationOptionsCheckTheirArgumentsAndPassTheAngleInDegrees()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new TessellationOptions(0, 0.5));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new TessellationOptions(0.001, -0.5));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new TessellationOptions(0.001, 0.5, 0.5, 0));
+
+            Body rod = Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 1, PointUV.Origin), 1);
+            Face side = rod.Faces.Single(f => f.Geometry is Cylinder);
+            Func<double, int> triangles = degrees => rod.GetTessellation(new[] { side }, new TessellationOptions(10, degrees * Math.PI / 180)).Values.Single().Triangles.Count / 3;
+            Assert.Equal(2 * 8, triangles(50));
+            Assert.Equal(2 * 33, triangles(11));
+            Assert.Throws<ArgumentException>(() => rod.GetTessellation(Box().Faces, TessellationOptions.Default));
+        }
+
+        [Fact]
+        public void ProjectionOptionsMapTheirExtentAndFlags()
+        {
+            KM.ImprintOptionsStruct closest = new ProjectionOptions(ProjectionExtent.ClosestFaces, true, false).ToInternal();
+            Assert.False(closest.AllFaces);
+            Assert.True(closest.ExtendCurves);
+            Assert.False(closest.WrapCurves);
+            KM.ImprintOptionsStruct all = new ProjectionOptions(ProjectionExtent.AllFaces, false, true).ToInternal();
+            Assert.True(all.AllFaces);
+            Assert.True(all.WrapCurves);
+            Assert.True(ProjectionOptions.Default.ToInternal().AllFaces);
+            Assert.True(new ProjectionOptions(true).ToInternal().WrapCurves);
+        }
+
+        [Fact]
+        public void BooleanFailuresMapOntoTheApiTypes()
+        {
+            Body box = Box();
+            var thrown = Assert.Throws<BooleanException>(() => box.Subtract(box));
+            Assert.Equal(BooleanException.BooleanFailureType.SameToolAndTarget, thrown.FaultType);
+            Assert.Equal("Input target and tool are the same.", thrown.Message);
+            Assert.Same(box, thrown.ProblemEntitiesInTarget.Single());
+
+            var info = BooleanFailureInfo.Wrap(KM.DefaultModeler.Modeler.Boolean(Body.Unwrap("b", box), new[] { Body.Unwrap("t", box) }, "Subtract"));
+            Assert.Equal(BooleanException.BooleanFailureType.SameToolAndTarget, info.ErrorType);
+            Assert.Equal(new Topology[] { box, box }, info.Entities);
+            Assert.Empty(info.ProblemPoints);
+
+            Body tool = Box();
+            box.Subtract(tool);
+            Assert.Equal(2.0, box.Volume, 9);
+            Assert.Contains(box.History, h => h.StartsWith("Subtract"));
+        }
+
+        [Fact]
+        public void SweepOutcomeReportsNonPlanarProfilesAndTightToleranceWidensTheFit()
+        {
+            var path = CurveSegment.Create(Point.Origin, Point.Create(0, 0, 2));
+            Func<double, IList<ITrimmedCurve>> profile = bump =>
+            {
+                var p = new[] { Point.Create(0, 0, 0), Point.Create(1, 0, 0), Point.Create(1, 1, bump), Point.Create(0, 1, 0) };
+                return Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 4])).ToList();
+            };
+            var options = SweepOptions.Create();
+            options.SolidResult = true;
+
+            SweepOutcome warped = ModelerOperations.Sweep(profile(5e-5), path, null, options);
+            Assert.Equal(SweepOutcome.ErrorType.ProfileNotPlanar, warped.ErrorCode);
+            Assert.False(warped.Success);
+            Assert.Null(warped.ResultBody);
+            Assert.Single(warped.ProblemPoints);
+
+            options.TightTolerance = true;
+            SweepOutcome swept = ModelerOperations.Sweep(profile(5e-5), path, null, options);
+            Assert.True(swept.Success);
+            Assert.False(swept.HasWarnings);
+            Assert.True(swept.ResultBody.IsClosed);
+            Assert.Equal(2.0, swept.ResultBody.Volume, 3);
+        }
+
+        [Fact]
+        public void OffsetErrorInfoMapsItsKernelInfoAndRefusesUnknownCodes()
+        {
+            Body box = Box();
+            var kernel = new KM.OffsetErrorInfo(KM.OffsetErrorInfo.ErrorType.CannotOffset, "too far", new List<KM.ITopology> { Body.Unwrap("b", box) }, new List<OblaLio.Geometry.Point3D> { new OblaLio.Geometry.Point3D(1, 2, 3) });
+            OffsetErrorInfo info = OffsetErrorInfo.Wrap(kernel);
+            Assert.Equal(OffsetErrorInfo.ErrorType.CannotOffset, info.Error);
+            Assert.Equal("too far", info.Message);
+            Assert.Same(box, info.ProblemEntities.Single());
+            Assert.Equal(2, info.HintPoints.Single().Y);
+            Assert.Throws<ArgumentOutOfRangeException>(() => OffsetErrorInfo.Wrap(new KM.OffsetErrorInfo((KM.OffsetErrorInfo.ErrorType)7, null, new List<KM.ITopology>(), new List<OblaLio.Geometry.Point3D>())));
+        }
+
+        [Fact]
+        public void ThickenReportsItsErrorsAndThickensPlanarSheets()
+        {
+            Body solid = Box();
+            ThickenErrorInfo error;
+            Assert.False(ModelerOperations.Thicken(solid, 0.1, out error));
+            Assert.Equal(ThickenErrorInfo.ErrorType.NoSheet, error.Error);
+            Assert.Same(solid, error.ProblemEntities.Single());
+            Assert.Single(error.HintPoints);
+
+            Body sheet = Body.CreatePlanarBody(Plane.PlaneXY, new RectangleProfile(Plane.PlaneXY, 2, 1).Boundary);
+            Assert.False(ModelerOperations.Thicken(sheet, 0, out error));
+            Assert.Equal(ThickenErrorInfo.ErrorType.NoThickness, error.Error);
+
+            Assert.True(ModelerOperations.Thicken(sheet, 0.1, true, out error));
+            Assert.Equal(ThickenErrorInfo.ErrorType.NoError, error.Error);
+            Assert.True(sheet.IsClosed);
+            Assert.Equal(2 * 1 * 0.2, sheet.Volume, 9);
+        }
+    }
+}
