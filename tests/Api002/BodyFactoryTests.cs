@@ -104,3 +104,35 @@ namespace Manufacturing.Tests.Api002
         }
     }
 }
+
+namespace Manufacturing.Tests.Api002
+{
+    public class SweepTests
+    {
+        [Fact]
+        public void CircleSweptAlongAQuarterArcIsAQuarterTorus()
+        {
+            // profile: circle of radius 0.1 in the XZ plane centred at (1,0,0); path: quarter arc of radius 1 around Z from (1,0,0)
+            var profile = new Profile(Plane.PlaneZX, new ITrimmedCurve[] { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(1, 0, 0), Direction.DirZ, Direction.DirX), 0.1)) });
+            var arc = CurveSegment.CreateArc(Point.Origin, Point.Create(1, 0, 0), Point.Create(0, 1, 0), Direction.DirZ);
+            Body body = Body.SweepProfile(profile, new ITrimmedCurve[] { arc });
+
+            Assert.True(body.IsClosed);
+            Assert.Equal(new[] { "Plane", "Plane", "Torus" }, body.Faces.Select(f => f.Geometry.GetType().Name).OrderBy(n => n));
+            Assert.Equal(Math.PI * 0.01 * 2 * Math.PI * 1 / 4, body.Volume, 6);
+        }
+
+        [Fact]
+        public void SquareSweptAlongAHelixGivesGeneralSweptFaces()
+        {
+            var profile = new RectangleProfile(Plane.Create(Frame.Create(Point.Create(1, 0, 0), Direction.DirX, Direction.DirZ)), 0.1, 0.1);
+            var helix = CurveSegment.CreateHelix(Line.Create(Point.Origin, Direction.DirZ), Point.Create(1, 0, 0), 0.25, 0.5, 0, CircularSense.Anticlockwise);
+            Body body = Body.SweepProfile(profile, new ITrimmedCurve[] { helix });
+
+            Assert.True(body.IsClosed);
+            Assert.Equal(4, body.Faces.Count(f => f.Geometry is ProceduralSurface));
+            Assert.True(helix.EndPoint.Z > 0.249 && helix.EndPoint.X < -0.999);
+            Assert.Equal(0.01 * Math.PI, body.Volume, 4); // the section stays inclined to the path: area times the travel across it
+        }
+    }
+}

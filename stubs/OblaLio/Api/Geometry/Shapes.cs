@@ -233,6 +233,16 @@ namespace OblaLio.Api.V251.Geometry
             double a = K.GeoMath.Angle(Math.Atan2(frame.ToLocal(e).Y, frame.ToLocal(e).X));
             return Of(new K.TrimmedCurve(new K.CircleCurve(frame, (s - c).Magnitude), new K.Interval(0, a < 1e-12 ? 2 * Math.PI : a)));
         }
+        // helix around the axis starting at 'start', advancing 'height' along the axis by 'pitch' per turn
+        public static CurveSegment CreateHelix(Line axis, Point start, double height, double pitch, double taper, CircularSense sense)
+        {
+            Argument.LengthIsPositive("pitch", pitch);
+            K.ILine a = Line.Unwrap("axis", axis);
+            K.Point3D s = Point.Unwrap("start", start), foot = a.Origin + a.Direction.UnitVector * K.Vector.Dot(s - a.Origin, a.Direction.UnitVector);
+            var frame = new K.Frame(foot, (s - foot).Direction, K.Direction.Cross(a.Direction, (s - foot).Direction));
+            double angle = 2 * Math.PI * height / pitch, sign = sense == CircularSense.Anticlockwise ? 1 : -1;
+            return Of(new K.TrimmedCurve(new K.HelixCurve(frame, (s - foot).Magnitude, sign * pitch, Math.Tan(taper)), new K.Interval(0, sign * angle)));
+        }
         public CurveSegment CreateReversedCopy() { return Of(new K.TrimmedCurve(Subject.Curve, Subject.Interval, !Subject.IsReversed)); }
         public CurveSegment CreateTransformedCopy(Matrix trans) { return Of(new K.TrimmedCurve(Subject.CurveCreateTransformedCopy(Matrix.Unwrap("trans", trans)), Subject.Interval, Subject.IsReversed)); }
     }
