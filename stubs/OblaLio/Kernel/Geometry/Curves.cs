@@ -39,13 +39,16 @@ namespace OblaLio.Geometry
 
     public class LineCurve : CurveBase, ILine
     {
-        public LineCurve(Point3D origin, Direction direction) { Origin = origin; Direction = direction; }
+        public LineCurve(Point3D origin, Direction direction) : this(origin, direction, 1) { }
+        // speed: length per unit of parameter (1 unless the line was scaled, so that its trimmed intervals still fit)
+        public LineCurve(Point3D origin, Direction direction, double speed) { Origin = origin; Direction = direction; Speed = speed; }
         public Point3D Origin { get; }
         public Direction Direction { get; }
-        public override Point3D Evaluate(double t) { return Origin + Direction.UnitVector * t; }
-        public override Vector Derivative(double t) { return Direction.UnitVector; }
-        public override double ProjectParam(Point3D p) { return Vector.Dot(p - Origin, Direction.UnitVector); }
-        public override ICurve CreateTransformedCopy(Matrix trans) { return new LineCurve(trans * Origin, trans * Direction); }
+        public double Speed { get; }
+        public override Point3D Evaluate(double t) { return Origin + Direction.UnitVector * (t * Speed); }
+        public override Vector Derivative(double t) { return Direction.UnitVector * Speed; }
+        public override double ProjectParam(Point3D p) { return Vector.Dot(p - Origin, Direction.UnitVector) / Speed; }
+        public override ICurve CreateTransformedCopy(Matrix trans) { Vector v = trans * (Direction.UnitVector * Speed); return new LineCurve(trans * Origin, v.Direction, v.Magnitude); }
     }
 
     public class CircleCurve : CurveBase, ICircle

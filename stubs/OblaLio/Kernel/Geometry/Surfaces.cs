@@ -105,7 +105,7 @@ namespace OblaLio.Geometry
         public override ParamUV Project(Point3D p) { Vector l = Frame.ToLocal(p); return new ParamUV(l.X, l.Y); }
         public override double SignedDistance(Point3D p) { return Frame.ToLocal(p).Z; }
         public Point3D ProjectPoint(Point3D p) { return p - DirZ.UnitVector * SignedDistance(p); }
-        public override ISurface CreateTransformedCopy(Matrix trans) { return trans.IsRigidOrUniform ? new PlaneSurface(Frame.Transformed(trans)) : base.CreateTransformedCopy(trans); }
+        public override ISurface CreateTransformedCopy(Matrix trans) { return new PlaneSurface(Frame.Transformed(trans)); } // an affine image of a plane is a plane
     }
 
     // u = angle around the frame's Z axis, v = height along it
