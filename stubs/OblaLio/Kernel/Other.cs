@@ -88,6 +88,13 @@ namespace OblaLio.Core
         {
             isSplineExtended = false;
             bool low = Math.Abs(param - curve.Interval.Start) <= Math.Abs(param - curve.Interval.End);
+            if (linear && !(curve.Curve is ILine))
+            {
+                // linear extension: a tangent line of length |distance| continues the curve beyond the chosen end
+                double bound = low ? curve.Interval.Start : curve.Interval.End, dt = Math.Abs(distance) / curve.Curve.Derivative(bound).Magnitude;
+                var extended = new TangentExtendedCurve(curve.Curve, bound, low);
+                return new TrimmedCurve(extended, low ? new Interval(bound - dt, curve.Interval.End) : new Interval(curve.Interval.Start, bound + dt), curve.IsReversed);
+            }
             Interval iv = low ? new Interval(curve.Interval.Start + Math.Min(distance, -distance), curve.Interval.End) : new Interval(curve.Interval.Start, curve.Interval.End + Math.Abs(distance));
             if (curve.Curve.IsPeriodic && iv.Span > 2 * Math.PI) return null;
             return new TrimmedCurve(curve.Curve, iv, curve.IsReversed);

@@ -345,4 +345,16 @@ namespace OblaLio.Geometry
             return Enumerable.Range(0, n + 1).Select(i => c.Curve.Evaluate(iv.Lerp((double)i / n))).ToList();
         }
     }
+
+    // a curve continued by its tangent line beyond one parameter bound (linear extension)
+    public class TangentExtendedCurve : CurveBase
+    {
+        public TangentExtendedCurve(ICurve baseCurve, double bound, bool beyondLow) { Base = baseCurve; Bound = bound; BeyondLow = beyondLow; }
+        public ICurve Base { get; }
+        public double Bound { get; }
+        public bool BeyondLow { get; }
+        bool Beyond(double t) { return BeyondLow ? t < Bound : t > Bound; }
+        public override Point3D Evaluate(double t) { return Beyond(t) ? Base.Evaluate(Bound) + Base.Derivative(Bound) * (t - Bound) : Base.Evaluate(t); }
+        public override Vector Derivative(double t) { return Base.Derivative(Beyond(t) ? Bound : t); }
+    }
 }
