@@ -182,7 +182,12 @@ namespace OblaLio.DocumentModel
     public class DatumLineNode : DocNode, IDatumLine { public DatumLineNode(ILine line) { Line = line; } public ILine Line { get; set; } }
     public class DatumPointNode : DocNode, IDatumPoint { public DatumPointNode(Point3D p) { Position = p; } public Point3D Position { get; set; } }
     public class CoordinateSystemNode : DocNode, ICoordinateSystem { public CoordinateSystemNode(Frame frame) { Frame = frame; } public Frame Frame { get; set; } }
-    public class DesignMeshNode : DocNode, IDesignMesh { }
+    public class DesignMeshNode : DocNode, IDesignMesh
+    {
+        public DesignMeshNode(IList<Point3D> points, IList<int> triangles) { Points = points.ToList(); Triangles = triangles.ToList(); }
+        public IList<Point3D> Points { get; }
+        public IList<int> Triangles { get; }
+    }
     public class NominalHoleNode : DocNode, INominalHole { public NominalHoleNode(double diameter) { Diameter = diameter; } public double Diameter { get; } }
     public class StoredSelectionTableNode : DocNode, UIObjects.IStoredSelectionTable { }
     public class NamedSelectionNode : DocNode, INamedSelection { public readonly List<DocNode> Members = new List<DocNode>(); }

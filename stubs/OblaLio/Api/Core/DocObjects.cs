@@ -308,7 +308,7 @@ namespace OblaLio.Api.V251
         [Extension(typeof(OblaLio.ICoordinateSystem))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new CoordinateSystem((OblaLio.ICoordinateSystem)subject); } }
     }
 
-    public class Group : DocObject, IGroup
+    public partial class Group : DocObject, IGroup
     {
         Group(IStoredSelection s) : base(s) { }
         internal static IEvaluation Unwrap(string argName, Group group) { return DocObject.Unwrap(argName, group); }
