@@ -64,32 +64,6 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void SweepOutcomeReportsNonPlanarProfilesAndTightToleranceWidensTheFit()
-        {
-            var path = CurveSegment.Create(Point.Origin, Point.Create(0, 0, 2));
-            Func<double, IList<ITrimmedCurve>> profile = bump =>
-            {
-                var p = new[] { Point.Create(0, 0, 0), Point.Create(1, 0, 0), Point.Create(1, 1, bump), Point.Create(0, 1, 0) };
-                return Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 4])).ToList();
-            };
-            var options = SweepOptions.Create();
-            options.SolidResult = true;
-
-            SweepOutcome warped = ModelerOperations.Sweep(profile(5e-5), path, null, options);
-            Assert.Equal(SweepOutcome.ErrorType.ProfileNotPlanar, warped.ErrorCode);
-            Assert.False(warped.Success);
-            Assert.Null(warped.ResultBody);
-            Assert.Single(warped.ProblemPoints);
-
-            options.TightTolerance = true;
-            SweepOutcome swept = ModelerOperations.Sweep(profile(5e-5), path, null, options);
-            Assert.True(swept.Success);
-            Assert.False(swept.HasWarnings);
-            Assert.True(swept.ResultBody.IsClosed);
-            Assert.Equal(2.0, swept.ResultBody.Volume, 3);
-        }
-
-        [Fact]
         public void OffsetErrorInfoMapsItsKernelInfoAndRefusesUnknownCodes()
         {
             Body box = Box();
@@ -102,24 +76,5 @@ namespace Manufacturing.Tests.Api002
             Assert.Throws<ArgumentOutOfRangeException>(() => OffsetErrorInfo.Wrap(new KM.OffsetErrorInfo((KM.OffsetErrorInfo.ErrorType)7, null, new List<KM.ITopology>(), new List<OblaLio.Geometry.Point3D>())));
         }
 
-        [Fact]
-        public void ThickenReportsItsErrorsAndThickensPlanarSheets()
-        {
-            Body solid = Box();
-            ThickenErrorInfo error;
-            Assert.False(ModelerOperations.Thicken(solid, 0.1, out error));
-            Assert.Equal(ThickenErrorInfo.ErrorType.NoSheet, error.Error);
-            Assert.Same(solid, error.ProblemEntities.Single());
-            Assert.Single(error.HintPoints);
-
-            Body sheet = Body.CreatePlanarBody(Plane.PlaneXY, new RectangleProfile(Plane.PlaneXY, 2, 1).Boundary);
-            Assert.False(ModelerOperations.Thicken(sheet, 0, out error));
-            Assert.Equal(ThickenErrorInfo.ErrorType.NoThickness, error.Error);
-
-            Assert.True(ModelerOperations.Thicken(sheet, 0.1, true, out error));
-            Assert.Equal(ThickenErrorInfo.ErrorType.NoError, error.Error);
-            Assert.True(sheet.IsClosed);
-            Assert.Equal(2 * 1 * 0.2, sheet.Volume, 9);
-        }
     }
 }

@@ -337,7 +337,7 @@ namespace OblaLio.Modeler
             result.Orient();
             var t = tracker as Tracker;
             if (t != null) t.Touched.Add(result);
-            results = new List<ISolidBody> { result };
+            results = result.FaceList.Count == 0 ? new List<ISolidBody>() : new List<ISolidBody> { result }; // nothing to knit gives no body
         }
 
         public void KnitBodies(List<Pair<IEdge, IEdge>> edgePairs, KnitOptions options, out ICollection<ISolidBody> results)
@@ -359,7 +359,7 @@ namespace OblaLio.Modeler
                 if (Coincide(a, b, Math.Max(options.Tolerance, 1e-9))) Merge(result, a, b);
             }
             result.Orient();
-            results = new List<ISolidBody> { result };
+            results = result.FaceList.Count == 0 ? new List<ISolidBody>() : new List<ISolidBody> { result }; // nothing to knit gives no body
         }
 
         static bool Coincide(ModelerEdge a, ModelerEdge b, double tol)
