@@ -32,7 +32,9 @@ namespace OblaLio.Api.V251
         static readonly HashSet<object> kept = new HashSet<object>();
         public static void KeepAlive(object obj, bool keepAlive) { if (keepAlive) kept.Add(obj); else kept.Remove(obj); }
         internal static bool IsKeptAlive(object obj) { return kept.Contains(obj); }
-        internal static bool IsMainDomain { get { return AppDomain.CurrentDomain.IsDefaultAppDomain(); } }
+        // the host runs in the application domain that loaded it; callers from other domains are remote
+        static readonly AppDomain hostDomain = AppDomain.CurrentDomain;
+        internal static bool IsMainDomain { get { return AppDomain.CurrentDomain == hostDomain; } }
     }
 
     internal static class Argument
