@@ -131,7 +131,7 @@ namespace OblaLio.DocumentModel
 
     public class DesignEdgeNode : DocNode, IDesignEdge
     {
-        public DesignEdgeNode(ModelerEdge edge) { Edge = edge; }
+        public DesignEdgeNode(ModelerEdge edge) { Edge = edge; GetEndPoints(); } // the end points are the edge's children
         public ModelerEdge Edge { get; }
         public IEdge ModelerEdge { get { return Edge; } }
         public ICollection<IEdgePoint> GetEndPoints()

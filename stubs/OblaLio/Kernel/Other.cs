@@ -47,7 +47,14 @@ namespace OblaLio.Properties
         public Numeric.DocumentUnits DefaultUnits { get; set; } = new Numeric.DocumentUnits(Numeric.LengthType.Millimeter, Numeric.MassType.Kilogram, Numeric.AngularUnits.Degrees);
         public Numeric.DocumentUnits DefaultAlternateUnits { get; set; } = new Numeric.DocumentUnits(Numeric.LengthType.Inch, Numeric.MassType.Pound, Numeric.AngularUnits.Degrees);
         public bool SettingsReset { get; set; }
-        public T Get<T>(string name, T fallback) { object v; return values.TryGetValue(name, out v) ? (T)v : fallback; }
+        public T Get<T>(string name, T fallback)
+        {
+            object v;
+            if (!values.TryGetValue(name, out v)) return fallback;
+            if (v is T) return (T)v;
+            if (typeof(T).IsEnum) return (T)Enum.Parse(typeof(T), v.ToString());
+            return (T)Convert.ChangeType(v, typeof(T), System.Globalization.CultureInfo.InvariantCulture); // values read from the configuration file are text
+        }
         public void Set<T>(string name, T value)
         {
             object old;
@@ -55,7 +62,15 @@ namespace OblaLio.Properties
             values[name] = value;
             if (SettingChanged != null) SettingChanged(this, name);
         }
-        public void Reset() { values.Clear(); SettingsReset = true; }
+        // reloads the settings from the configuration file: <settings><setting name="..." value="..." /></settings>
+        public void Reload(string configurationFile)
+        {
+            values.Clear();
+            if (File.Exists(configurationFile))
+                foreach (var e in System.Xml.Linq.XDocument.Load(configurationFile).Root.Elements("setting"))
+                    values[(string)e.Attribute("name")] = (string)e.Attribute("value");
+            SettingsReset = true;
+        }
     }
 }
 
@@ -385,7 +400,7 @@ namespace OblaLio.Commands.Scripting.Helpers
     public static class SettingsAPIHelper
     {
         // reloads the user settings from the configuration file: the values set since are dropped
-        public static void Reset(bool headless) { Properties.UserSettings.Default.Reset(); }
+        public static void Reset(bool headless) { Properties.UserSettings.Default.Reload(SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath); }
     }
 }
 

@@ -111,6 +111,8 @@ namespace OblaLio
         public DocNode Subject { get; }
         public Guid Id { get { return Subject.Id; } }
         public IEvaluation Resolve() { return Subject.IsDeleted ? null : Subject; }
+        public override bool Equals(object obj) { var m = obj as BasicMoniker; return m != null && m.Subject == Subject; } // monikers of one object are equal
+        public override int GetHashCode() { return Subject.GetHashCode(); }
     }
 
     public static class BodyHelper

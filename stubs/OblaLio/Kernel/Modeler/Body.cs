@@ -210,11 +210,42 @@ namespace OblaLio.Modeler
             return records;
         }
 
-        // plain: records the request and leaves the sheet unchanged (see stubs/README.md)
+        // straight laminar edges of planar sheets move outward in the face plane; their neighbours follow along their own lines.
+        // Other edges are not extended (plain, see stubs/README.md): the request is recorded and false returned.
         public bool Extend(ICollection<IEdge> edges, double distance, SheetExtendOptions options, object a, ITracker tracker)
         {
-            History.Add(string.Format("Extend {0} edge(s) by {1}: not performed", edges.Count, distance));
-            return false;
+            var chosen = edges.OfType<ModelerEdge>().Distinct().ToList();
+            var ends = new HashSet<ModelerVertex>(chosen.SelectMany(e => new[] { e.StartVertex, e.EndVertex }));
+            if (chosen.Count == 0 || chosen.Any(e => e.Owner != this || e.Fins.Count != 1 || !e.Fins[0].Loop.FaceObject.IsRegion)
+                || EdgeList.Any(e => (ends.Contains(e.StartVertex) || ends.Contains(e.EndVertex)) && !(e.Curve is ILine)))
+            {
+                History.Add(string.Format("Extend {0} edge(s) by {1}: not performed", edges.Count, distance));
+                return false;
+            }
+            var offset = chosen.ToDictionary(e => e, e =>
+            {
+                var fin = e.Fins[0];
+                Vector along = (fin.IsReversed ? e.StartPoint - e.EndPoint : e.EndPoint - e.StartPoint).Direction.UnitVector;
+                return Vector.Cross(along, fin.Loop.FaceObject.NormalAt(e.StartPoint).UnitVector) * distance; // material lies left of the fins
+            });
+            var moved = new Dictionary<ModelerVertex, Point3D>();
+            foreach (var v in ends)
+            {
+                var around = EdgeList.Where(x => x.StartVertex == v || x.EndVertex == v).ToList();
+                Func<ModelerEdge, Vector> shift = x => offset.ContainsKey(x) ? offset[x] : Vector.Zero;
+                Point3D p = v.Position + around.Aggregate(Vector.Zero, (sum, x) => sum + shift(x));
+                if (around.Count == 2)
+                {
+                    Point3D p0 = v.Position + shift(around[0]), p1 = v.Position + shift(around[1]);
+                    Vector d0 = ((ILine)around[0].Curve).Direction.UnitVector, d1 = ((ILine)around[1].Curve).Direction.UnitVector, w = p0 - p1;
+                    double b = Vector.Dot(d0, d1), den = 1 - b * b;
+                    if (den > 1e-12) p = p0 + d0 * ((b * Vector.Dot(d1, w) - Vector.Dot(d0, w)) / den); // where the two lines meet
+                }
+                moved[v] = p;
+            }
+            foreach (var kv in moved) kv.Key.Position = kv.Value;
+            foreach (var e in EdgeList.Where(e => moved.ContainsKey(e.StartVertex) || moved.ContainsKey(e.EndVertex))) e.Geometry = new LineSegment(e.StartVertex.Position, e.EndVertex.Position);
+            return true;
         }
 
         public IEnumerable<ISelectedGeometry> SelectGeometry(ILine ray, ICollection<IFace> faces, double maxDistance, bool b)

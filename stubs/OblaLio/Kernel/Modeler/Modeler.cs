@@ -321,10 +321,12 @@ namespace OblaLio.Modeler
 
     public class LightweightModeler
     {
-        // plain: converting to a hybrid (lightweight) body marks the body; the shape stays the same
+        // plain: converting to a hybrid (lightweight) body marks the body and its design body lightweight; the shape stays the same
         public void CreateHybridBody(ISolidBody body, ITracker tracker)
         {
             ((ModelerBody)body).History.Add("CreateHybridBody");
+            var owner = ((ModelerBody)body).Owner as DocumentModel.NominalBodyNode;
+            if (owner != null) owner.IsLightweight = true;
             var t = tracker as Tracker;
             if (t != null) t.Touched.Add(body);
         }
