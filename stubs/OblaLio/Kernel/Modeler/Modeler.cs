@@ -95,8 +95,9 @@ namespace OblaLio.Modeler
     }
     public class BooleanFailureInfo
     {
-        public BooleanFailureInfo(BooleanFailure type, ICollection<ITopology> target, ICollection<ITopology> tool, ICollection<Point3D> points)
-        { ErrorType = type; TargetEntities = target; ToolEntities = tool; ProblemPoints = points; }
+        public BooleanFailureInfo(BooleanFailure type, ICollection<ITopology> target, ICollection<ITopology> tool, ICollection<Point3D> points, string notes = null)
+        { ErrorType = type; TargetEntities = target; ToolEntities = tool; ProblemPoints = points; Notes = notes; }
+        public string Notes { get; }
         public BooleanFailure ErrorType { get; }
         public ICollection<ITopology> TargetEntities { get; }
         public ICollection<ITopology> ToolEntities { get; }

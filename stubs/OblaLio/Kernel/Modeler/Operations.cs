@@ -437,9 +437,9 @@ namespace OblaLio.Modeler
         public BooleanFailureInfo Boolean(ISolidBody target, ICollection<ISolidBody> tools, string operation)
         {
             var none = new List<ITopology>();
-            if (tools.Contains(target)) return new BooleanFailureInfo(BooleanFailure.SameToolAndTarget, new List<ITopology> { target }, new List<ITopology> { target }, new List<Point3D>());
-            if (tools.Distinct().Count() != tools.Count) return new BooleanFailureInfo(BooleanFailure.DuplicateTools, none, tools.Cast<ITopology>().ToList(), new List<Point3D>());
-            if (((ModelerBody)target).FaceList.Count == 0) return new BooleanFailureInfo(BooleanFailure.InvalidTarget, new List<ITopology> { target }, none, new List<Point3D>());
+            if (tools.Contains(target)) return new BooleanFailureInfo(BooleanFailure.SameToolAndTarget, new List<ITopology> { target }, new List<ITopology> { target }, new List<Point3D>(), operation + ": body " + target.Key.Value + " is both target and tool");
+            if (tools.Distinct().Count() != tools.Count) return new BooleanFailureInfo(BooleanFailure.DuplicateTools, none, tools.Cast<ITopology>().ToList(), new List<Point3D>(), operation + ": a tool body is given twice");
+            if (((ModelerBody)target).FaceList.Count == 0) return new BooleanFailureInfo(BooleanFailure.InvalidTarget, new List<ITopology> { target }, none, new List<Point3D>(), operation + ": the target has no faces");
             var t = (ModelerBody)target;
             t.History.Add(string.Format("{0} with {1} tool(s): {2}", operation, tools.Count, string.Join(", ", tools.Select(x => x.Key.Value))));
             return new BooleanFailureInfo(BooleanFailure.NoFailure, none, none, new List<Point3D>());

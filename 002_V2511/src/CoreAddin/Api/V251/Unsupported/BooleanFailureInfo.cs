@@ -74,7 +74,7 @@ namespace OblaLio.Api.V251.Unsupported
             {
                 retval.ProblemPoints.Add(Point.Wrap(p));
             }
-            retval.Notes = retval.Notes;
+            retval.Notes = info.Notes;
             switch (info.ErrorType)
             {
                 case OblaLio.Modeler.BooleanFailure.NoFailure:
