@@ -63,7 +63,7 @@ namespace Manufacturing.Tests.Api002
             Assert.False(FaceMethods.CleanTagAttribute(face));
             Assert.True(FaceMethods.GetTagAttribute(face, ref tag));
 
-            DesignBody design = DesignBody.Create(Document.Create().MainPart, "Bloc", free);
+            DesignBody.Create(Document.Create().MainPart, "Bloc", free);
             var error = Assert.Throws<ArgumentException>(() => FaceMethods.SetTagAttribute(face, "autre"));
             Assert.Equal("The modeler face belongs to a design body.", error.Message);
             Assert.True(FaceMethods.CleanTagAttribute(face));

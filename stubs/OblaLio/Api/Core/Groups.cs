@@ -20,10 +20,6 @@ namespace OblaLio.Api.V251
             return (Group)Wrap(node);
         }
         public string Name { get { return ((DocNode)RawSubject).Name; } }
-        public ICollection<IDocObject> Members
-        {
-            get { var n = RawSubject as NamedSelectionNode; return n == null ? new List<IDocObject>() : n.Members.Where(m => !m.IsDeleted).Select(m => (IDocObject)Wrap(m)).ToList(); }
-        }
     }
 
     // a triangle mesh in a part
@@ -38,7 +34,6 @@ namespace OblaLio.Api.V251
             var node = new DesignMeshNode(vertices.Select(v => Point.Unwrap("vertices", v)).ToList(), triangles) { Name = name };
             return (DesignMesh)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(node));
         }
-        public int TriangleCount { get { return ((DesignMeshNode)RawSubject).Triangles.Count / 3; } }
         [Extension(typeof(OblaLio.IDesignMesh))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DesignMesh((OblaLio.IDesignMesh)subject); } }
     }
 }
