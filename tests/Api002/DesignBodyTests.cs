@@ -86,6 +86,11 @@ namespace Manufacturing.Tests.Api002
             Assert.Throws<ArgumentOutOfRangeException>(() => design.Scale(Frame.World, 1, 0, 1));
             design.Transform(Matrix.CreateTranslation(Vector.Create(0, 0, 1)));
             Assert.Equal(1.0, design.Shape.GetBoundingBox(Matrix.Identity).MinCorner.Z, 10);
+
+            var bottom = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.World, 2)) };
+            var top = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0, 0, 3), Direction.DirX, Direction.DirY), 1)) };
+            DesignBody cone = DesignBody.Create(design.Parent, "Cône", Body.LoftProfiles(new List<ICollection<ITrimmedCurve>> { bottom, top }, false, true));
+            Assert.Equal(3 * (4 + 4 + 3) / (4.0 * 7), cone.MassProperties.Center.Z, 3); // the centre of the volume, below mid-height
         }
 
         [Fact]

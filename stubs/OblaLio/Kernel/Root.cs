@@ -192,8 +192,25 @@ namespace OblaLio
             if (node == null || node.Body.FaceList.Count == 0) return null;
             var body = node.Body;
             double volume = body.Volume, density = node.EffectiveMaterial != null ? node.EffectiveMaterial.Density : 0;
-            Box box = body.BoundingBox;
-            return new MassProperties(new PhysicalProperties(volume, body.Area, volume * density, box.Center));
+            return new MassProperties(new PhysicalProperties(volume, body.Area, volume * density, Centroid(body)));
+        }
+
+        // centre of the volume of a closed body (tetrahedra from the origin to each facet), or of the area of a sheet
+        static Point3D Centroid(Modeler.ModelerBody body)
+        {
+            Vector sum = Vector.Zero;
+            double weight = 0;
+            foreach (var t in body.FaceList.Select(f => f.Tessellate(1e-5, 0.1)))
+                for (int i = 0; i < t.Triangles.Count; i += 3)
+                {
+                    Point3D a = t.Points[t.Triangles[i]], b = t.Points[t.Triangles[i + 1]], c = t.Points[t.Triangles[i + 2]];
+                    Vector n = Vector.Cross(b - a, c - a);
+                    if (Vector.Dot(n, t.Normals[t.Triangles[i]].UnitVector) < 0) { var x = b; b = c; c = x; n = -n; }
+                    double w = body.IsClosed ? Vector.Dot(a.Vector, Vector.Cross(b.Vector, c.Vector)) / 6 : n.Magnitude / 2;
+                    sum = sum + (body.IsClosed ? (a.Vector + b.Vector + c.Vector) / 4 : (a.Vector + b.Vector + c.Vector) / 3) * w;
+                    weight += w;
+                }
+            return Math.Abs(weight) < 1e-300 ? body.BoundingBox.Center : Point3D.Origin + sum / weight;
         }
     }
 
