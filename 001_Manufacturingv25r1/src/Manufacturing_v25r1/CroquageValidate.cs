@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using OblaLio.Api.V251.Examples.Properties;
 using OblaLio.Api.V251.Extensibility;

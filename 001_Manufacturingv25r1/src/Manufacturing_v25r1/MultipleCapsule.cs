@@ -9,7 +9,6 @@ namespace OblaLio.Api.V251.Examples
 
     using Cryptlex;
 
-    using System.Threading;
 
     using System.Windows.Forms;
 

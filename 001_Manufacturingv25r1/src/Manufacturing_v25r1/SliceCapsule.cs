@@ -8,7 +8,6 @@ namespace OblaLio.Api.V251.Examples
     using OblaLio.Api.V251.Collections;
 
     using System.IO;
-    using System.Threading;
     using System.Collections.Generic;
 
     using Cryptlex;

@@ -134,7 +134,7 @@ namespace OblaLio.Api.V251.Examples
 				{
 					depth = -depth;
 				}
-				Point pt = edge.Shape.GetGeometry<Circle>().Frame.Origin;
+				OblaLio.Api.V251.Geometry.Point pt = edge.Shape.GetGeometry<Circle>().Frame.Origin;
 				PointUV plane = PointUV.Origin;
 				RegularPolygonProfile hexagone = new RegularPolygonProfile(circlePlane, 6, (size * 0.001), plane, 0);
 				Body modeler = Body.ExtrudeProfile(hexagone, depth);

@@ -7,7 +7,7 @@ using KN = OblaLio.Numeric;
 
 namespace OblaLio.Api.V251.Extensibility
 {
-    public abstract class AddIn
+    public abstract partial class AddIn
     {
         protected AddIn() { ((OblaLio.DocumentModel.ApplicationNode)ApplicationManager.Application).RegisterAddIn(this); }
     }

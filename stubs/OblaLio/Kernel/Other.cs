@@ -164,7 +164,7 @@ namespace OblaLio.Translator
 
 namespace OblaLio.UICommands
 {
-    public class UICommand { public UICommand(string name) { Name = name; } public string Name { get; } }
+    public partial class UICommand { public UICommand(string name) { Name = name; } public string Name { get; } }
     public sealed class UICommandManager
     {
         public static UICommandManager Instance { get; } = new UICommandManager();
@@ -595,7 +595,7 @@ namespace OblaLio.UserInterface
         public bool RunToEnd(IDocument document) { return document != null; }
     }
 
-    public class InteractionWindow : IInteractionWindow, IHasRootContext
+    public partial class InteractionWindow : IInteractionWindow, IHasRootContext
     {
         static readonly List<InteractionWindow> windows = new List<InteractionWindow>();
         InteractionWindow(DocumentNode doc) { Document = doc; RootContext = new DesignContext(doc.MainPart); }

@@ -8,7 +8,6 @@ using Window = OblaLio.Api.V251.Window;
 using ToolStripItem = OblaLio.Api.V251.ToolStripItem;
 using ToolStripButton = OblaLio.Api.V251.ToolStripButton;
 using ToolStripSeparator = OblaLio.Api.V251.ToolStripSeparator;
-using Button = OblaLio.Api.V251.Button;
 using Menu = OblaLio.Api.V251.Menu;
 using MenuCheckBox = OblaLio.Api.V251.MenuCheckBox;
 using MenuItem = OblaLio.Api.V251.MenuItem;

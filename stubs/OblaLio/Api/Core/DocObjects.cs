@@ -14,6 +14,7 @@ namespace OblaLio.Api.V251
         IDocObject Parent { get; }
         IDocObject Root { get; }
         Document Document { get; }
+        Matrix TransformToMaster { get; }
         T GetAncestor<T>() where T : class, IDocObject;
         ICollection<T> GetChildren<T>() where T : class, IDocObject;
         ICollection<T> GetDescendants<T>() where T : class, IDocObject;
@@ -41,7 +42,12 @@ namespace OblaLio.Api.V251
     public interface IHasTrimmedCurve { ITrimmedCurve Shape { get; } }
     public interface IHasTrimmedSurface { ITrimmedSurface Shape { get; } }
     public interface IAppearanceContext { }
-    public interface IPart : IDocObject { Part Master { get; } }
+    public interface IPart : IDocObject
+    {
+        Part Master { get; }
+        ICollection<IDesignBody> Bodies { get; }
+        ICollection<ICoordinateSystem> CoordinateSystems { get; }
+    }
     public interface IDesignBody : IDocObject, IDeletable, ITransformable, IHasVisibility
     {
         Moniker<IDesignBody> Moniker { get; }
@@ -52,8 +58,21 @@ namespace OblaLio.Api.V251
         ICollection<IDesignEdge> Edges { get; }
         Modeler.Body Shape { get; }
     }
-    public interface IDesignFace : IDocObject { Modeler.Face Shape { get; } DesignFace Master { get; } }
-    public interface IDesignEdge : IDocObject { Modeler.Edge Shape { get; } DesignEdge Master { get; } }
+    public interface IHasArea { double Area { get; } }
+    public interface IDesignFace : IDocObject, IHasArea
+    {
+        Modeler.Face Shape { get; }
+        DesignFace Master { get; }
+        new IDesignBody Parent { get; }
+        ICollection<IDesignEdge> Edges { get; }
+        ICollection<IDesignFace> AdjacentFaces { get; }
+    }
+    public interface IDesignEdge : IDocObject
+    {
+        Modeler.Edge Shape { get; }
+        DesignEdge Master { get; }
+        ICollection<IDesignFace> Faces { get; }
+    }
     public interface IDesignCurve : IDocObject { ITrimmedCurve Shape { get; set; } }
     public interface ICurvePoint : IDocObject { Point Position { get; } }
     public interface ICoordinateSystem : IDocObject { Frame Frame { get; } }
@@ -70,6 +89,8 @@ namespace OblaLio.Api.V251
         public IDocObject Root { get { IDocObject o = this; while (o.Parent != null) o = o.Parent; return o; } }
         public Document Document { get { return Node == null || Node.Document == null ? null : Document.Wrap(Node.Document); } }
         public bool IsDeleted { get { return Node != null && Node.IsDeleted; } }
+        // objects are their own masters (no separate occurrences): the map to the master is the identity
+        public Matrix TransformToMaster { get { return Matrix.Identity; } }
         public void Delete() { APIHelper.Delete(new List<IEvaluation> { subject }); }
         public T GetAncestor<T>() where T : class, IDocObject { for (IDocObject o = Parent; o != null; o = o.Parent) if (o is T) return (T)o; return null; }
         public ICollection<T> GetChildren<T>() where T : class, IDocObject { return GetChildren(typeof(T)).OfType<T>().ToList(); }
@@ -139,9 +160,22 @@ namespace OblaLio.Api.V251
     {
         Document(IDocument doc) : base(doc) { }
         DocumentNode Node { get { return (DocumentNode)RawSubject; } }
-        public static Document Create() { return Wrap(DocManager.Instance.CreateDocument()); }
+        // a new document with its main part, shown in a new window that becomes the active one
+        public static Document Create()
+        {
+            var doc = DocManager.Instance.CreateDocument();
+            OblaLio.UserInterface.InteractionWindow.Open(doc);
+            return Wrap(doc);
+        }
+        public static Document Load(string path) { Argument.PathIsValid("path", path); return Wrap(DocumentFiles.Load(path)); }
+        public static Document Open(string path)
+        {
+            Document doc = Load(path);
+            if (!OblaLio.UserInterface.InteractionWindow.Windows.Any(w => w.Document == doc.Node)) OblaLio.UserInterface.InteractionWindow.Open(doc.Node);
+            return doc;
+        }
         public Part MainPart { get { return (Part)DocObject.Wrap(Node.MainPart); } }
-        public string Path { get { return Node.Path; } }
+        public string Path { get { return Node.Path ?? ""; } }
         public void Save() { if (Node.Path == null) throw new InvalidOperationException("The document has no path; use SaveAs."); Node.Save(Node.Path); }
         public void SaveAs(string path) { Argument.PathIsValid("path", path); Node.Save(path); }
         public Layer GetLayer(string name) { var l = Node.Layers.FirstOrDefault(x => x.Name == name); return l == null ? null : Layer.Wrap(l); }
@@ -166,14 +200,25 @@ namespace OblaLio.Api.V251
         internal static Layer Wrap(LayerNode node) { return node == null ? null : WrapperCache.Get(node, typeof(Layer), () => new Layer(node)); }
     }
 
-    public class Part : DocObject, IPart
+    public class Part : DocObject, IPart, IDesignCurveParentMaster
     {
         Part(OblaLio.IPart part) : base(part) { }
         PartNode Node { get { return (PartNode)RawSubject; } }
         public Part Master { get { return this; } }
         public string Name { get { return Node.Name; } }
         public ICollection<DesignBody> Bodies { get { return Node.Children.OfType<NominalBodyNode>().Select(b => DesignBody.Wrap(b)).ToList(); } }
+        ICollection<IDesignBody> IPart.Bodies { get { return Bodies.Cast<IDesignBody>().ToList(); } }
+        ICollection<ICoordinateSystem> IPart.CoordinateSystems { get { return Node.Children.OfType<CoordinateSystemNode>().Select(c => (ICoordinateSystem)Wrap(c)).ToList(); } }
         public ICollection<DesignCurve> Curves { get { return Node.Children.OfType<DesignCurveNode>().Select(c => (DesignCurve)Wrap(c)).ToList(); } }
+        public ICollection<Component> Components { get { return Node.Children.OfType<ComponentNode>().Select(c => (Component)Wrap(c)).ToList(); } }
+        public IDictionary<string, CustomPartProperty> CustomProperties
+        {
+            get { return Node.Children.OfType<CustomPropertyNode>().ToDictionary(c => c.Name, c => (CustomPartProperty)Wrap(c)); }
+        }
+        public SheetMetalAspect SheetMetal { get { return (SheetMetalAspect)Wrap(Node.Children.OfType<SheetMetalNode>().FirstOrDefault()); } }
+        public bool IsSheetMetalSuspended { get { var sm = Node.Children.OfType<SheetMetalNode>().FirstOrDefault(); return sm != null && sm.IsSuspended; } }
+        // a new part of the document, outside the main part (it becomes a component's content with Component.Create)
+        public static Part Create(Document document, string name) { return (Part)Wrap(((DocumentNode)Document.Unwrap("document", document)).Add(new PartNode { Name = name })); }
         internal static OblaLio.IPart Unwrap(string argName, Part part) { return (OblaLio.IPart)DocObject.Unwrap(argName, part); }
         [Extension(typeof(OblaLio.IPart))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new Part((OblaLio.IPart)subject); } }
     }
@@ -182,7 +227,7 @@ namespace OblaLio.Api.V251
 
     public class Instance : DocObject { Instance(IEvaluation s) : base(s) { } }
 
-    public class Window
+    public partial class Window
     {
         Window(OblaLio.UserInterface.InteractionWindow w) { Subject = w; }
         internal OblaLio.UserInterface.InteractionWindow Subject { get; }
@@ -200,37 +245,76 @@ namespace OblaLio.Api.V251
 
     public class DesignFace : DocObject, IDesignFace, IHasColor, IHasTrimmedSurface
     {
-        DesignFace(OblaLio.IDesignFace f) : base(f) { }
+        internal DesignFace(OblaLio.IDesignFace f) : base(f) { }
         DesignFaceNode Node { get { return (DesignFaceNode)RawSubject; } }
         public Modeler.Face Shape { get { return Modeler.Face.Wrap(Node.Face); } }
         ITrimmedSurface IHasTrimmedSurface.Shape { get { return Shape; } }
         public DesignFace Master { get { return this; } }
         public new DesignBody Parent { get { return (DesignBody)base.Parent; } }
+        IDesignBody IDesignFace.Parent { get { return Parent; } }
         public double Area { get { return Node.Face.Area; } }
         public ICollection<DesignEdge> Edges { get { var body = (NominalBodyNode)Node.Parent; return Node.Face.EdgeObjects.Select(e => DesignEdge.Wrap(body.GetDesignEdge(e))).ToList(); } }
+        ICollection<IDesignEdge> IDesignFace.Edges { get { return Edges.Cast<IDesignEdge>().ToList(); } }
+        // the faces sharing an edge with this one
+        public ICollection<DesignFace> AdjacentFaces
+        {
+            get
+            {
+                var body = (NominalBodyNode)Node.Parent;
+                return Node.Face.EdgeObjects.SelectMany(e => e.FaceList).Where(f => f != Node.Face).Distinct().Select(f => DesignFace.Wrap(body.GetDesignFace(f))).ToList();
+            }
+        }
+        ICollection<IDesignFace> IDesignFace.AdjacentFaces { get { return AdjacentFaces.Cast<IDesignFace>().ToList(); } }
         public Color? GetColor(IAppearanceContext context) { return ColorHelper.GetColor(Node, context); }
         public void SetColor(IAppearanceContext context, Color? color) { ColorHelper.SetColor(Node, context, color); }
         internal static DesignFace Wrap(OblaLio.IDesignFace subject) { return (DesignFace)DocObject.Wrap(subject); }
         internal static ICollection<DesignFace> Wrap(ICollection<OblaLio.IDesignFace> subjects) { return subjects.Select(Wrap).ToList(); }
-        [Extension(typeof(OblaLio.IDesignFace))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DesignFace((OblaLio.IDesignFace)subject); } }
+        [Extension(typeof(OblaLio.IDesignFace))]
+        internal class Creator : WrapperCreator<IEvaluation, IDocObject>
+        {
+            public override IDocObject CreateWrapper(IEvaluation subject)
+            {
+                var f = (OblaLio.IDesignFace)subject;
+                return InComponent(subject) ? new DesignFaceGeneral(f) : new DesignFace(f);
+            }
+        }
+        internal static bool InComponent(IEvaluation subject) { for (var n = subject as DocNode; n != null; n = n.Parent) if (n is ComponentNode) return true; return false; }
     }
 
     public class DesignEdge : DocObject, IDesignEdge, IHasTrimmedCurve
     {
-        DesignEdge(OblaLio.IDesignEdge e) : base(e) { }
+        internal DesignEdge(OblaLio.IDesignEdge e) : base(e) { }
         DesignEdgeNode Node { get { return (DesignEdgeNode)RawSubject; } }
         public Modeler.Edge Shape { get { return Modeler.Edge.Wrap(Node.Edge); } }
         ITrimmedCurve IHasTrimmedCurve.Shape { get { return Shape; } }
         public DesignEdge Master { get { return this; } }
         public ICollection<DesignFace> Faces { get { var body = (NominalBodyNode)Node.Parent; return Node.Edge.FaceList.Select(f => DesignFace.Wrap(body.GetDesignFace(f))).ToList(); } }
+        ICollection<IDesignFace> IDesignEdge.Faces { get { return Faces.Cast<IDesignFace>().ToList(); } }
         internal static DesignEdge Wrap(OblaLio.IDesignEdge subject) { return (DesignEdge)DocObject.Wrap(subject); }
         internal static ICollection<DesignEdge> Wrap(ICollection<OblaLio.IDesignEdge> subjects) { return subjects.Select(Wrap).ToList(); }
         internal static OblaLio.IDesignEdge Unwrap(string argName, DesignEdge wrapper) { return (OblaLio.IDesignEdge)DocObject.Unwrap(argName, wrapper); }
-        [Extension(typeof(OblaLio.IDesignEdge))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DesignEdge((OblaLio.IDesignEdge)subject); } }
+        [Extension(typeof(OblaLio.IDesignEdge))]
+        internal class Creator : WrapperCreator<IEvaluation, IDocObject>
+        {
+            public override IDocObject CreateWrapper(IEvaluation subject)
+            {
+                var e = (OblaLio.IDesignEdge)subject;
+                return DesignFace.InComponent(subject) ? new DesignEdgeGeneral(e) : new DesignEdge(e);
+            }
+        }
     }
 
-    internal static class DesignFaceGeneral { public static ICollection<IDesignFace> Wrap(ICollection<OblaLio.IDesignFace> subjects) { return subjects.Select(s => (IDesignFace)DesignFace.Wrap(s)).ToList(); } }
-    internal static class DesignEdgeGeneral { public static ICollection<IDesignEdge> Wrap(ICollection<OblaLio.IDesignEdge> subjects) { return subjects.Select(s => (IDesignEdge)DesignEdge.Wrap(s)).ToList(); } }
+    // a face or an edge reached through a component, as the host gives it (the stand-in's objects are their own masters)
+    public class DesignFaceGeneral : DesignFace
+    {
+        internal DesignFaceGeneral(OblaLio.IDesignFace f) : base(f) { }
+        internal static ICollection<IDesignFace> Wrap(ICollection<OblaLio.IDesignFace> subjects) { return subjects.Select(s => (IDesignFace)DesignFace.Wrap(s)).ToList(); }
+    }
+    public class DesignEdgeGeneral : DesignEdge
+    {
+        internal DesignEdgeGeneral(OblaLio.IDesignEdge e) : base(e) { }
+        internal static ICollection<IDesignEdge> Wrap(ICollection<OblaLio.IDesignEdge> subjects) { return subjects.Select(s => (IDesignEdge)DesignEdge.Wrap(s)).ToList(); }
+    }
     internal static class DesignBodyGeneral
     {
         public static INominalBody Unwrap(string argName, IDesignBody body) { return (INominalBody)DocObjectGeneral.Unwrap(argName, body); }
@@ -255,12 +339,22 @@ namespace OblaLio.Api.V251
         }
     }
 
-    public class DesignCurve : DocObject, IDesignCurve
+    public class DesignCurve : DocObject, IDesignCurve, IHasLayer, IHasVisibility, ITransformable
     {
         DesignCurve(OblaLio.IDesignCurve c) : base(c) { }
         DesignCurveNode Node { get { return (DesignCurveNode)RawSubject; } }
-        public static DesignCurve Create(Part parent, ITrimmedCurve shape) { return (DesignCurve)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new DesignCurveNode(TrimmedCurve.Unwrap("shape", shape)))); }
-        public ITrimmedCurve Shape { get { return TrimmedCurve.Wrap(Node.Shape); } set { Node.Shape = TrimmedCurve.Unwrap("value", value); } }
+        public static DesignCurve Create(IDesignCurveParentMaster parent, ITrimmedCurve shape)
+        {
+            Argument.ObjectIsNotNull("shape", shape);
+            var node = (DocNode)DocObject.Unwrap("parent", (DocObject)parent);
+            return (DesignCurve)Wrap(node.Add(new DesignCurveNode(K.TrimmedCurves.Copy(TrimmedCurve.Unwrap("shape", shape)))));
+        }
+        public ITrimmedCurve Shape { get { return TrimmedCurve.Wrap(Node.Shape); } set { Argument.ObjectIsNotNull("value", value); Node.Shape = K.TrimmedCurves.Copy(TrimmedCurve.Unwrap("value", value)); } }
+        public Layer Layer { get { return LayerHelper.GetLayer(Node); } set { LayerHelper.SetLayer(Node, value); } }
+        IHasLayer IHasVisibility.Master { get { return this; } }
+        public bool? GetVisibility(IAppearanceContext context) { return VisibilityHelper.GetVisible(Node, context); }
+        public void SetVisibility(IAppearanceContext context, bool? visible) { VisibilityHelper.SetVisible(Node, context, visible); }
+        public void Transform(Matrix trans) { Node.Shape = K.TrimmedCurves.Transformed(Node.Shape, Matrix.Unwrap("trans", trans)); }
         internal static OblaLio.IDesignCurve Unwrap(string argName, DesignCurve w) { return (OblaLio.IDesignCurve)DocObject.Unwrap(argName, w); }
         [Extension(typeof(OblaLio.IDesignCurve))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DesignCurve((OblaLio.IDesignCurve)subject); } }
     }
@@ -273,19 +367,32 @@ namespace OblaLio.Api.V251
         [Extension(typeof(OblaLio.ICurvePoint))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new CurvePoint((OblaLio.ICurvePoint)subject); } }
     }
 
-    public class DatumPlane : DocObject
+    public class DatumPlane : DocObject, IAnnotationParentMaster, IHasVisibility, IHasLayer, ITransformable
     {
         DatumPlane(IDatumPlane d) : base(d) { }
+        DatumPlaneNode Node { get { return (DatumPlaneNode)RawSubject; } }
         public static DatumPlane Create(Part parent, string name, Plane plane) { return (DatumPlane)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new DatumPlaneNode(Plane.Unwrap("plane", plane)) { Name = name })); }
         public Plane Plane { get { return (Plane)Surface.Wrap(((IDatumPlane)RawSubject).Plane); } }
+        public ISurfaceShape<Plane> Shape { get { return new SurfaceShape<Plane>(Plane); } }
+        public string Name { get { return Node.Name; } set { Node.Name = value; } }
+        public Layer Layer { get { return LayerHelper.GetLayer(Node); } set { LayerHelper.SetLayer(Node, value); } }
+        IHasLayer IHasVisibility.Master { get { return this; } }
+        public bool? GetVisibility(IAppearanceContext context) { return VisibilityHelper.GetVisible(Node, context); }
+        public void SetVisibility(IAppearanceContext context, bool? visible) { VisibilityHelper.SetVisible(Node, context, visible); }
+        // the plane moves, and the notes on it with it
+        public void Transform(Matrix trans) { Node.Plane = (OblaLio.Geometry.IPlane)Node.Plane.CreateTransformedCopy(Matrix.Unwrap("trans", trans)); }
         internal static IDatumPlane Unwrap(string argName, DatumPlane w) { return (IDatumPlane)DocObject.Unwrap(argName, w); }
         [Extension(typeof(IDatumPlane))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DatumPlane((IDatumPlane)subject); } }
     }
 
-    public class DatumLine : DocObject
+    public class DatumLine : DocObject, ITransformable
     {
         DatumLine(IDatumLine d) : base(d) { }
+        DatumLineNode Node { get { return (DatumLineNode)RawSubject; } }
         public static DatumLine Create(Part parent, string name, Line line) { return (DatumLine)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new DatumLineNode(Line.Unwrap("line", line)) { Name = name })); }
+        public ICurveShape<Line> Shape { get { return new CurveShape<Line>((Line)Curve.Wrap(Node.Line)); } }
+        public string Name { get { return Node.Name; } set { Node.Name = value; } }
+        public void Transform(Matrix trans) { Node.Line = (OblaLio.Geometry.ILine)Node.Line.CreateTransformedCopy(Matrix.Unwrap("trans", trans)); }
         internal static IDatumLine Unwrap(string argName, DatumLine w) { return (IDatumLine)DocObject.Unwrap(argName, w); }
         [Extension(typeof(IDatumLine))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DatumLine((IDatumLine)subject); } }
     }
@@ -295,6 +402,7 @@ namespace OblaLio.Api.V251
         DatumPoint(IDatumPoint d) : base(d) { }
         public static DatumPoint Create(Part parent, string name, Point position) { return (DatumPoint)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new DatumPointNode(Point.Unwrap("position", position)) { Name = name })); }
         public Point Position { get { return Point.Wrap(((IDatumPoint)RawSubject).Position); } }
+        public string Name { get { return ((DocNode)RawSubject).Name; } set { ((DocNode)RawSubject).Name = value; } }
         internal static IDatumPoint Unwrap(string argName, DatumPoint w) { return (IDatumPoint)DocObject.Unwrap(argName, w); }
         [Extension(typeof(IDatumPoint))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DatumPoint((IDatumPoint)subject); } }
     }
@@ -304,6 +412,7 @@ namespace OblaLio.Api.V251
         CoordinateSystem(OblaLio.ICoordinateSystem c) : base(c) { }
         public static CoordinateSystem Create(Part parent, string name, Frame frame) { return (CoordinateSystem)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new CoordinateSystemNode(Frame.Unwrap("frame", frame)) { Name = name })); }
         public Frame Frame { get { return Frame.Wrap(((OblaLio.ICoordinateSystem)RawSubject).Frame); } }
+        public string Name { get { return ((DocNode)RawSubject).Name; } set { ((DocNode)RawSubject).Name = value; } }
         internal static OblaLio.ICoordinateSystem Unwrap(string argName, CoordinateSystem w) { return (OblaLio.ICoordinateSystem)DocObject.Unwrap(argName, w); }
         [Extension(typeof(OblaLio.ICoordinateSystem))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new CoordinateSystem((OblaLio.ICoordinateSystem)subject); } }
     }
@@ -340,16 +449,7 @@ namespace OblaLio.Api.V251
         [Extension(typeof(OblaLio.Drawing.IDrawingSheet))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DrawingSheet((OblaLio.Drawing.IDrawingSheet)subject); } }
     }
 
-    public sealed class Command
-    {
-        Command(OblaLio.UICommands.UICommand c) { Subject = c; }
-        internal OblaLio.UICommands.UICommand Subject { get; }
-        public static Command Create(string name) { return WrapperCache.Get(name, typeof(Command), () => new Command(new OblaLio.UICommands.UICommand(name))); }
-        public string Name { get { return Subject.Name; } }
-        internal static OblaLio.UICommands.UICommand Unwrap(string argName, Command command) { Argument.ObjectIsNotNull(argName, command); return command.Subject; }
-    }
-
-    public class Units
+    public partial class Units
     {
         Units(OblaLio.Numeric.DocumentUnits u) { Subject = u; }
         internal OblaLio.Numeric.DocumentUnits Subject { get; }

@@ -179,5 +179,5 @@ namespace OblaLio.Api.V251
         public ImportOptions CreateImportOptions() { return new ImportOptions(UserSettings.Default); }
     }
 
-    public static class Application { }
+    public static partial class Application { }
 }

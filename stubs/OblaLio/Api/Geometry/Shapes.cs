@@ -11,7 +11,7 @@ namespace OblaLio.Api.V251.Geometry
         bool IsReversed { get; }
         T GetGeometry<T>() where T : class;
     }
-    public interface ITrimmedGeometry { }
+    public interface ITrimmedGeometry { Separation GetClosestSeparation(ITrimmedGeometry other); }
     public interface ITrimmedSpace : ITrimmedGeometry { }
     public interface ICurveShape : IShape { Curve Geometry { get; } }
     public interface ISurfaceShape : IShape { Surface Geometry { get; } }
@@ -21,6 +21,8 @@ namespace OblaLio.Api.V251.Geometry
         Point EndPoint { get; }
         double Length { get; }
         Interval Bounds { get; }
+        ITrimmedCurve Shape { get; }
+        IList<ITrimmedCurve> ApproximateChain(double tolerance, ICollection<ITrimmedCurve> otherCurves, FitMethod method);
     }
     public interface ITrimmedSurface : ISurfaceShape, ITrimmedGeometry
     {
@@ -30,10 +32,20 @@ namespace OblaLio.Api.V251.Geometry
 
     public class CurveEvaluation
     {
-        internal CurveEvaluation(K.ICurve curve, double param) { Param = param; Point = Point.Wrap(curve.Evaluate(param)); Tangent = Direction.Wrap(curve.Derivative(param).Direction); }
+        internal CurveEvaluation(K.ICurve curve, double param)
+        {
+            Param = param;
+            Point = Point.Wrap(curve.Evaluate(param));
+            K.Vector d1 = curve.Derivative(param);
+            Tangent = Direction.Wrap(d1.Direction);
+            double h = 1e-4, speed = d1.Magnitude;
+            K.Vector d2 = (curve.Derivative(param + h) - curve.Derivative(param - h)) / (2 * h);
+            Curvature = speed < 1e-12 ? 0 : K.Vector.Cross(d1, d2).Magnitude / (speed * speed * speed);
+        }
         public double Param { get; }
         public Point Point { get; }
         public Direction Tangent { get; }
+        public double Curvature { get; }
     }
 
     public class SurfaceEvaluation
@@ -60,6 +72,7 @@ namespace OblaLio.Api.V251.Geometry
                 if (curve is K.ICircle) return new Circle((K.ICircle)curve);
                 if (curve is K.IEllipse) return new Ellipse((K.IEllipse)curve);
                 if (curve is K.IHelix) return new Helix((K.IHelix)curve);
+                if (curve is K.PointCurve) return new PointCurve((K.PointCurve)curve);
                 return new NurbsCurve(curve);
             });
         }
@@ -189,6 +202,17 @@ namespace OblaLio.Api.V251.Geometry
         public bool IsReversed { get { return Subject.IsReversed; } }
         public T GetGeometry<T>() where T : class { return Geometry as T; }
         public Box GetBoundingBox(Matrix trans) { return Box.Wrap(Subject.GetBoundingBox(Matrix.Unwrap("trans", trans))); }
+        public ITrimmedCurve Shape { get { return this; } }
+        public Separation GetClosestSeparation(ITrimmedGeometry other) { return Separation.Between(K.Bounded.Of(Subject), other); }
+        public IList<ITrimmedCurve> ApproximateChain(double tolerance, ICollection<ITrimmedCurve> otherCurves, FitMethod method)
+        {
+            return Approximate(Subject, otherCurves, tolerance, method);
+        }
+        internal static IList<ITrimmedCurve> Approximate(K.ITrimmedCurve first, ICollection<ITrimmedCurve> otherCurves, double tolerance, FitMethod method)
+        {
+            var others = otherCurves == null ? new List<K.ITrimmedCurve>() : Unwrap("otherCurves", otherCurves);
+            return K.ChainApproximation.Approximate(first, others, tolerance, (int)method).Select(c => (ITrimmedCurve)Wrap(c)).ToList();
+        }
         internal static TrimmedCurve Wrap(K.ITrimmedCurve curve) { return curve == null ? null : WrapperCache.Get<TrimmedCurve>(curve, typeof(TrimmedCurve), () => new CurveSegment(curve)); }
         internal static ICollection<ITrimmedCurve> Wrap(ICollection<K.ITrimmedCurve> curves) { return curves == null ? null : curves.Select(c => (ITrimmedCurve)Wrap(c)).ToList(); }
         internal static K.ITrimmedCurve Unwrap(string argName, ITrimmedCurve curve)
@@ -274,7 +298,15 @@ namespace OblaLio.Api.V251.Geometry
 
     public class CircleProfile : Profile
     {
-        public CircleProfile(Plane plane, double radius, PointUV location)
-            : base(plane, new ITrimmedCurve[] { CurveSegment.Create(Circle.Create(Frame.Create(Point.Wrap(plane.Subject.Evaluate(location.U, location.V)), Direction.Wrap(plane.Subject.Frame.DirX), Direction.Wrap(plane.Subject.Frame.DirY)), radius)) }) { }
+        public CircleProfile(Plane plane, double radius, PointUV location) : this(plane, radius, location, 0) { }
+        // angle: where the circle starts, turned from the plane's X direction
+        public CircleProfile(Plane plane, double radius, PointUV location, double angle)
+            : base(plane, new ITrimmedCurve[] { CurveSegment.Create(Circle.Create(Turned(plane, location, angle), radius)) }) { }
+        internal static Frame Turned(Plane plane, PointUV location, double angle)
+        {
+            K.Frame f = plane.Subject.Frame;
+            K.Vector x = f.DirX.UnitVector * Math.Cos(angle) + f.DirY.UnitVector * Math.Sin(angle);
+            return Frame.Wrap(new K.Frame(plane.Subject.Evaluate(location.U, location.V), x.Direction, K.Direction.Cross(f.DirZ, x.Direction)));
+        }
     }
 }

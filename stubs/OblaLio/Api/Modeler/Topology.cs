@@ -70,6 +70,12 @@ namespace OblaLio.Api.V251.Modeler
         public T GetGeometry<T>() where T : class { return Geometry as T; }
         public CurveEvaluation ProjectPoint(Point point) { return Geometry.ProjectPoint(point); }
         public Box GetBoundingBox(Matrix trans) { return Box.Wrap(Subject.GetBoundingBox(Matrix.Unwrap("trans", trans))); }
+        public ITrimmedCurve Shape { get { return this; } }
+        public Separation GetClosestSeparation(ITrimmedGeometry other) { return Separation.Between(KG.Bounded.Of(Subject.Geometry), other); }
+        public IList<ITrimmedCurve> ApproximateChain(double tolerance, ICollection<ITrimmedCurve> otherCurves, FitMethod method)
+        {
+            return TrimmedCurve.Approximate(Subject.Geometry, otherCurves, tolerance, method);
+        }
         internal static Edge Wrap(K.IEdge edge) { return edge == null ? null : WrapperCache.Get(edge, typeof(Topology), () => new Edge(edge)); }
         internal static ICollection<Edge> Wrap(ICollection<K.IEdge> edges) { return edges.Select(Wrap).ToList(); }
         internal static K.IEdge Unwrap(string argName, Edge edge) { Argument.ObjectIsNotNull(argName, edge); return (K.IEdge)edge.RawSubject; }
@@ -97,13 +103,15 @@ namespace OblaLio.Api.V251.Modeler
             }
         }
         public Direction NormalAt(Point point) { return Direction.Wrap(Subject.NormalAt(Point.Unwrap("point", point))); }
+        public Box GetBoundingBox(Matrix trans) { KG.Matrix m = Matrix.Unwrap("trans", trans); return Box.Wrap(KG.Box.Of(Subject.Tessellate(1e-5, 0.1).Points.Select(p => m * p))); }
+        public Separation GetClosestSeparation(ITrimmedGeometry other) { return Separation.Between(KG.Bounded.Of(Subject), other); }
         internal static Face Wrap(K.IFace face) { return face == null ? null : WrapperCache.Get(face, typeof(Topology), () => new Face(face)); }
         internal static K.IFace Unwrap(string argName, Face face) { Argument.ObjectIsNotNull(argName, face); return (K.IFace)face.RawSubject; }
     }
 
     internal interface IHasCollisionData { TransformedData<K.ISolidBody> TransformedData { get; } }
 
-    public class Body : Topology, ITrimmedSpace, IShape, IHasCollisionData
+    public partial class Body : Topology, ITrimmedSpace, IShape, IHasCollisionData
     {
         static BodyStatic factory;
         static BodyStatic Static { get { return factory ?? (factory = SingleCall.Create<BodyStatic>()); } }
