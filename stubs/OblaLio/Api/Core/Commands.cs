@@ -85,6 +85,8 @@ namespace OblaLio.Api.V251
         // the scripted path: runs the command at once, whatever its enabled state
         public void Execute() { Subject.Execute(null, Rectangle.Empty); }
 
+        // the host replays a journaled run of the command with the data it left
+        internal void Replay(string data) { Subject.Execute(data, Rectangle.Empty); }
         // the host asks the command to bring its state up to date before showing it
         internal void Update() { Subject.Update(); }
         // a click on the command's button: it runs only if it is enabled once brought up to date

@@ -289,7 +289,9 @@ namespace OblaLio.Modeler
                 var rails = new Dictionary<ModelerVertex, ModelerEdge>();
                 foreach (var kv in vk)
                 {
-                    var rail = Rail(m, kv.Value.Position);
+                    // the vertex of a closed section edge alone sweeps no edge: the periodic face it bounds has no seam
+                    var uses = section.EdgeList.Where(e => e.StartVertex == kv.Key || e.EndVertex == kv.Key).ToList();
+                    var rail = uses.Count > 0 && uses.All(e => e.StartVertex == e.EndVertex) ? null : Rail(m, kv.Value.Position);
                     rails[kv.Key] = rail == null ? null : body.AddEdge(rail, kv.Value, vn[kv.Key]);
                 }
                 foreach (var kv in ek)
@@ -300,6 +302,12 @@ namespace OblaLio.Modeler
                     var domain = new SweptSurface(prof, m);
                     var face = body.AddFace(Recognize(prof, m) ?? domain, domain, true);
                     ModelerVertex ps = r ? kv.Key.EndVertex : kv.Key.StartVertex, pe = r ? kv.Key.StartVertex : kv.Key.EndVertex;
+                    if (ps == pe && rails[ps] == null)
+                    {
+                        body.AddLoop(face, true, new[] { Fin(kv.Value, r) });
+                        body.AddLoop(face, false, new[] { Fin(en[kv.Key], !r) });
+                        continue;
+                    }
                     var fins = new List<KeyValuePair<ModelerEdge, bool>> { Fin(kv.Value, r) };
                     if (rails[pe] != null) fins.Add(Fin(rails[pe], false));
                     fins.Add(Fin(en[kv.Key], !r));
@@ -406,7 +414,15 @@ namespace OblaLio.Modeler
                 var EB = layers[(i + 1) % profiles.Count];
                 bool closedA = A[0].StartPoint.IsInVicinity(A.Last().EndPoint, 1e-7);
                 Func<Point3D, Point3D, ModelerEdge> rail = (p, q) => (p - q).Magnitude < 1e-9 ? null : body.AddEdge(new LineSegment(p, q), 1e-7);
-                if (A.Count == B.Count)
+                if (A.Count == 1 && B.Count == 1 && closedA && B[0].StartPoint.IsInVicinity(B[0].EndPoint, 1e-7))
+                {
+                    // between two closed curves: a periodic face without seam
+                    var domain = new RuledSurface(A[0], B[0]);
+                    var face = body.AddFace(RecognizeRuled(A[0], B[0]) ?? domain, domain, true);
+                    body.AddLoop(face, true, new[] { Fin(EA[0], false) });
+                    body.AddLoop(face, false, new[] { Fin(EB[0], true) });
+                }
+                else if (A.Count == B.Count)
                 {
                     var rails = Enumerable.Range(0, A.Count).Select(j => rail(A[j].StartPoint, B[j].StartPoint)).ToList();
                     rails.Add(closedA ? rails[0] : rail(A.Last().EndPoint, B.Last().EndPoint));

@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using OblaLio.Api.V251;
+using OblaLio.Api.V251.Examples.Properties;
+using OblaLio.Api.V251.Geometry;
+using Xunit;
+
+namespace Manufacturing.Tests.AddIn
+{
+    // the ribbon's controls are commands the launchers' OnInitialize creates; the jobs read what the ribbon set in them
+    public class ControlTests
+    {
+        static string[] RibbonSpinBoxes(string groupPrefix)
+        {
+            XNamespace ns = XDocument.Parse(Resources.Ribbon).Root.Name.Namespace;
+            return XDocument.Parse(Resources.Ribbon).Descendants(ns + "group").Where(g => ((string)g.Attribute("id")).StartsWith(groupPrefix))
+                .Descendants(ns + "spinBox").Select(s => (string)s.Attribute("command")).ToArray();
+        }
+
+        [Fact]
+        public void TheHopperIsBuiltWithTheValuesTheRibbonSetInItsSpinBoxes()
+        {
+            AddInHost.Load("TremieRondCarreInclineCapsule", "TremieRondCarreInclineValidateCapsule");
+            string[] spinBoxes = RibbonSpinBoxes("Manufacturing_v25r1.TremieRondCarreInclineGroup");
+            Assert.Equal(6, spinBoxes.Length);
+            Assert.All(spinBoxes, name => Assert.IsType<SpinBoxState>(Command.GetCommand(name).ControlState));
+
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TremieRondCarreInclineStartLongueur", 500);
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TremieRondCarreInclineStartLargeur", 260);
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TremieRondCarreInclineDiametre", 150);
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TremieRondCarreInclineHauteur", 300);
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TremieRondCarreInclineAngle", 30);
+            Command.GetCommand("Manufacturing_v25r1.TremieRondCarreInclineValidate").Execute();
+
+            // a new document: the two datum planes and the hopper, its helper curves deleted
+            Part part = Window.ActiveWindow.Document.MainPart;
+            Assert.Equal(new[] { "PlanXZ", "PlanYZ" }, part.GetChildren<DatumPlane>().Select(d => d.Name).OrderBy(n => n));
+            Assert.Empty(part.Curves);
+            DesignBody hopper = Assert.Single(part.Bodies);
+            Assert.Equal(Resources.Tremie1Text, hopper.Name);
+            Assert.True(hopper.Shape.IsClosed);
+            Box box = hopper.Shape.GetBoundingBox(Matrix.Identity);
+            Assert.Equal(0.5, box.Size.X, 6);
+            Assert.Equal(0.26, box.Size.Y, 6);
+            // the top (diameter 150) is tilted by 30° about X around its centre at the height
+            Assert.Equal(0.3 + 0.075 * Math.Sin(Math.PI / 6), box.MaxCorner.Z, 6);
+        }
+
+        [Fact]
+        public void ASpinBoxTellsOfEachChangeOnceWhileTheLaunchersToolListensToIt()
+        {
+            AddInHost.Load("TremieDecentreAllCapsule", "TremieDecentreAllValidateCapsule");
+            Assert.All(RibbonSpinBoxes("Manufacturing_v25r1.TremieDecentreAllGroup"), name => Assert.IsType<SpinBoxState>(Command.GetCommand(name).ControlState));
+
+            Document.Create();
+            Command launcher = Command.GetCommand("Manufacturing_v25r1.TremieDecentreAll");
+            launcher.Execute();
+            Assert.NotNull(Window.ActiveWindow.ActiveTool);
+            Assert.Equal("Manufacturing_v25r1.TremieDecentreAllValidate", Window.ActiveWindow.ActiveTool.GuideLayout.Buttons.Single().Name);
+
+            // the tool's handler writes the value back: that is no change, so the spin box tells once
+            Command spinBox = Command.GetCommand("Manufacturing_v25r1.TremieDecentreAllStartLongueur");
+            int told = 0;
+            spinBox.TextChanged += (s, e) => told++;
+            AddInHost.SetSpinBox(spinBox.Name, 620);
+            Assert.Equal(1, told);
+            Assert.Equal(620, ((SpinBoxState)spinBox.ControlState).Value);
+            AddInHost.SetSpinBox(spinBox.Name, 620);
+            Assert.Equal(1, told);
+            AddInHost.SetSpinBox(spinBox.Name, 5000);
+            Assert.Equal(1000, ((SpinBoxState)spinBox.ControlState).Value);
+            Assert.Equal(2, told);
+            Window.ActiveWindow.SetTool(null);
+        }
+    }
+}
