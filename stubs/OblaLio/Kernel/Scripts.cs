@@ -16,7 +16,7 @@ namespace OblaLio.UserInterface
             string s = (script ?? "").Replace(" ", "");
             Func<bool> action = null;
             if (s.Contains("StitchFaces.FindAndFix()")) action = () => { StitchSheets(window.Document.MainPart); return true; };
-            else if (s.Contains("FixExtraEdges.FindAndFix()")) action = () => { foreach (var b in Bodies(window.Document.MainPart)) BodyEditing.MergeCoplanarFaces(b.Body); return true; };
+            else if (s.Contains("FixExtraEdges.FindAndFix()")) action = () => { foreach (var b in Bodies(window.Document.MainPart)) if (BodyEditing.MergeCoplanarFaces(b.Body) > 0) Replace(b, b.Body); return true; };
             else if (s.Contains("Fill.Execute(")) action = () => Fill(window);
             if (action == null || window == null) { environment.ErrorMessage("Unknown script: " + script); return false; }
             bool done = false;
@@ -39,7 +39,7 @@ namespace OblaLio.UserInterface
         internal static void Replace(NominalBodyNode node, ModelerBody body)
         {
             node.Replace(body);
-            node.Children.RemoveAll(c => c is DesignFaceNode && ((DesignFaceNode)c).Face.Owner != body || c is DesignEdgeNode && ((DesignEdgeNode)c).Edge.Owner != body);
+            node.Children.RemoveAll(c => c is DesignFaceNode && !body.FaceList.Contains(((DesignFaceNode)c).Face) || c is DesignEdgeNode && !body.EdgeList.Contains(((DesignEdgeNode)c).Edge));
         }
 
         // the selected edges that make inner loops of planar faces fill those holes; otherwise the closed planar loops

@@ -33,6 +33,27 @@ namespace OblaLio.UICommands
         string text;
         object controlState;
 
+        // the host's own commands that add-ins run by name
+        static UICommand()
+        {
+            var save = commands["Save"] = new UICommand("Save") { Text = "Save" };
+            save.Executing += (s, e) => SaveActiveDocument();
+        }
+        // saves the active window's document where it was saved, or where the user chooses
+        static void SaveActiveDocument()
+        {
+            var window = UserInterface.InteractionWindow.ActiveWindow;
+            if (window == null) return;
+            string path = window.Document.Path;
+            if (path == null)
+                using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = "OblaLio documents (*.scdoc)|*.scdoc" })
+                {
+                    if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
+                    path = dialog.FileName;
+                }
+            window.Document.Save(path);
+        }
+
         public static UICommand Create(string name)
         {
             if (name == null) throw new ArgumentNullException("name");

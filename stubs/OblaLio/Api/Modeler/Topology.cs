@@ -68,7 +68,8 @@ namespace OblaLio.Api.V251.Modeler
         public Curve Geometry { get { return Curve.Wrap(Subject.Curve); } }
         public bool IsReversed { get { return Subject.IsReversed; } }
         public T GetGeometry<T>() where T : class { return Geometry as T; }
-        public CurveEvaluation ProjectPoint(Point point) { return Geometry.ProjectPoint(point); }
+        // the point of the edge nearest to the given point
+        public CurveEvaluation ProjectPoint(Point point) { return new CurveEvaluation(Subject.Curve, KG.TrimmedCurves.ClosestParam(Subject.Geometry, Point.Unwrap("point", point))); }
         public Box GetBoundingBox(Matrix trans) { return Box.Wrap(Subject.GetBoundingBox(Matrix.Unwrap("trans", trans))); }
         public ITrimmedCurve Shape { get { return this; } }
         public Separation GetClosestSeparation(ITrimmedGeometry other) { return Separation.Between(KG.Bounded.Of(Subject.Geometry), other); }

@@ -47,7 +47,8 @@ namespace OblaLio.Modeler
             return (ModelerBody)result.First();
         }
 
-        // merges each pair of coplanar planar faces that share one edge in their outer loops; returns the number merged
+        // merges each pair of coplanar planar faces facing the same way that share one edge in their outer loops, then the line
+        // edges left continuing each other; returns the number of merges
         public static int MergeCoplanarFaces(ModelerBody body)
         {
             int merged = 0;
@@ -58,8 +59,8 @@ namespace OblaLio.Modeler
                 {
                     ModelerFin fa = e.Fins[0], fb = e.Fins[1];
                     ModelerFace a = fa.Loop.FaceObject, b = fb.Loop.FaceObject;
-                    if (a == b || !a.IsRegion || !b.IsRegion || !fa.Loop.IsOuter || !fb.Loop.IsOuter) continue;
-                    if (Direction.Dot(a.NormalAt(a.Plane.Origin), b.NormalAt(b.Plane.Origin)) < 1 - 1e-9) continue;
+                    if (a == b || a.Plane == null || b.Plane == null || !fa.Loop.IsOuter || !fb.Loop.IsOuter) continue;
+                    if (Direction.Dot(Outward(a), Outward(b)) < 1 - 1e-9) continue;
                     if (Math.Abs(a.Plane.SignedDistance(b.Plane.Origin)) > 1e-9) continue;
                     if (a.EdgeObjects.Count(x => x.FaceList.Contains(b)) != 1) continue;
                     MergeInto(body, a, fa, b, fb);
@@ -69,11 +70,41 @@ namespace OblaLio.Modeler
                 }
             }
             body.DeleteMergeableTopology(null);
+            return merged + MergeCollinearEdges(body);
+        }
+
+        // joins two line edges that continue each other through a vertex no other edge uses, between the same faces
+        static int MergeCollinearEdges(ModelerBody body)
+        {
+            int merged = 0;
+            foreach (var v in body.VertexList.ToList())
+            {
+                var es = body.EdgeList.Where(e => e.StartVertex == v || e.EndVertex == v).ToList();
+                if (es.Count != 2 || es[0] == es[1] || !(es[0].Curve is ILine) || !(es[1].Curve is ILine)) continue;
+                ModelerEdge e1 = es[0], e2 = es[1];
+                if (!((ILine)e1.Curve).Direction.IsParallel(((ILine)e2.Curve).Direction) || !new HashSet<ModelerFace>(e1.FaceList).SetEquals(e2.FaceList)) continue;
+                ModelerVertex a = e1.StartVertex == v ? e1.EndVertex : e1.StartVertex, c = e2.StartVertex == v ? e2.EndVertex : e2.StartVertex;
+                if (e1.EndVertex == v) { e1.Geometry = new LineSegment(a.Position, c.Position); e1.EndVertex = c; }
+                else { e1.Geometry = new LineSegment(c.Position, a.Position); e1.StartVertex = c; }
+                foreach (var fin in e2.Fins) fin.Loop.FinList.Remove(fin);
+                e2.Fins.Clear();
+                body.EdgeList.Remove(e2);
+                e2.IsDeleted = true;
+                body.VertexList.Remove(v);
+                v.IsDeleted = true;
+                merged++;
+            }
             return merged;
         }
 
+        static Direction Outward(ModelerFace f) { return f.NormalAt(f.IsRegion ? f.Plane.Origin : f.SamplePoint); }
+
+        // a becomes the planar region bounded by both faces' loops
         static void MergeInto(ModelerBody body, ModelerFace a, ModelerFin fa, ModelerFace b, ModelerFin fb)
         {
+            Direction outward = Outward(a);
+            a.Sense = Direction.Dot(outward, a.Plane.DirZ) > 0;
+            a.Domain = null;
             var la = fa.Loop.FinList;
             var lb = fb.Loop.FinList;
             int ia = la.IndexOf(fa), ib = lb.IndexOf(fb);
@@ -88,6 +119,7 @@ namespace OblaLio.Modeler
             foreach (var hole in b.LoopList.Where(l => !l.IsOuter).ToList()) { b.LoopList.Remove(hole); hole.FaceObject = a; a.LoopList.Add(hole); }
             body.FaceList.Remove(b);
             b.IsDeleted = true;
+            a.OrientLoops();
         }
 
         // fills holes: closed loops of the given edges that are inner loops of planar faces are removed from them

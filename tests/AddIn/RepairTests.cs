@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using OblaLio.Api.V251;
+using OblaLio.Api.V251.Geometry;
+using OblaLio.Api.V251.Modeler;
+using Xunit;
+
+namespace Manufacturing.Tests.AddIn
+{
+    // the repair commands run the host's scripts (stitch faces, fix extra edges) on the active part
+    public class RepairTests
+    {
+        [Fact]
+        public void SimplifyStitchesTheFacesDetachMadeBackIntoTheClosedBox()
+        {
+            AddInHost.Load("DetachCapsule", "SimplifyCapsule");
+            Document doc = Document.Create();
+            DesignBody box = DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Origin), 0.05));
+
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { box.Faces.First() };
+            Command.GetCommand("Manufacturing_v25r1.Detach").Execute();
+            Assert.Equal(false, box.GetVisibility(null));
+            var faces = doc.MainPart.Bodies.Where(b => b.Name == "Face").ToList();
+            Assert.Equal(6, faces.Count);
+            Assert.All(faces, f => Assert.False(f.Shape.IsClosed));
+
+            Command.GetCommand("Manufacturing_v25r1.Simplify").Execute();
+            DesignBody stitched = doc.MainPart.Bodies.Single(b => b.Name == "Face");
+            Assert.True(stitched.Shape.IsClosed);
+            Assert.Equal(6, stitched.Shape.Faces.Count);
+            Assert.Equal(0.2 * 0.1 * 0.05, stitched.Shape.Volume, 9);
+        }
+
+        [Fact]
+        public void FixMergesTheCoplanarSideFacesAndTheCollinearEdgesOfASplitSide()
+        {
+            AddInHost.Load("FixCapsule");
+            Document doc = Document.Create();
+            var p = new[] { Point.Create(0, 0, 0), Point.Create(0.1, 0, 0), Point.Create(0.2, 0, 0), Point.Create(0.2, 0.1, 0), Point.Create(0, 0.1, 0) };
+            var profile = new Profile(Plane.PlaneXY, Enumerable.Range(0, 5).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 5])).ToList());
+            DesignBody body = DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(profile, 0.05));
+            Assert.Equal(7, body.Faces.Count);
+
+            Command.GetCommand("Manufacturing_v25r1.Fix").Execute();
+            Assert.Equal(6, body.Faces.Count);
+            Assert.Equal(12, body.Edges.Count);
+            Assert.True(body.Shape.IsClosed);
+            Assert.Equal(0.2 * 0.1 * 0.05, body.Shape.Volume, 9);
+            Assert.Equal(0.2 * 0.05, body.Faces.Single(f => f.Shape.Geometry is Plane && ((Plane)f.Shape.Geometry).Frame.DirZ.IsParallel(Direction.DirY) && f.Shape.GetBoundingBox(Matrix.Identity).MaxCorner.Y < 1e-9).Area, 9);
+        }
+    }
+}
