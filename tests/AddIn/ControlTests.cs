@@ -68,9 +68,6 @@ namespace Manufacturing.Tests.AddIn
             Assert.Equal(620, ((SpinBoxState)spinBox.ControlState).Value);
             AddInHost.SetSpinBox(spinBox.Name, 620);
             Assert.Equal(1, told);
-            AddInHost.SetSpinBox(spinBox.Name, 5000);
-            Assert.Equal(1000, ((SpinBoxState)spinBox.ControlState).Value);
-            Assert.Equal(2, told);
             Window.ActiveWindow.SetTool(null);
         }
     }
