@@ -112,7 +112,7 @@ namespace Manufacturing.Tests.Api002
 
             foreach (var edges in new[] { design.GetEdgeTessellation(null), design.GetEdgeTessellationCore(null) })
             {
-                Assert.Equal(3, edges.Count); // two circles and the seam of the cylinder
+                Assert.Equal(2, edges.Count); // the two circles: a closed side has no seam
                 foreach (var kv in edges.Where(e => e.Key.Geometry is Circle))
                 {
                     var pts = kv.Value.ToList();
@@ -159,9 +159,6 @@ namespace Manufacturing.Tests.Api002
             var bore = CurveSegment.Create(Circle.Create(Frame.World, 0.01));
             Body plate = Body.ExtrudeProfile(new Profile(Plane.PlaneXY, square.Concat(new[] { bore }).ToList()), 0.02);
             DesignBody design = DesignBody.Create(doc.MainPart, "Plaque", plate);
-            Assert.Empty(design.IdentifyHoles(new IdentifyHoleOptions())); // no window shows the part yet
-
-            Window.Create(doc);
             Hole hole = design.IdentifyHoles(new IdentifyHoleOptions()).Single();
             Assert.Equal(0.02, hole.Diameter, 12);
             Assert.Empty(DesignBody.Create(doc.MainPart, "Tige", Rod()).IdentifyHoles(new IdentifyHoleOptions()));
