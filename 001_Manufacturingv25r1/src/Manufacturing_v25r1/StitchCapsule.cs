@@ -1,0 +1,102 @@
+namespace OblaLio.Api.V251.Examples
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using OblaLio.Api.V251;
+    using OblaLio.Api.V251.Extensibility;
+    using OblaLio.Api.V251.Geometry;
+    using OblaLio.Api.V251.Modeler;
+    using OblaLio.Api.V251.Unsupported;
+
+
+    using Cryptlex;
+
+    class StitchCapsule : CommandCapsule
+    {
+        public const string CommandName = "Manufacturing_v25r1.Stitch";
+
+        //Constructor
+        public StitchCapsule( // Click buttons
+            ) : base(
+            commandName: CommandName,
+            displayName: Properties.Resources.StitchText,
+            image: Properties.Resources.Stitch,
+            hintText: Properties.Resources.StitchHint)
+        { }
+
+        protected override void OnInitialize(Command command)
+        {
+            command.IsEnabled = false;
+        }
+
+        protected override void OnUpdate(Command command)
+        {
+            command.IsEnabled = false;
+
+            try
+            {
+                LexActivator.SetProductData("PRODUCT_DATA_PLACEHOLDER");
+                LexActivator.SetProductId("PRODUCT_ID_PLACEHOLDER", LexActivator.PermissionFlags.LA_USER);
+
+                int genuineLicense = LexActivator.IsLicenseGenuine();
+
+                switch (genuineLicense)
+                {
+                    case LexStatusCodes.LA_OK:
+                        {
+                            string myMessage = "License is activated: " + genuineLicense;
+                            command.IsEnabled = true;
+                            break;
+                        }
+                    default:
+
+                        string myMessage2 = "License is not activated: " + genuineLicense;
+                        command.IsEnabled = false;
+                        break;
+                }
+            }
+            catch (LexActivatorException ex)
+            {
+                var myMessage = "Error code: " + ex.Code.ToString() + " Error message: " + ex.Message;
+                System.Windows.Forms.MessageBox.Show(myMessage);
+            }
+        }
+
+        protected override void OnExecute(Command command, ExecutionContext context, System.Drawing.Rectangle buttonRect)
+        {
+            Stitch();
+        }
+
+
+
+        private static void Stitch()
+        {
+            Window window = Window.ActiveWindow;
+            if (window == null)
+                return;
+            Part part = window.ActiveContext.ActivePart.Master;
+            // the surface bodies of the part: facets, lofts
+            List<DesignBody> surfaces = part.Bodies.Where(b => !b.Shape.IsClosed).ToList();
+            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            {
+                Replace(part, surfaces, surfaces.Select(b => b.Shape.Copy()).ToList());
+            });
+        }
+
+        // the bodies are knitted into one (their shapes given in the part's coordinates), which takes their place under the
+        // first one's name
+        internal static void Replace(Part part, IList<DesignBody> bodies, IList<Body> shapes)
+        {
+            if (bodies.Count == 0)
+                return;
+            ICollection<Body> stitched = ModelerOperations.KnitBodies(shapes, KnitOptions.MakeOptions());
+            string name = bodies[0].Name;
+            foreach (DesignBody body in bodies)
+                body.Delete();
+            foreach (Body body in stitched)
+                DesignBody.Create(part, name, body);
+        }
+
+
+    }
+}

@@ -1,0 +1,124 @@
+using OblaLio.Api.V251.Examples.Properties;
+using OblaLio.Api.V251.Extensibility;
+using OblaLio.Api.V251.Geometry;
+using System.Windows.Forms;
+using System.Drawing;
+using Cryptlex;
+
+namespace OblaLio.Api.V251.Examples
+{
+    class TessellateCapsule : CommandCapsule
+    {
+        public const string CommandName = "Manufacturing_v25r1.Tessellate";
+        public TessellateCapsule()
+            : base(CommandName, Resources.TessellateText, Resources.Tessellate, Resources.TessellateHint)
+        {
+        }
+
+        class Tessellate : Tool
+        {
+            double TessellateNumber;
+            public Tessellate()
+                : base(InteractionMode.Solid)
+            {
+            }
+            public override string OptionsXml
+            {
+                get { return Properties.Resources.TessellateOptions; }
+            }
+            protected override void OnInitialize()
+            {
+                Reset();
+                InitializeToolGuides();
+            }
+
+            protected override bool OnClickEvent(System.Drawing.Point cursorPos, Line cursorRay)
+            {
+                return false;
+            }
+
+            protected override bool OnDragEvent(System.Drawing.Point cursorPos, Line cursorRay)
+            {
+                return false;
+            }
+            void InitializeToolGuides()
+            {
+                ToolGuideLayout layout = new ToolGuideLayout();
+                layout.AddButton(Command.GetCommand(TessellateValidateCapsule.CommandName));
+                SetToolGuideLayout(layout);
+            }
+            void Reset()
+            {
+
+                Rendering = null;
+                StatusText = Resources.TesselateStatusText;
+            }
+
+            #region TextBoxParameters
+            protected override void OnEnable(bool enable)
+            {
+                if (enable)
+                {
+                    TessellateNumber = TessellateSpinBox.Value;
+                    TessellateSpinBox.Command.TextChanged += numberCommand_TextChanged;
+                }
+                else
+                    TessellateSpinBox.Command.TextChanged -= numberCommand_TextChanged;
+            }
+
+            private void numberCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            {
+                TessellateNumber = TessellateSpinBox.Value;
+                TessellateSpinBox.Value = TessellateNumber;
+            }
+            #endregion
+
+        }
+        protected override void OnInitialize(Command command)
+        {
+            command.IsEnabled = false;
+            TessellateSpinBox.Initialize();
+        }
+        protected override void OnUpdate(Command command)
+        {
+            command.IsEnabled = false;
+            try
+            {
+                LexActivator.SetProductData("PRODUCT_DATA_PLACEHOLDER");
+                LexActivator.SetProductId("PRODUCT_ID_PLACEHOLDER", LexActivator.PermissionFlags.LA_USER);
+                // is license genuine?
+                int rc0;
+                int rc1;
+
+                rc0 = LexActivator.IsLicenseGenuine();
+                rc1 = LexActivator.IsTrialGenuine();
+
+
+                if (rc0 == 0 | rc1 == 0)
+                {
+                    command.IsEnabled = true;
+                }
+                else
+                {
+                    command.IsEnabled = false;
+                }
+
+            }
+            catch (Cryptlex.LexActivatorException e)
+            {
+                string message = "Error code: " + e.Code.ToString() + " Error message: " + e.Message;
+                MessageBox.Show(message);
+            }
+
+        }
+
+        protected override void OnExecute(Command command, ExecutionContext context, Rectangle buttonRect)
+        {
+
+            var window = Window.ActiveWindow;
+
+            window.SetTool(new Tessellate());
+        }
+
+    }
+}
