@@ -44,5 +44,12 @@ public const string CommandName = "Manufacturing_v25r1.AddColorFacesByType";
                 
             }
         }
+        protected override void OnExecute(Command command, ExecutionContext context, Rectangle buttonRect) {
+            foreach (IDocObject selected in Window.ActiveWindow.ActiveContext.Selection)
+                foreach (IDesignFace face in (selected as IDesignBody ?? (selected as IDesignFace)?.Parent)?.Faces ?? new IDesignFace[0]) {
+                    var surface = face.Shape.Geometry; // une couleur par type de surface
+                    face.Master.SetColor(null, surface is Plane ? Color.DodgerBlue : surface is Cylinder ? Color.Red : surface is Cone ? Color.Orange : surface is Torus ? Color.Green : surface is Sphere ? Color.Magenta : Color.Yellow);
+                }
+        }
     }
 }
