@@ -1,0 +1,150 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using OblaLio.Api.V251;
+using OblaLio.Api.V251.Examples;
+using OblaLio.Api.V251.Examples.Properties;
+using OblaLio.Api.V251.Extensibility;
+using OblaLio.Api.V251.Geometry;
+using OblaLio.Api.V251.Host;
+using Manufacturing.Tests.AddIn;
+using Xunit;
+using Journal = OblaLio.UserInterface.Journal;
+
+namespace Manufacturing.Tests.Host
+{
+    // the host's main window built from the add-in's ribbon, as the example shows it
+    public class MainWindowTests
+    {
+        // Until the add-in's start file builds, every capsule class of the add-in is loaded. Once it builds: AddInHost.Load().
+        static void LoadTheAddIn()
+        {
+            AddInHost.Load(typeof(ExportData).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(CommandCapsule)) && !t.IsAbstract).Select(t => t.Name).ToArray());
+        }
+
+        // Until the start file builds, the commands that its own plain capsules create (the tab, group and label texts, and the
+        // two hopper-type check boxes) and those of its 20 capsules still being written. Once it builds: none.
+        static string[] NotYetCreated(string customUI)
+        {
+            XElement root = XDocument.Parse(customUI).Root;
+            string[] pending =
+            {
+                "TypeTremieInt", "TypeTremieExt", "Tremie1", "Tremie1Long", "Tremie1Larg", "Tremie1Diametre", "Tremie1Hauteur", "Epaisseur",
+                "Cone", "ConeStartDiameter", "ConeEndDiameter", "ConeHauteur", "Tessellate", "TessellateNumber", "TessellateLoft",
+                "TessellateLoftNumber", "Stitch", "StitchTriangulated", "StitchTriangulatedSelected", "Unfold", "activation", "CloseAll",
+                "SaveAsDXF", "SuppressColor", "TaraudagePanel3D", "JunctionPiquageDone", "GrugeageEdge", "GrugeageEdgeGapTextBox",
+                "GrugeageEdgeTolTextBox", "GrugeageEdgeSplineCheck", "GrugeageEdgeDiametreSphereCheck", "GrugeageEdgeDiametreSphereTextBox"
+            };
+            return root.Descendants().Where(e => e.Name.LocalName == "tab" || e.Name.LocalName == "group" || e.Name.LocalName == "label")
+                .Select(e => (string)e.Attribute("command")).Concat(pending.Select(n => "Manufacturing_v25r1." + n)).ToArray();
+        }
+
+        static readonly string[] CustomUIs = typeof(Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
+            .Where(p => p.PropertyType == typeof(string) && (p.Name.StartsWith("Ribbon") || p.Name.EndsWith("Options")))
+            .Select(p => (string)p.GetValue(null)).Where(x => x.Contains("<customUI")).ToArray();
+
+        [Fact]
+        public void TheRibbonsAndTheToolOptionsNameOnlyCommandsTheAddInCreates()
+        {
+            LoadTheAddIn();
+            Assert.Equal(2 + 14, CustomUIs.Length);
+            foreach (string customUI in CustomUIs)
+                using (var window = new MainWindow(customUI))
+                    Assert.Empty(window.UnknownCommands.Except(NotYetCreated(customUI)));
+        }
+
+        [Fact]
+        public void WhileTheLicenceIsRefusedTheLaunchersShowDisabledAndAClickRunsNothing()
+        {
+            LoadTheAddIn();
+            Document.Create();
+            using (var window = new MainWindow(Resources.RibbonBeta))
+            {
+                // every launcher of the ribbon but the licence activation is gated
+                Control[] launchers = XDocument.Parse(Resources.RibbonBeta).Descendants().Where(e => e.Name.LocalName == "button")
+                    .Select(e => (string)e.Attribute("command")).Where(n => n != "Manufacturing_v25r1.activation")
+                    .SelectMany(n => window.GetControls(n)).ToArray();
+                Assert.True(launchers.Length >= 30);
+                Assert.All(launchers, b => Assert.False(b.Enabled));
+
+                // a click reaching a launcher (of the first tab) whose button still shows enabled (the licence was refused since the last tick)
+                window.Show();
+                var hopper = (Button)window.GetControls("Manufacturing_v25r1.TremieRondCarreIncline").Single();
+                int journal = Journal.Entries.Count;
+                hopper.Enabled = true;
+                hopper.PerformClick();
+                Assert.Equal(journal, Journal.Entries.Count);
+                Assert.Null(Window.ActiveWindow.ActiveTool);
+                Assert.False(hopper.Enabled);
+            }
+        }
+
+        [Fact]
+        public void TheHopperIsBuiltFromTheRibbonsSpinBoxesByTheButtonOfItsToolsGuide()
+        {
+            LoadTheAddIn();
+            Document.Create();
+            using (var window = new MainWindow(Resources.Ribbon))
+            {
+                window.Show();
+                Func<string, NumericUpDown> spinBox = name => (NumericUpDown)window.GetControls("Manufacturing_v25r1.TremieRondCarreIncline" + name).First();
+                spinBox("StartLongueur").Value = 400;
+                spinBox("StartLargeur").Value = 200;
+                spinBox("Diametre").Value = 100;
+                spinBox("Hauteur").Value = 250;
+                spinBox("Angle").Value = 1;
+                Assert.Equal(400, ((SpinBoxState)Command.GetCommand("Manufacturing_v25r1.TremieRondCarreInclineStartLongueur").ControlState).Value);
+
+                // the launcher's tool (started by the scripted path: the licence refuses the ribbon's) shows its options and guide
+                Window launched = Window.ActiveWindow;
+                Command.GetCommand("Manufacturing_v25r1.TremieRondCarreIncline").Execute();
+                window.RefreshState();
+                var options = (NumericUpDown)window.GetControls("Manufacturing_v25r1.TremieRondCarreInclineHauteur").Last();
+                Assert.NotSame(spinBox("Hauteur"), options);
+                Assert.Equal(250, options.Value);
+                options.Value = 300;
+                window.RefreshState();
+                Assert.Equal(300, spinBox("Hauteur").Value);
+
+                // the validate is not gated: the click runs it
+                int documents = OblaLio.UserInterface.InteractionWindow.Windows.Count;
+                var validate = (Button)window.GetControls("Manufacturing_v25r1.TremieRondCarreInclineValidate").Single();
+                Assert.True(validate.Enabled);
+                validate.PerformClick();
+                Assert.Equal(documents + 1, OblaLio.UserInterface.InteractionWindow.Windows.Count);
+                Box box = Window.ActiveWindow.Document.MainPart.Bodies.Single().Shape.GetBoundingBox(Matrix.Identity);
+                Assert.Equal(0.4, box.Size.X, 6);
+                Assert.Equal(0.2, box.Size.Y, 6);
+                Assert.Equal(0.3 + 0.05 * Math.Sin(Math.PI / 180), box.MaxCorner.Z, 6);
+                launched.SetTool(null);
+            }
+        }
+
+        [Fact]
+        public void TheRibbonsCheckAndTextBoxesWriteThroughToTheirCommandsAndBack()
+        {
+            LoadTheAddIn();
+            using (var window = new MainWindow(Resources.Ribbon))
+            {
+                Command percage = Command.GetCommand("Manufacturing_v25r1.PlatinePartPercage");
+                var check = (CheckBox)window.GetControls(percage.Name).Single();
+                check.Checked = !percage.IsChecked;
+                Assert.Equal(check.Checked, percage.IsChecked);
+                percage.IsChecked = !percage.IsChecked;
+                window.RefreshState();
+                Assert.Equal(percage.IsChecked, check.Checked);
+
+                Command gap = Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleGapTextBox");
+                var text = (TextBox)window.GetControls(gap.Name).Single();
+                Assert.Equal(gap.Text, text.Text);
+                text.Text = "0.5";
+                Assert.Equal("0.5", gap.Text);
+                gap.Text = "0.2";
+                window.RefreshState();
+                Assert.Equal("0.2", text.Text);
+            }
+        }
+    }
+}
