@@ -320,13 +320,13 @@ namespace OblaLio.Api.V251.Examples
                 if (orientationFaceAuPremierPlan == false)
                 {
                     sizeTenonDistance1 = -valeurAu1;
-                }
                 sizeTenonDistance2 = -valeurAu1;
+                }
                 if (orientationFaceAuPremierPlan == true)
                 {
                     sizeTenonDistance1 = valeurAu1;
-                }
                 sizeTenonDistance2 = valeurAu1;
+                }
 
 
 

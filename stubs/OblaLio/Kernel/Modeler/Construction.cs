@@ -150,7 +150,7 @@ namespace OblaLio.Modeler
             if (!face.IsRegion) return false;
             var body = face.Owner;
             bool any = false;
-            var inPlane = curves.Where(c => GeoMath.Polyline(c, 1e-5, 0.2).All(p => Math.Abs(face.Plane.SignedDistance(p)) < 1e-6)).ToList();
+            var inPlane = OpenImprints.With(face, curves.Where(c => GeoMath.Polyline(c, 1e-5, 0.2).All(p => Math.Abs(face.Plane.SignedDistance(p)) < 1e-6)).ToList());
             foreach (var loop in Chain(inPlane, 1e-6))
             {
                 var first = loop[0].Key;

@@ -40,8 +40,8 @@ namespace OblaLio.Api.V251.Examples
                 System.Diagnostics.Debug.Assert(part != null ,"part != null");
                 double tenonTubeMultipleLength = TenonTubeMultipleLengthSpinBox.Value / 1000;
                 int tenonTubeMultipleQty = TenonTubeMultipleQtySpinBox.Value;
-                double tenonTubeMultipleHeigth = double.Parse(GapHeightTextBox.Command.Text) / 1000;
-                double tenonTubeMultipleGapLength = double.Parse(TenonTubeMultipleGapTextBox.Command.Text) / 1000;
+                double tenonTubeMultipleHeigth = TenonTubeMultipleGapHeigthSpinBox.Value / 1000;
+                double tenonTubeMultipleGapLength = TenonTubeMultipleGapLengthSpinBox.Value / 1000;
 
                 Window window1 = Window.ActiveWindow;
                 ICollection< IDocObject> SelectedFaces = window1.ActiveContext.Selection;
@@ -63,11 +63,11 @@ namespace OblaLio.Api.V251.Examples
                 //Vérification surface
                 if (((ISurfaceShape)((IHasTrimmedSurface)des1).Shape).Geometry.GetType().Name != "Cylinder")
                 {
-                    MessageBox.Show(Resources.messageSelection1);
+                    MessageBox.Show("La sélection 1 doit être une face cylindrique");
                 }
                 else if (!(((ISurfaceShape)((IHasTrimmedSurface)des2).Shape).Geometry.GetType().Name == "Plane"))
                 {
-                    MessageBox.Show(Resources.messageSelection2);
+                    MessageBox.Show("La sélection 2 doit être une face plane");
                 }
 
                 //Récupération des arètes
@@ -212,7 +212,7 @@ namespace OblaLio.Api.V251.Examples
                         if (((ISurfaceShape)((IHasTrimmedSurface)desFace).Shape).Geometry.GetType().Name != "Plane")
                         { continue; }
 
-                        SurfaceEvaluation eval2 = ((ISurfaceShape)((IHasTrimmedSurface)des2).Shape).Geometry.Evaluate(PointUV.Create(0, 0));
+                        SurfaceEvaluation eval2 = ((ISurfaceShape)((IHasTrimmedSurface)desFace).Shape).Geometry.Evaluate(PointUV.Create(0, 0));
 
                         if (!(eval2.Normal.UnitVector.Direction.IsParallel(surfaceDirection)))
                         {
@@ -248,12 +248,16 @@ namespace OblaLio.Api.V251.Examples
                     double DistanceToExtrude = 0;
 
                     if (bIsReversed1 == false)
+                    {
                         Distance1 = distancefinal;
                     DistanceToExtrude = distancefinal;
+                    }
 
                     if (bIsReversed1 == true)
+                    {
                         Distance1 = -distancefinal;
                     DistanceToExtrude = -distancefinal;
+                    }
 
 
                     List<ITrimmedCurve> list = new List<ITrimmedCurve>();
