@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OblaLio.Api.V251;
+using OblaLio.Api.V251.Extensibility;
 using OblaLio.Api.V251.Geometry;
 using OblaLio.Api.V251.Modeler;
+using OblaLio.Api.V251.Examples;
+using OblaLio.Api.V251.Examples.Properties;
 using Xunit;
 
 namespace Manufacturing.Tests.AddIn.Capsules
@@ -134,6 +137,157 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Pick(At(cylinder, 0.05, 0, 0.29), At(Face(tube, s => s is Cylinder && ((Cylinder)s).Radius == 0.04), 0.04, 0, 0.29));
             Assert.Equal(new[] { "La sélection 2 doit être une face plane" }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").Execute()));
             Assert.Equal(new[] { "Tube" }, tube.Parent.Bodies.Select(b => b.Name));
+        }
+
+        // the inside surface of a tray 200 x 100 mm with walls 1.5 mm high: its short walls (1.5 cm²) are below 2 cm²
+        static DesignBody Tray(Part part)
+        {
+            Body box = Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Create(0.1, 0.05)), 0.0015);
+            box.DeleteFaces(box.Faces.Where(f => f.GetBoundingBox(Matrix.Identity).MinCorner.Z > 0.001).ToList(), RepairAction.None);
+            return DesignBody.Create(part, "Bac", box);
+        }
+
+        static DesignEdge Corner(DesignBody body)
+        {
+            return body.Edges.Single(e => e.Shape.Geometry is Line && new[] { e.Shape.StartPoint, e.Shape.EndPoint }.All(p => p.Y < 1e-9 && p.Z < 1e-9));
+        }
+
+        // the launcher's tool picks edges and offers the validate; the cut is made on a copy of the surface, named "Cut Surface",
+        // the surface hidden; the imprint of the swept section (and of the sphere) is plain in the host stand-in, so the copy keeps
+        // its faces but those under 2 cm²; a cut made again on the cut surface replaces it
+        [Fact]
+        public void GrugeageEdgeCutsACopyOfTheSurfaceAlongThePickedEdge()
+        {
+            AddInHost.Load("GrugeageEdgeCapsule", "GrugeageEdgeValidateCapsule");
+            Document doc = Document.Create();
+            DesignBody tray = Tray(doc.MainPart);
+
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdge").Execute();
+            Tool tool = Window.ActiveWindow.ActiveTool;
+            Assert.Equal(Resources.GrugeageEdgeOptions, tool.OptionsXml);
+            Assert.Equal("Manufacturing_v25r1.GrugeageEdgeValidate", tool.GuideLayout.Buttons.Single().Name);
+            Pick(At(tray.Faces.First(), 0.1, 0.05, 0), At(Corner(tray), 0.19, 0, 0));
+            Assert.Equal(new IDocObject[] { Corner(tray) }, Window.ActiveWindow.ActiveContext.Selection);
+
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeValidate").Execute();
+
+            DesignBody cut = doc.MainPart.Bodies.Single(b => b.Name == "Cut Surface");
+            Assert.Equal(false, tray.GetVisibility(null));
+            Assert.False(cut.Shape.IsClosed);
+            Assert.Equal(new[] { 0.0003, 0.0003, 0.02 }, cut.Faces.Select(f => Math.Round(f.Area, 9)).OrderBy(a => a));
+            Assert.Single(cut.Shape.History, h => h.StartsWith("Imprint"));
+
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereCheck").IsChecked = true;
+            Pick(At(Corner(cut), 0.01, 0, 0));
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeValidate").Execute();
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereCheck").IsChecked = false;
+            Window.ActiveWindow.SetTool(null);
+
+            Assert.True(cut.IsDeleted);
+            DesignBody again = doc.MainPart.Bodies.Single(b => b.Name == "Cut Surface");
+            Assert.Equal(3, again.Faces.Count);
+            Assert.Equal(2, again.Shape.History.Count(h => h.StartsWith("Imprint")));
+        }
+
+        [Fact]
+        public void GrugeageEdgeWantsEdgesOfASurface()
+        {
+            AddInHost.Load("GrugeageEdgeCapsule", "GrugeageEdgeValidateCapsule");
+            Document doc = Document.Create();
+            DesignBody box = DesignBody.Create(doc.MainPart, "Bloc", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Create(0.1, 0.05)), 0.05));
+            Command validate = Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeValidate");
+
+            Window.ActiveWindow.ActiveContext.Selection = null;
+            Assert.Equal(new[] { "Veuillez sélectinner des arêtes" }, MessageBoxes.Answer(() => validate.Execute()));
+            // on a solid the validate warns, goes on and stops on the missing copy of the surface (as found in the code)
+            Pick(At(Corner(box), 0.1, 0, 0));
+            Assert.Equal(new[] { "Ne fontionne que sur des surfaces. Copier le surfaces intérieures" }, MessageBoxes.Answer(() => Record.Exception(() => validate.Execute())));
+            Assert.Equal(new[] { "Bloc" }, doc.MainPart.Bodies.Select(b => b.Name));
+        }
+
+        // the tap panel: the panel tab holds the tap control while the command is checked; the user picks the hole's edge, lets the
+        // control read the hole ("Update": size M8 and length from a 9 mm hole 20 mm deep), sets the tap length and inserts the tap:
+        // the body is rebuilt under its name and colour, filled to the tap's core and cut by the thread (plain booleans, recorded)
+        [Fact]
+        public void TaraudagePanelTapsThePickedHole()
+        {
+            AddInHost.Load("TaraudagePanel3DCapsule");
+            Document doc = Document.Create();
+            var outline = new[] { Point.Create(0, 0, 0), Point.Create(0.1, 0, 0), Point.Create(0.1, 0.06, 0), Point.Create(0, 0.06, 0) };
+            var boundary = Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(outline[i], outline[(i + 1) % 4])).ToList();
+            boundary.Add(CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0.05, 0.03, 0), Direction.DirX, Direction.DirY), 0.0045)));
+            DesignBody plate = DesignBody.Create(doc.MainPart, "Platine", Body.ExtrudeProfile(new Profile(Plane.PlaneXY, boundary), 0.02));
+            plate.SetColor(null, System.Drawing.Color.SteelBlue);
+            DesignEdge hole = plate.Edges.Single(e => e.Shape.Geometry is Circle && e.Shape.StartPoint.Z > 0.01);
+            Command panel = Command.GetCommand("Manufacturing_v25r1.TaraudagePanel3D");
+
+            panel.Execute();
+            Assert.True(panel.IsChecked);
+            var control = Assert.IsType<TaraudageControl>(PanelTab.GetTabs(panel).Single().Control);
+            using (var form = new System.Windows.Forms.Form())
+            {
+                form.Controls.Add(control);
+                form.Show();
+                Func<string, System.Windows.Forms.Control> named = name => control.Controls.Find(name, true).Single();
+                var update = (System.Windows.Forms.Button)named("btnUpdateTap");
+                var insert = (System.Windows.Forms.Button)named("btnTapInsert");
+
+                Window.ActiveWindow.ActiveContext.Selection = null;
+                Assert.Equal(new[] { "Merci de sélectionner une arête" }, MessageBoxes.Answer(update.PerformClick));
+                Pick(At(plate.Faces.First(), 0.01, 0.01, 0.02), At(hole, 0.0545, 0.03, 0.02));
+                Assert.Empty(MessageBoxes.Answer(update.PerformClick));
+                Assert.Equal("M8", named("comboBoxTap2").Text);
+                Assert.Equal("M8x1.25", named("comboBoxTap3").Text);
+                Assert.Equal(20.0, double.Parse(named("textBox1").Text));
+
+                named("textBox1").Text = "";
+                Assert.Equal(new[] { "Veuillez saisir une hauteur de taraudage" }, MessageBoxes.Answer(insert.PerformClick));
+                named("textBox1").Text = "12";
+                named("comboBoxTap2").Text = "M10";
+                Assert.Equal(new[] { "La valeur du taraudage doit être inférieur au diamètre du perçage" }, MessageBoxes.Answer(insert.PerformClick));
+                Assert.False(plate.IsDeleted);
+
+                named("comboBoxTap2").Text = "M8";
+                Assert.Empty(MessageBoxes.Answer(insert.PerformClick));
+                form.Controls.Remove(control);
+            }
+
+            Assert.True(plate.IsDeleted);
+            DesignBody tapped = doc.MainPart.Bodies.Single();
+            Assert.Equal("Platine", tapped.Name);
+            Assert.Equal(System.Drawing.Color.SteelBlue, tapped.GetColor(null));
+            Assert.Equal(new[] { "Unite with 1 tool(s)", "Subtract with 1 tool(s)" }, tapped.Shape.History.Select(h => h.Substring(0, h.IndexOf(':'))));
+            Assert.Equal(0.1 * 0.06 * 0.02 - Math.PI * 0.0045 * 0.0045 * 0.02, tapped.Shape.Volume, 9);
+
+            panel.Execute();
+            Assert.False(panel.IsChecked);
+            Assert.Empty(PanelTab.GetTabs(panel));
+            Window.ActiveWindow.SetTool(null);
+        }
+
+        // the activation request is not gated: the ribbon runs it; it asks for the key and reports the licence server's answer
+        // (the Cryptlex stand-in refuses: an empty key is invalid). The machining launchers stay disabled on the ribbon.
+        [Fact]
+        public void ActivationAsksForTheKeyAndReportsTheRefusalWhileTheLaunchersStayGated()
+        {
+            AddInHost.Load("activationCapsule", "GrugeageEdgeCapsule", "TaraudagePanel3DCapsule", "JunctionPiquageDoneCapsule");
+            Document.Create();
+            foreach (string name in new[] { "GrugeageEdge", "TaraudagePanel3D", "JunctionPiquageDone" })
+            {
+                Command launcher = Command.GetCommand("Manufacturing_v25r1." + name);
+                launcher.Update();
+                Assert.False(launcher.IsEnabled);
+            }
+            Command activation = Command.GetCommand("Manufacturing_v25r1.activation");
+            Assert.Equal(Resources.activationCommandText, activation.Text);
+            activation.Update();
+            Assert.True(activation.IsEnabled);
+
+            bool ran = false;
+            Assert.Equal(new[] { Resources.activationCommandText, "Activation refusée, code : " + Cryptlex.LexStatusCodes.LA_E_LICENSE_KEY },
+                MessageBoxes.Answer(() => ran = activation.Click(new System.Drawing.Rectangle(0, 0, 32, 32))));
+            Assert.True(ran);
+            Assert.Equal(new[] { Resources.activationCommandText }, MessageBoxes.Answer(() => activation.Execute(), System.Windows.Forms.DialogResult.Cancel));
         }
     }
 }
