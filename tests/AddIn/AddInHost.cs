@@ -1,23 +1,22 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using OblaLio.Api.V251;
 using OblaLio.Api.V251.Examples;
-using OblaLio.Api.V251.Extensibility;
 
 namespace Manufacturing.Tests.AddIn
 {
-    // loads the add-in's capsules as the host does (each command is created once per process)
+    // loads the add-in once per run as the host does: Connect, Initialize (each command is created once per process)
     static class AddInHost
     {
-        static readonly Assembly addIn = typeof(ExportData).Assembly;
-        static readonly HashSet<string> loaded = new HashSet<string>();
+        static Manufacturing_v25r1 addIn;
 
-        public static void Load(params string[] capsules)
+        public static Manufacturing_v25r1 Load()
         {
-            foreach (string name in capsules)
-                if (loaded.Add(name))
-                    ((CommandCapsule)Activator.CreateInstance(addIn.GetType("OblaLio.Api.V251.Examples." + name, true), true)).Initialize();
+            if (addIn == null)
+            {
+                addIn = new Manufacturing_v25r1();
+                addIn.Connect();
+                addIn.Initialize();
+            }
+            return addIn;
         }
 
         // what the ribbon does when the user types a value in a spin box

@@ -21,7 +21,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void TheHopperIsBuiltWithTheValuesTheRibbonSetInItsSpinBoxes()
         {
-            AddInHost.Load("TremieRondCarreInclineCapsule", "TremieRondCarreInclineValidateCapsule");
+            AddInHost.Load();
             string[] spinBoxes = RibbonSpinBoxes("Manufacturing_v25r1.TremieRondCarreInclineGroup");
             Assert.Equal(6, spinBoxes.Length);
             Assert.All(spinBoxes, name => Assert.IsType<SpinBoxState>(Command.GetCommand(name).ControlState));
@@ -50,7 +50,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void ASpinBoxTellsOfEachChangeOnceWhileTheLaunchersToolListensToIt()
         {
-            AddInHost.Load("TremieDecentreAllCapsule", "TremieDecentreAllValidateCapsule");
+            AddInHost.Load();
             Assert.All(RibbonSpinBoxes("Manufacturing_v25r1.TremieDecentreAllGroup"), name => Assert.IsType<SpinBoxState>(Command.GetCommand(name).ControlState));
 
             Document.Create();

@@ -12,7 +12,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void CroquageFacetsTheHopperCornerBetweenTheTwoSelectedArcs()
         {
-            AddInHost.Load("TremieRondCarreInclineCapsule", "TremieRondCarreInclineValidateCapsule", "CroquageCapsule", "CroquageValidateCapsule");
+            AddInHost.Load();
             Command.GetCommand("Manufacturing_v25r1.TremieRondCarreInclineValidate").Execute();
             DesignBody hopper = Window.ActiveWindow.Document.MainPart.Bodies.Single();
             var arcs = hopper.Edges.Where(e => e.Shape.Geometry is Circle).ToList();

@@ -25,7 +25,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void ReplayedExportWritesTheBoxEdgesSeenFromAboveAsDxfLines()
         {
-            AddInHost.Load("ExportCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Origin), 0.05));
             Window.ActiveWindow.SetProjection(Frame.World, 1);

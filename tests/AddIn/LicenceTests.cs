@@ -12,7 +12,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void AGatedLauncherStaysDisabledAfterUpdatingWhileTheScriptedPathStillRunsIt()
         {
-            AddInHost.Load("PlatinePartCapsule", "PlatinePartValidateCapsule");
+            AddInHost.Load();
             Document.Create();
             Command launcher = Command.GetCommand("Manufacturing_v25r1.PlatinePart");
             Assert.Equal(Resources.PlatineText, launcher.Text);

@@ -13,7 +13,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void SimplifyStitchesTheFacesDetachMadeBackIntoTheClosedBox()
         {
-            AddInHost.Load("DetachCapsule", "SimplifyCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody box = DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Origin), 0.05));
 
@@ -34,7 +34,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void FixMergesTheCoplanarSideFacesAndTheCollinearEdgesOfASplitSide()
         {
-            AddInHost.Load("FixCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             var p = new[] { Point.Create(0, 0, 0), Point.Create(0.1, 0, 0), Point.Create(0.2, 0, 0), Point.Create(0.2, 0.1, 0), Point.Create(0, 0.1, 0) };
             var profile = new Profile(Plane.PlaneXY, Enumerable.Range(0, 5).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 5])).ToList());

@@ -18,29 +18,6 @@ namespace Manufacturing.Tests.Host
     // the host's main window built from the add-in's ribbon, as the example shows it
     public class MainWindowTests
     {
-        // Until the add-in's start file builds, every capsule class of the add-in is loaded. Once it builds: AddInHost.Load().
-        static void LoadTheAddIn()
-        {
-            AddInHost.Load(typeof(ExportData).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(CommandCapsule)) && !t.IsAbstract).Select(t => t.Name).ToArray());
-        }
-
-        // Until the start file builds, the commands that its own plain capsules create (the tab, group and label texts, and the
-        // two hopper-type check boxes) and those of its 20 capsules still being written. Once it builds: none.
-        static string[] NotYetCreated(string customUI)
-        {
-            XElement root = XDocument.Parse(customUI).Root;
-            string[] pending =
-            {
-                "TypeTremieInt", "TypeTremieExt", "Tremie1", "Tremie1Long", "Tremie1Larg", "Tremie1Diametre", "Tremie1Hauteur", "Epaisseur",
-                "Cone", "ConeStartDiameter", "ConeEndDiameter", "ConeHauteur", "Tessellate", "TessellateNumber", "TessellateLoft",
-                "TessellateLoftNumber", "Stitch", "StitchTriangulated", "StitchTriangulatedSelected", "Unfold", "activation", "CloseAll",
-                "SaveAsDXF", "SuppressColor", "TaraudagePanel3D", "JunctionPiquageDone", "GrugeageEdge", "GrugeageEdgeGapTextBox",
-                "GrugeageEdgeTolTextBox", "GrugeageEdgeSplineCheck", "GrugeageEdgeDiametreSphereCheck", "GrugeageEdgeDiametreSphereTextBox"
-            };
-            return root.Descendants().Where(e => e.Name.LocalName == "tab" || e.Name.LocalName == "group" || e.Name.LocalName == "label")
-                .Select(e => (string)e.Attribute("command")).Concat(pending.Select(n => "Manufacturing_v25r1." + n)).ToArray();
-        }
-
         static readonly string[] CustomUIs = typeof(Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
             .Where(p => p.PropertyType == typeof(string) && (p.Name.StartsWith("Ribbon") || p.Name.EndsWith("Options")))
             .Select(p => (string)p.GetValue(null)).Where(x => x.Contains("<customUI")).ToArray();
@@ -48,17 +25,17 @@ namespace Manufacturing.Tests.Host
         [Fact]
         public void TheRibbonsAndTheToolOptionsNameOnlyCommandsTheAddInCreates()
         {
-            LoadTheAddIn();
+            AddInHost.Load();
             Assert.Equal(2 + 14, CustomUIs.Length);
             foreach (string customUI in CustomUIs)
                 using (var window = new MainWindow(customUI))
-                    Assert.Empty(window.UnknownCommands.Except(NotYetCreated(customUI)));
+                    Assert.Empty(window.UnknownCommands);
         }
 
         [Fact]
         public void WhileTheLicenceIsRefusedTheLaunchersShowDisabledAndAClickRunsNothing()
         {
-            LoadTheAddIn();
+            AddInHost.Load();
             Document.Create();
             using (var window = new MainWindow(Resources.RibbonBeta))
             {
@@ -84,7 +61,7 @@ namespace Manufacturing.Tests.Host
         [Fact]
         public void TheHopperIsBuiltFromTheRibbonsSpinBoxesByTheButtonOfItsToolsGuide()
         {
-            LoadTheAddIn();
+            AddInHost.Load();
             Document.Create();
             using (var window = new MainWindow(Resources.Ribbon))
             {
@@ -125,7 +102,7 @@ namespace Manufacturing.Tests.Host
         [Fact]
         public void TheRibbonsCheckAndTextBoxesWriteThroughToTheirCommandsAndBack()
         {
-            LoadTheAddIn();
+            AddInHost.Load();
             using (var window = new MainWindow(Resources.Ribbon))
             {
                 Command percage = Command.GetCommand("Manufacturing_v25r1.PlatinePartPercage");
@@ -136,14 +113,14 @@ namespace Manufacturing.Tests.Host
                 window.RefreshState();
                 Assert.Equal(percage.IsChecked, check.Checked);
 
-                Command gap = Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleGapTextBox");
+                Command gap = Command.GetCommand("Manufacturing_v25r1.TremieRectangleEpaisseur");
                 var text = (TextBox)window.GetControls(gap.Name).Single();
                 Assert.Equal(gap.Text, text.Text);
                 text.Text = "0.5";
                 Assert.Equal("0.5", gap.Text);
-                gap.Text = "0.2";
+                gap.Text = "2";
                 window.RefreshState();
-                Assert.Equal("0.2", text.Text);
+                Assert.Equal("2", text.Text);
             }
         }
     }

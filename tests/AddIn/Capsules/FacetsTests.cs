@@ -36,7 +36,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void TessellateReplacesEveryBodyOfThePartAndOfItsComponentsByItsFacets()
         {
-            AddInHost.Load("TessellateCapsule", "TessellateValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody.Create(doc.MainPart, "rond", Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 0.05, PointUV.Origin), 0.1));
             Part sub = Part.Create(doc, "sous-ensemble");
@@ -63,7 +63,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void TessellateLoftFacetsThePickedLoftIntoBodyLoftAndHidesIt()
         {
-            AddInHost.Load("TessellateLoftCapsule", "TessellateLoftValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             var bottom = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.World, 0.1)) };
             var top = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0, 0, 0.2), Direction.DirX, Direction.DirY), 0.05)) };
@@ -95,7 +95,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void TremieDecentreAllEndsWithItsFacetsAndLoftsStitchedIntoOneSheet()
         {
-            AddInHost.Load("TremieDecentreAllCapsule", "TremieDecentreAllValidateCapsule", "StitchCapsule");
+            AddInHost.Load();
             Document.Create();
             Command.GetCommand("Manufacturing_v25r1.TremieDecentreAll").Execute();
             AddInHost.SetSpinBox("Manufacturing_v25r1.TremieDecentreAllCroquage", 3);
@@ -120,7 +120,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void StitchTriangulatedJoinsTheTrianglesOfThePartAndOfItsPlacedComponentsButNotTheFlatPattern()
         {
-            AddInHost.Load("StitchTriangulatedCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             Vector d = Vector.Create(0.5, 0, 0);
             DesignBody.Create(doc.MainPart, "facette", Triangle(O, A, B));
@@ -150,7 +150,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void StitchTriangulatedSelectedJoinsOnlyTheBodiesOfTheSelectedFaces()
         {
-            AddInHost.Load("StitchTriangulatedSelectedCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             var tetrahedron = new[] { Triangle(O, A, B), Triangle(O, A, C), Triangle(O, B, C), Triangle(A, B, C) }
                 .Select(t => DesignBody.Create(doc.MainPart, "facette", t)).ToList();
@@ -167,8 +167,7 @@ namespace Manufacturing.Tests.AddIn
         [Fact]
         public void TheLaunchersStayBehindTheLicenceWhileTheTessellateValidateIsFree()
         {
-            AddInHost.Load("TessellateCapsule", "TessellateValidateCapsule", "TessellateLoftCapsule", "TessellateLoftValidateCapsule",
-                "StitchCapsule", "StitchTriangulatedCapsule", "StitchTriangulatedSelectedCapsule");
+            AddInHost.Load();
             Document.Create();
             foreach (string name in new[] { "Tessellate", "TessellateLoft", "Stitch", "StitchTriangulated", "StitchTriangulatedSelected" })
             {

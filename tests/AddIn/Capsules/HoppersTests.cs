@@ -16,17 +16,6 @@ namespace Manufacturing.Tests.AddIn.Capsules
     {
         const string Int = "Manufacturing_v25r1.TypeTremieInt", Ext = "Manufacturing_v25r1.TypeTremieExt";
 
-        static void Load(params string[] capsules)
-        {
-            // the type buttons are label commands of MAIN's array, not in the build yet: created here exactly as the array does
-            if (Command.GetCommand(Int) == null)
-            {
-                new CommandCapsule(Int, Resources.TypeTremieInt).Initialize();
-                new CommandCapsule(Ext, Resources.TypeTremieExt).Initialize();
-            }
-            AddInHost.Load(capsules);
-        }
-
         static void RunLauncher(string launcher, string options, string validate)
         {
             Document.Create();
@@ -49,7 +38,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void Tremie1BuildsARectangleToRoundWallOutsideTheGivenInnerDimensions()
         {
-            Load("Tremie1Capsule", "TremieValidateCapsule");
+            AddInHost.Load();
             Assert.True(Command.GetCommand(Int).IsChecked); // inner dimensions by default
             RunLauncher("Manufacturing_v25r1.Tremie1", Resources.Tremie1Options, "Manufacturing_v25r1.TremieValidate");
 
@@ -78,7 +67,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void TheTypeButtonsExcludeEachOtherAndOuterDimensionsPutTheThicknessInside()
         {
-            Load("Tremie1Capsule", "TremieValidateCapsule");
+            AddInHost.Load();
             Command.GetCommand(Ext).Execute();
             Assert.False(Command.GetCommand(Int).IsChecked);
             AddInHost.SetSpinBox("Manufacturing_v25r1.Tremie1Long", 500);
@@ -117,7 +106,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void TremieRectangleLoftsBothRectanglesIntoAWallInTheLaunchersDocument()
         {
-            Load("Tremie1Capsule", "TremieRectangleCapsule", "TremieRectangleValidateCapsule");
+            AddInHost.Load();
             Command.GetCommand(Int).Execute();
             Command.GetCommand("Manufacturing_v25r1.TremieRectangle").Execute();
             Document launched = Window.ActiveWindow.Document;
@@ -144,7 +133,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void ConeLoftsTheTwoCirclesIntoAFrustum()
         {
-            Load("ConeCapsule", "ConeValidateCapsule");
+            AddInHost.Load();
             RunLauncher("Manufacturing_v25r1.Cone", Resources.ConeOptions, "Manufacturing_v25r1.ConeValidate");
             Assert.Equal(Resources.ConeValidateText, Command.GetCommand("Manufacturing_v25r1.ConeValidate").Text);
 

@@ -49,7 +49,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void PiquageCutsTwoTenonsAndTheirMortisesOnTheSameSideOfTheTubeEndAndDoneRemovesItsHelpers()
         {
-            AddInHost.Load("JunctionPiquageCapsule", "JunctionPiquageDoneCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody tube1 = InComponent(doc, "Tube1", Tube(Frame.World, 0.05, 0.04, 0.3));
             DesignBody tube2 = InComponent(doc, "Tube2", Tube(Frame.Create(Point.Create(-0.3, 0, 0.36), Direction.DirY, Direction.DirZ), 0.06, 0.05, 0.6));
@@ -98,7 +98,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void TenonTubeMultipleCutsTenonsThroughThePlateThicknessAndTheirMortisesWithThePlaysOfTheRibbon()
         {
-            AddInHost.Load("TenonTubeMultipleCapsule", "TenonTubeMultipleValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody tube = InComponent(doc, "Tube", Tube(Frame.World, 0.05, 0.04, 0.3));
             DesignBody plate = ChamferedPlate(doc);
@@ -126,7 +126,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void TenonTubeMultipleWantsATubeFaceThenAPlateFace()
         {
-            AddInHost.Load("TenonTubeMultipleCapsule", "TenonTubeMultipleValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody tube = InComponent(doc, "Tube", Tube(Frame.World, 0.05, 0.04, 0.3));
             DesignBody plate = ChamferedPlate(doc);
@@ -158,7 +158,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void GrugeageEdgeCutsACopyOfTheSurfaceAlongThePickedEdge()
         {
-            AddInHost.Load("GrugeageEdgeCapsule", "GrugeageEdgeValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody tray = Tray(doc.MainPart);
 
@@ -192,7 +192,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void GrugeageEdgeWantsEdgesOfASurface()
         {
-            AddInHost.Load("GrugeageEdgeCapsule", "GrugeageEdgeValidateCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody box = DesignBody.Create(doc.MainPart, "Bloc", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Create(0.1, 0.05)), 0.05));
             Command validate = Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeValidate");
@@ -211,7 +211,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void TaraudagePanelTapsThePickedHole()
         {
-            AddInHost.Load("TaraudagePanel3DCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             var outline = new[] { Point.Create(0, 0, 0), Point.Create(0.1, 0, 0), Point.Create(0.1, 0.06, 0), Point.Create(0, 0.06, 0) };
             var boundary = Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(outline[i], outline[(i + 1) % 4])).ToList();
@@ -270,7 +270,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void ActivationAsksForTheKeyAndReportsTheRefusalWhileTheLaunchersStayGated()
         {
-            AddInHost.Load("activationCapsule", "GrugeageEdgeCapsule", "TaraudagePanel3DCapsule", "JunctionPiquageDoneCapsule");
+            AddInHost.Load();
             Document.Create();
             foreach (string name in new[] { "GrugeageEdge", "TaraudagePanel3D", "JunctionPiquageDone" })
             {

@@ -35,7 +35,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void UnfoldLaysTheBentStripFlatForIntersectCurveAndAngleMoyenne()
         {
-            AddInHost.Load("UnfoldCapsule", "IntersectCurveCapsule", "AngleMoyenneCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             DesignBody strip = DesignBody.Create(part, "strip", Strip(new[] { 0.15, 0.3, 0.1 }, new[] { Math.PI / 2, Math.PI / 4 }));
             DesignCurve sketch = DesignCurve.Create(part, CurveSegment.Create(Point.Create(0.15, 0.05, 0.1), Point.Create(0.15, 0.15, 0.2)));
@@ -69,8 +69,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void UnfoldDevelopsTheCroquageTrianglesIntoOneChain()
         {
-            AddInHost.Load("TremieRondCarreInclineCapsule", "TremieRondCarreInclineValidateCapsule", "CroquageCapsule", "CroquageValidateCapsule",
-                "UnfoldCapsule", "IntersectCurveCapsule");
+            AddInHost.Load();
             Command.GetCommand("Manufacturing_v25r1.TremieRondCarreInclineValidate").Execute();
             Part part = Window.ActiveWindow.Document.MainPart;
             var arcs = part.Bodies.Single().Edges.Where(e => e.Shape.Geometry is Circle).ToList();
@@ -92,7 +91,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void AddColorFacesByTypeGivesEachSurfaceTypeItsColour()
         {
-            AddInHost.Load("AddColorFacesByTypeCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             Func<double, ICollection<ITrimmedCurve>> circle = z => new ITrimmedCurve[] { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0, 0, z), Direction.DirZ), 0.05 + z)) };
             var bodies = new List<DesignBody>
@@ -122,7 +121,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void SuppressColorRemovesTheFaceColoursOfTheSelectedSolid()
         {
-            AddInHost.Load("SuppressColorCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             DesignBody box = DesignBody.Create(part, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1), 0.05));
             DesignBody other = DesignBody.Create(part, "other", box.Shape.Copy());
@@ -146,7 +145,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void CloseAllJoinsTheFreeEndsOfEachOpenChain()
         {
-            AddInHost.Load("CloseAllCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             Line(part, 0, 0, 0, 0.1); Line(part, 0.2, 0, 0, 0); Line(part, 0.2, 0, 0.2, 0.1);
             DesignCurve.Create(part, CurveSegment.CreateArc(Point.Create(0.5, 0, 0), Point.Create(0.6, 0, 0), Point.Create(0.4, 0, 0), Direction.DirZ));
@@ -163,7 +162,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void CloseAllLeavesClosedAlignedAndBranchingCurves()
         {
-            AddInHost.Load("CloseAllCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             Line(part, 0, 0, 0.1, 0); Line(part, 0.1, 0, 0.1, 0.1); Line(part, 0.1, 0.1, 0, 0.1); Line(part, 0, 0.1, 0, 0);
             DesignCurve.Create(part, CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0.5, 0, 0), Direction.DirZ), 0.05)));
@@ -180,7 +179,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void SaveAsDXFWritesTheViewBesideTheDocumentOrAsksWhere()
         {
-            AddInHost.Load("SaveAsDXFCapsule");
+            AddInHost.Load();
             Document doc = Document.Create();
             DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1), 0.05));
             var messages = MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.SaveAsDXF").Execute(), System.Windows.Forms.DialogResult.Cancel);
@@ -198,7 +197,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
         [Fact]
         public void UnfoldRefusesASheetWithoutBend()
         {
-            AddInHost.Load("UnfoldCapsule");
+            AddInHost.Load();
             Part part = Document.Create().MainPart;
             DesignBody.Create(part, "plate", Body.CreatePlanarBody(Plane.PlaneXY, new RectangleProfile(Plane.PlaneXY, 0.2, 0.1).Boundary));
             DesignBody.Create(part, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1), 0.05));

@@ -44,6 +44,10 @@ namespace OblaLio.Api.V251.Examples
 
             Application.AddSelectionHandler<ICylindricalBend>(new BendSelectionHandler());
             Application.AddSelectionHandler<ISheetMetalForm>(new FormSelectionHandler());
+            Application.AddPropertyDisplay(new DiameterProperty());
+            Application.AddPropertyDisplay(new AreaProperty());
+            Application.AddSheetMetalFormHandler(new TemplateFormHandler());
+            Application.AddSheetMetalFormHandler(new StarFormHandler());
 
         }
 
@@ -340,7 +344,8 @@ namespace OblaLio.Api.V251.Examples
             new JunctionPiquageDoneCapsule(),
             new PointsTableCapsule(),
             new DxfPointCapsule(),
-            new GetClosestSepCapsule()
+            new GetClosestSepCapsule(),
+            new ExportCapsule()
 
             #endregion
 
@@ -468,7 +473,7 @@ namespace OblaLio.Api.V251.Examples
                 if (circle != null)
                 {
                     double area = Math.PI * circle.Radius * circle.Radius;
-                    return Window.ActiveWindow.Units.Length.Format(area);
+                    return Window.ActiveWindow.Units.Area.Format(area);
                 }
             }
             return null;

@@ -92,19 +92,21 @@ namespace OblaLio.Api.V251
     public partial class Units
     {
         internal static Units Wrap(KN.DocumentUnits units) { return WrapperCache.Get(units, typeof(Units), () => new Units(units)); }
-        public Unit Length { get { return new Unit(Subject); } }
+        public Unit Length { get { return new Unit(Subject, 1); } }
+        public Unit Area { get { return new Unit(Subject, 2); } }
     }
 
-    // lengths in the document's unit (the model works in metres)
+    // lengths (power 1) or areas (power 2) in the document's unit (the model works in metres)
     public class Unit
     {
         static readonly string[] symbols = { "m", "cm", "mm", "µm", "in", "ft" };
         static readonly double[] perMetre = { 1, 100, 1000, 1e6, 1 / 0.0254, 1 / 0.3048 };
         readonly KN.DocumentUnits units;
-        internal Unit(KN.DocumentUnits units) { this.units = units; }
+        readonly int power;
+        internal Unit(KN.DocumentUnits units, int power) { this.units = units; this.power = power; }
         int Kind { get { return (int)units.LengthProperties.Type; } }
-        public string Symbol { get { return symbols[Kind]; } }
-        public string Format(double value) { return Math.Round(value * perMetre[Kind], 6).ToString(CultureInfo.InvariantCulture) + " " + Symbol; }
+        public string Symbol { get { return symbols[Kind] + (power == 2 ? "²" : ""); } }
+        public string Format(double value) { return Math.Round(value * Math.Pow(perMetre[Kind], power), 6).ToString(CultureInfo.InvariantCulture) + " " + Symbol; }
         // a number in the document's unit, or followed by a unit symbol; a comma may be the decimal mark
         public bool TryParse(string text, out double value)
         {
@@ -121,7 +123,7 @@ namespace OblaLio.Api.V251
                 }
             double number;
             if (!double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return false;
-            value = number / perMetre[kind];
+            value = number / Math.Pow(perMetre[kind], power);
             return true;
         }
         internal static double PerMetre(KN.DocumentUnits units) { return perMetre[(int)units.LengthProperties.Type]; }
