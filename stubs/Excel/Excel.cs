@@ -7,16 +7,22 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Application
     {
+        private static readonly List<Application> started = new List<Application>();
+
         public Application()
         {
             Workbooks = new Workbooks(this);
+            started.Add(this);
         }
+
+        // The Excel instances this process started, in order: how a caller reaches a running Excel (as GetActiveObject would).
+        public static IReadOnlyList<Application> Started => started.AsReadOnly();
 
         public bool Visible { get; set; }
 
         public Workbooks Workbooks { get; }
 
-        internal Workbook ActiveWorkbook { get; set; }
+        public Workbook ActiveWorkbook { get; internal set; }
 
         public Sheets Worksheets
         {
