@@ -22,6 +22,7 @@ namespace OblaLio.Modeler
                 pieces.Add(body.CopyFaces(body.FaceList.Where(set.Contains), null, null));
             }
             if (pieces.Count == 0) pieces.Add(body.Copy());
+            foreach (var piece in pieces) piece.History.AddRange(body.History); // each piece keeps the record of its body
             return pieces;
         }
 
