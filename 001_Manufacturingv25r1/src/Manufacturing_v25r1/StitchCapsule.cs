@@ -84,17 +84,43 @@ namespace OblaLio.Api.V251.Examples
         }
 
         // the bodies are knitted into one (their shapes given in the part's coordinates), which takes their place under the
-        // first one's name
+        // first one's name; the selected faces of the replaced bodies pass to the stitched faces that take their place, so
+        // that the commands run after the stitch (Multiple) still find what the user picked
         internal static void Replace(Part part, IList<DesignBody> bodies, IList<Body> shapes)
         {
             if (bodies.Count == 0)
                 return;
             ICollection<Body> stitched = ModelerOperations.KnitBodies(shapes, KnitOptions.MakeOptions());
+            Window window = Window.ActiveWindow;
+            List<IDocObject> selection = window == null ? new List<IDocObject>() : window.ActiveContext.Selection.ToList();
+            // each selected face of a replaced body, by its face in the body's copy (a copy keeps the order of the faces)
+            Dictionary<int, Face> copies = new Dictionary<int, Face>();
+            foreach (int i in Enumerable.Range(0, selection.Count))
+            {
+                IDesignFace face = selection[i] as IDesignFace;
+                int k = face == null ? -1 : bodies.IndexOf(face.Master.Parent);
+                if (k >= 0)
+                    copies[i] = shapes[k].Faces.ElementAt(bodies[k].Shape.Faces.ToList().IndexOf(face.Master.Shape));
+            }
             string name = bodies[0].Name;
             foreach (DesignBody body in bodies)
                 body.Delete();
+            List<DesignFace> faces = new List<DesignFace>();
             foreach (Body body in stitched)
-                DesignBody.Create(part, name, body);
+                faces.AddRange(DesignBody.Create(part, name, body).Faces);
+            if (copies.Count == 0)
+                return;
+            foreach (KeyValuePair<int, Face> copy in copies)
+                selection[copy.Key] = faces.FirstOrDefault(f => SameFace(f.Shape, copy.Value));
+            window.ActiveContext.Selection = selection.Where(o => o != null).ToList();
+        }
+
+        // the stitched face made from the copied face: the same area, and the copy's edges lying on it
+        static bool SameFace(Face face, Face copy)
+        {
+            const double tolerance = 1e-6;
+            return System.Math.Abs(face.Area - copy.Area) <= tolerance * copy.Area && copy.Edges.All(e =>
+                face.GetClosestSeparation(CurveSegment.Create(PointCurve.Create(e.Geometry.Evaluate(e.Bounds.GetParameter(0.5)).Point))).Distance < tolerance);
         }
 
 
