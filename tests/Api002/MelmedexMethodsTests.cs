@@ -88,6 +88,20 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
+        public void TheWorkbenchIsAttachedToADocumentUntilItIsDetached()
+        {
+            var context = (OblaLio.UserInterface.ScriptingContext)OblaLio.UserInterface.Session.Current.ScriptingContext;
+            Document doc = Document.Create(), other = Document.Create();
+            MelmedexMethods.AttachWorkbenchToDocument(doc);
+            MelmedexMethods.AttachWorkbenchToDocument(doc);
+            Assert.Same(Document.Unwrap("doc", doc), context.WorkbenchDocument);
+            MelmedexMethods.DeAttachWorkbenchToDocument(other);
+            Assert.Same(Document.Unwrap("doc", doc), context.WorkbenchDocument);
+            MelmedexMethods.DeAttachWorkbenchToDocument(doc);
+            Assert.Null(context.WorkbenchDocument);
+        }
+
+        [Fact]
         public void ScriptsAreRecordedOnlyWhileRecording()
         {
             var scripts = new List<string>();

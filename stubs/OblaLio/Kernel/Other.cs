@@ -587,6 +587,7 @@ namespace OblaLio.UserInterface
         bool HasEnvironment { get; }
         void AddReplacement(string originalId, string newId);
         void AttachWorkbenchDocument(IDocument document);
+        void DetachWorkbenchDocument(IDocument document);
         UICommands.UICommand UpdateParameterCommand { get; set; }
         bool RunToEnd(IDocument document);
     }
@@ -612,7 +613,8 @@ namespace OblaLio.UserInterface
         public IScriptGroupManager ScriptGroupManager { get; } = new ScriptGroupManager();
         public bool HasEnvironment { get { return true; } }
         public void AddReplacement(string originalId, string newId) { if (originalId != null && newId != null) Replacements[originalId] = newId; }
-        public void AttachWorkbenchDocument(IDocument document) { WorkbenchDocument = WorkbenchDocument == document ? null : document; }
+        public void AttachWorkbenchDocument(IDocument document) { WorkbenchDocument = document; }
+        public void DetachWorkbenchDocument(IDocument document) { if (WorkbenchDocument == document) WorkbenchDocument = null; }
         public UICommands.UICommand UpdateParameterCommand { get; set; }
         public bool RunToEnd(IDocument document) { return document != null; }
     }

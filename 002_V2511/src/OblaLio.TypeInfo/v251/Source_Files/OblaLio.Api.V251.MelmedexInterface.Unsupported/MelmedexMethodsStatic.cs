@@ -1147,7 +1147,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public void DeAttachWorkbenchToDocument(Document doc)
     {
-      OblaLio.UserInterface.Session.Current.ScriptingContext?.AttachWorkbenchDocument(Document.Unwrap("doc", doc));
+      OblaLio.UserInterface.Session.Current.ScriptingContext?.DetachWorkbenchDocument(Document.Unwrap("doc", doc));
     }
 
     public IList<KeyValuePair<Topology, Api.V251.Geometry.Point>> RayFire(Api.V251.Modeler.Body body, Api.V251.Geometry.Line ray, double maxDistance)
