@@ -8,6 +8,7 @@ using OblaLio.Api.V251.Modeler;
 using OblaLio.Api.V251.Examples;
 using OblaLio.Api.V251.Examples.Properties;
 using Xunit;
+using static Manufacturing.Tests.AddIn.AddInHost;
 
 namespace Manufacturing.Tests.AddIn.Capsules
 {
@@ -31,17 +32,6 @@ namespace Manufacturing.Tests.AddIn.Capsules
         }
 
         static DesignFace Face(DesignBody body, Func<Surface, bool> which) { return body.Faces.First(f => which(f.Shape.Geometry)); }
-
-        // the user clicks the objects one after the other, at these points
-        static void Pick(params KeyValuePair<IDocObject, Point>[] picks)
-        {
-            InteractionContext context = Window.ActiveWindow.ActiveContext;
-            context.Selection = null;
-            foreach (var pick in picks)
-                context.Pick(pick.Key, pick.Value, true);
-        }
-
-        static KeyValuePair<IDocObject, Point> At(IDocObject o, double x, double y, double z) { return new KeyValuePair<IDocObject, Point>(o, Point.Create(x, y, z)); }
 
         static Box BoxOf(DesignBody body) { return body.Shape.GetBoundingBox(Matrix.Identity); }
 

@@ -8,6 +8,7 @@ using OblaLio.Api.V251.Examples.Properties;
 using OblaLio.Api.V251.Geometry;
 using OblaLio.Api.V251.Modeler;
 using Xunit;
+using static Manufacturing.Tests.AddIn.AddInHost;
 
 namespace Manufacturing.Tests.AddIn.Jobs
 {
@@ -16,21 +17,6 @@ namespace Manufacturing.Tests.AddIn.Jobs
     {
         const double L = 0.3;
         static readonly Point O = Point.Origin;
-
-        // a sheet strip 200 mm wide (along Y) of the given lengths, each bent from the previous by the given angle
-        static Body Strip(double[] lengths, double[] bends)
-        {
-            var points = new List<Point> { O };
-            double angle = 0;
-            for (int i = 0; i < lengths.Length; i++)
-            {
-                if (i > 0) angle += bends[i - 1];
-                points.Add(points[i] + Vector.Create(Math.Cos(angle), 0, Math.Sin(angle)) * lengths[i]);
-            }
-            Func<double, ICollection<ITrimmedCurve>> side = y => Enumerable.Range(0, lengths.Length)
-                .Select(i => (ITrimmedCurve)CurveSegment.Create(points[i] + Vector.Create(0, y, 0), points[i + 1] + Vector.Create(0, y, 0))).ToList();
-            return Body.LoftProfiles(new List<ICollection<ITrimmedCurve>> { side(0), side(0.2) }, false, true);
-        }
 
         static Body Triangle(params Point[] p)
         {

@@ -7,6 +7,7 @@ using OblaLio.Api.V251.Examples.Properties;
 using OblaLio.Api.V251.Geometry;
 using OblaLio.Api.V251.Modeler;
 using Xunit;
+using static Manufacturing.Tests.AddIn.AddInHost;
 
 namespace Manufacturing.Tests.AddIn.Jobs
 {
@@ -36,17 +37,6 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Component.Create(doc.MainPart, part);
             return DesignBody.Create(part, name, body);
         }
-
-        // the user clicks the objects one after the other, at these points
-        static void Pick(params Tuple<IDocObject, Point>[] picks)
-        {
-            InteractionContext context = Window.ActiveWindow.ActiveContext;
-            context.Selection = null;
-            foreach (var pick in picks)
-                context.Pick(pick.Item1, pick.Item2, true);
-        }
-
-        static Tuple<IDocObject, Point> At(IDocObject o, double x, double y, double z) { return Tuple.Create(o, Point.Create(x, y, z)); }
 
         static bool Near(Point a, Point b) { return (a - b).Magnitude < 1e-9; }
 
