@@ -8,15 +8,12 @@ namespace Cryptlex
     {
         public enum PermissionFlags
         {
-            LA_USER = 1,
-            LA_SYSTEM = 2,
-            LA_IN_MEMORY = 4
+            LA_USER = 1
         }
 
         public enum Result
         {
-            LA_OK = LexStatusCodes.LA_OK,
-            LA_FAIL = LexStatusCodes.LA_FAIL
+            LA_OK = LexStatusCodes.LA_OK
         }
 
         private static string licenseKey;
@@ -62,12 +59,6 @@ namespace Cryptlex
 
     public class LexActivatorException : Exception
     {
-        public LexActivatorException(int code)
-            : base("LexActivator error code " + code)
-        {
-            Code = code;
-        }
-
         public int Code { get; }
     }
 }

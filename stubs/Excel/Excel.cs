@@ -160,25 +160,11 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // One cell: its value. Several cells: a [rows, columns] array of their values.
+        // The value of the range's top-left cell: the add-in reads and writes one cell at a time.
         public object Value
         {
-            get
-            {
-                if (top == bottom && left == right)
-                    return sheet.GetCell(top, left);
-                var values = new object[bottom - top + 1, right - left + 1];
-                for (int r = top; r <= bottom; r++)
-                    for (int c = left; c <= right; c++)
-                        values[r - top, c - left] = sheet.GetCell(r, c);
-                return values;
-            }
-            set
-            {
-                for (int r = top; r <= bottom; r++)
-                    for (int c = left; c <= right; c++)
-                        sheet.SetCell(r, c, value);
-            }
+            get { return sheet.GetCell(top, left); }
+            set { sheet.SetCell(top, left, value); }
         }
 
         public object ClearContents()

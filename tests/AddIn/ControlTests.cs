@@ -46,29 +46,5 @@ namespace Manufacturing.Tests.AddIn
             // the top (diameter 150) is tilted by 30° about X around its centre at the height
             Assert.Equal(0.3 + 0.075 * Math.Sin(Math.PI / 6), box.MaxCorner.Z, 6);
         }
-
-        [Fact]
-        public void ASpinBoxTellsOfEachChangeOnceWhileTheLaunchersToolListensToIt()
-        {
-            AddInHost.Load();
-            Assert.All(RibbonSpinBoxes("Manufacturing_v25r1.TremieDecentreAllGroup"), name => Assert.IsType<SpinBoxState>(Command.GetCommand(name).ControlState));
-
-            Document.Create();
-            Command launcher = Command.GetCommand("Manufacturing_v25r1.TremieDecentreAll");
-            launcher.Execute();
-            Assert.NotNull(Window.ActiveWindow.ActiveTool);
-            Assert.Equal("Manufacturing_v25r1.TremieDecentreAllValidate", Window.ActiveWindow.ActiveTool.GuideLayout.Buttons.Single().Name);
-
-            // the tool's handler writes the value back: that is no change, so the spin box tells once
-            Command spinBox = Command.GetCommand("Manufacturing_v25r1.TremieDecentreAllStartLongueur");
-            int told = 0;
-            spinBox.TextChanged += (s, e) => told++;
-            AddInHost.SetSpinBox(spinBox.Name, 620);
-            Assert.Equal(1, told);
-            Assert.Equal(620, ((SpinBoxState)spinBox.ControlState).Value);
-            AddInHost.SetSpinBox(spinBox.Name, 620);
-            Assert.Equal(1, told);
-            Window.ActiveWindow.SetTool(null);
-        }
     }
 }

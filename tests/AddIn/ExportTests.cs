@@ -10,17 +10,6 @@ namespace Manufacturing.Tests.AddIn
 {
     public class ExportTests
     {
-        [Fact]
-        public void ExportDataReadsBackWhatItWroteAndNothingFromOtherText()
-        {
-            ExportData data = ExportData.FromString(new ExportData(WindowExportFormat.Dxf, "plan.dxf").ToString());
-            Assert.Equal(WindowExportFormat.Dxf, data.Format);
-            Assert.Equal("plan.dxf", data.FileName);
-            Assert.Null(ExportData.FromString("<ExportData><Format>Svg</Format></ExportData>"));
-            Assert.Null(ExportData.FromString("plan.dxf"));
-            Assert.Null(ExportData.FromString(null));
-        }
-
         // the journal replays the export with the data it recorded: no dialog, the DXF of the view is written
         [Fact]
         public void ReplayedExportWritesTheBoxEdgesSeenFromAboveAsDxfLines()

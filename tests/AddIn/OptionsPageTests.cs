@@ -2,7 +2,9 @@ using System.Linq;
 using System.Windows.Forms;
 using OblaLio.Api.V251.Examples;
 using OblaLio.Api.V251.Examples.Properties;
+using OblaLio.Api.V251.Extensibility;
 using Xunit;
+using HostApplication = OblaLio.Api.V251.Application;
 
 namespace Manufacturing.Tests.AddIn
 {
@@ -23,9 +25,12 @@ namespace Manufacturing.Tests.AddIn
                 settings.checkBoxRenamePoints = false;
                 settings.checkBoxBetaTEXT = true;
 
-                using (var page = new Manufacturing_v25r1OptionsPageControl())
+                // the page the add-in registered in Initialize, as the host opens it
+                AddInHost.Load();
+                OptionsPage options = HostApplication.OptionsPages.Single(p => p.Command.Name == "Manufacturing_v25r1.Manufacturing_v25r1OptionsPage");
+                using (Control page = options.CreateControl())
                 {
-                    page.LoadOptions();
+                    options.OnLoad(page);
                     Assert.Equal("2", Find<TextBox>(page, "textBoxHexagone").Text);
                     Assert.Equal("7", Find<TextBox>(page, "textBoxHexagoneProfondeur").Text);
                     Assert.True(Find<CheckBox>(page, "checkBoxOptionPercageMortaise").Checked);
@@ -40,7 +45,7 @@ namespace Manufacturing.Tests.AddIn
                     Find<RadioButton>(page, "radioButtonPoint").Checked = true;
                     Find<CheckBox>(page, "checkBoxRenamePoints").Checked = true;
                     Find<CheckBox>(page, "checkBoxBeta").Checked = false;
-                    page.SaveOptions();
+                    options.OnSave(page);
                 }
 
                 // What SaveOptions stored is what the settings read back.

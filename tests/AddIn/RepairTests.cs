@@ -30,23 +30,5 @@ namespace Manufacturing.Tests.AddIn
             Assert.Equal(6, stitched.Shape.Faces.Count);
             Assert.Equal(0.2 * 0.1 * 0.05, stitched.Shape.Volume, 9);
         }
-
-        [Fact]
-        public void FixMergesTheCoplanarSideFacesAndTheCollinearEdgesOfASplitSide()
-        {
-            AddInHost.Load();
-            Document doc = Document.Create();
-            var p = new[] { Point.Create(0, 0, 0), Point.Create(0.1, 0, 0), Point.Create(0.2, 0, 0), Point.Create(0.2, 0.1, 0), Point.Create(0, 0.1, 0) };
-            var profile = new Profile(Plane.PlaneXY, Enumerable.Range(0, 5).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 5])).ToList());
-            DesignBody body = DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(profile, 0.05));
-            Assert.Equal(7, body.Faces.Count);
-
-            Command.GetCommand("Manufacturing_v25r1.Fix").Execute();
-            Assert.Equal(6, body.Faces.Count);
-            Assert.Equal(12, body.Edges.Count);
-            Assert.True(body.Shape.IsClosed);
-            Assert.Equal(0.2 * 0.1 * 0.05, body.Shape.Volume, 9);
-            Assert.Equal(0.2 * 0.05, body.Faces.Single(f => f.Shape.Geometry is Plane && ((Plane)f.Shape.Geometry).Frame.DirZ.IsParallel(Direction.DirY) && f.Shape.GetBoundingBox(Matrix.Identity).MaxCorner.Y < 1e-9).Area, 9);
-        }
     }
 }

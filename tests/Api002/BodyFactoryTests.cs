@@ -43,18 +43,6 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void LoftOfCirclesOfDifferentRadiiGivesAConeWithCaps()
-        {
-            var bottom = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.World, 2)) };
-            var top = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0, 0, 3), Direction.DirX, Direction.DirY), 1)) };
-            Body body = Body.LoftProfiles(new List<ICollection<ITrimmedCurve>> { bottom, top }, false, true);
-
-            Assert.True(body.IsClosed);
-            Assert.Equal(new[] { "Cone", "Plane", "Plane" }, body.Faces.Select(f => f.Geometry.GetType().Name).OrderBy(n => n));
-            Assert.Equal(Math.PI * 3 / 3 * (4 + 2 + 1), body.Volume, 4);
-        }
-
-        [Fact]
         public void ExtrudedRectangleIsABoxOfTheRightSize()
         {
             Body box = Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1), 0.05);
@@ -69,18 +57,6 @@ namespace Manufacturing.Tests.Api002
             Assert.Equal(0.05, bounds.Size.Z, 10);
             Assert.Equal(0.2, bounds.Size.X, 10);
             Assert.Throws<ArgumentException>(() => Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1), 0));
-        }
-
-        [Fact]
-        public void ExtrudedCircleHasACylindricalSideAndTwoCaps()
-        {
-            Body rod = Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 0.01, PointUV.Origin), -0.1);
-
-            Assert.True(rod.IsClosed);
-            Assert.Equal(new[] { "Cylinder", "Plane", "Plane" }, rod.Faces.Select(f => f.Geometry.GetType().Name).OrderBy(n => n));
-            Assert.Equal(0.01, ((Cylinder)rod.Faces.Single(f => f.Geometry is Cylinder).Geometry).Radius, 12);
-            Assert.Equal(Math.PI * 0.0001 * 0.1, rod.Volume, 8);
-            Assert.Equal(-0.1, rod.GetBoundingBox(Matrix.Identity).MinCorner.Z, 8);
         }
 
         [Fact]

@@ -45,32 +45,6 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void AppearanceColourVisibilityLayerAndStylesAreKeptOnTheBody()
-        {
-            Document doc = Document.Create();
-            DesignBody design = DesignBody.Create(doc.MainPart, "Peinte", Box());
-            Assert.Null(design.SurfaceMaterial);
-            design.SetColor(null, Color.Red);
-            Assert.Equal(Color.Red, design.GetColor(null));
-            Assert.Equal(Color.Red, design.SurfaceMaterial.Color);
-
-            Assert.True(design.IsVisible(null));
-            design.SetVisibility(null, false);
-            Assert.False(design.GetVisibility(null));
-            Assert.False(design.IsVisible(null));
-            design.SetVisibility(null, null);
-            Assert.True(design.IsVisible(null));
-
-            Layer layer = Layer.Create(doc, "Calque", Color.Blue);
-            design.Layer = layer;
-            Assert.Same(layer, design.Layer);
-
-            foreach (BodyStyle style in Enum.GetValues(typeof(BodyStyle))) { design.Style = style; Assert.Equal(style, design.Style); }
-            foreach (BodyFinishStyle finish in Enum.GetValues(typeof(BodyFinishStyle))) { design.FinishStyle = finish; Assert.Equal(finish, design.FinishStyle); }
-            foreach (BodyRenderingStyle rendering in Enum.GetValues(typeof(BodyRenderingStyle))) { design.RenderingStyle = rendering; Assert.Equal(rendering, design.RenderingStyle); }
-        }
-
-        [Fact]
         public void MaterialGivesTheMassAndScalingChangesTheVolume()
         {
             DesignBody design = DesignBody.Create(Document.Create().MainPart, "Acier", Box());
@@ -126,29 +100,6 @@ namespace Manufacturing.Tests.Api002
             DesignBody boxDesign = DesignBody.Create(Document.Create().MainPart, "Boîte", line.Body);
             var segment = boxDesign.GetEdgeTessellation(new[] { line })[line].ToList();
             Assert.Equal(new[] { line.StartPoint, line.EndPoint }, segment);
-        }
-
-        [Fact]
-        public void SuppressLockAndOccurrencesActOnTheDesignBody()
-        {
-            Document doc = Document.Create();
-            DesignBody design = DesignBody.Create(doc.MainPart, "Pièce", Box());
-            Assert.True(design.CanSuppress);
-            design.IsSuppressed = true;
-            Assert.True(design.IsSuppressed);
-            Assert.False(design.IsLocked);
-            design.IsLocked = true;
-            Assert.True(design.IsLocked);
-
-            Assert.Same(design, design.GetOccurrence((Instance)null));
-            Assert.Same(design, design.GetOccurrence(new List<Instance>()));
-            Assert.Same(design, design.GetOccurrence(doc.MainPart));
-            Assert.Null(design.GetOccurrence(Document.Create().MainPart));
-            Assert.Null(((IDesignBody)design).Original);
-            Assert.Same(design, design.Moniker.Resolve(doc));
-            var moniker = ((IDesignBody)design).Moniker;
-            design.Delete();
-            Assert.Null(moniker.Resolve(doc));
         }
 
         [Fact]

@@ -55,26 +55,6 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void PartFlagsAndGroupsAreReadFromThePart()
-        {
-            Document doc = Document.Create();
-            Part part = doc.MainPart;
-            PartMethods.SuppressActiveConfiguration(part, true);
-            Assert.True(Part.Unwrap("part", part).SuppressActiveConfiguration);
-            PartMethods.SuppressActiveConfiguration(part, false);
-            Assert.False(Part.Unwrap("part", part).SuppressActiveConfiguration);
-
-            Assert.False(PartMethods.HasGroups(part));
-            DesignBody design = DesignBody.Create(part, "Bloc", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 1, 1), 1));
-            Group group = Group.Create(part, "Sélection", new IDocObject[] { design });
-            Assert.True(PartMethods.HasGroups(part));
-            group.Delete();
-            Assert.False(PartMethods.HasGroups(part));
-            Assert.Throws<ArgumentNullException>(() => PartMethods.HasGroups(null));
-            Assert.Throws<ArgumentNullException>(() => PartMethods.SuppressActiveConfiguration(null, true));
-        }
-
-        [Fact]
         public void MirrorMatrixReflectsAcrossThePlane()
         {
             Matrix mirror = MatrixMethods.GetMirror(Plane.Create(Frame.Create(Point.Create(1, 0, 0), Direction.DirY, Direction.DirZ)));

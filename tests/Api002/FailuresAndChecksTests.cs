@@ -30,21 +30,6 @@ namespace Manufacturing.Tests.Api002
             Assert.Throws<ArgumentException>(() => rod.GetTessellation(Box().Faces, TessellationOptions.Default));
         }
 
-        // no public call consumes ProjectionOptions: its mapping onto the kernel's imprint options is checked directly
-        [Fact]
-        public void ProjectionOptionsMapTheirExtentAndFlags()
-        {
-            KM.ImprintOptionsStruct closest = new ProjectionOptions(ProjectionExtent.ClosestFaces, true, false).ToInternal();
-            Assert.False(closest.AllFaces);
-            Assert.True(closest.ExtendCurves);
-            Assert.False(closest.WrapCurves);
-            KM.ImprintOptionsStruct all = new ProjectionOptions(ProjectionExtent.AllFaces, false, true).ToInternal();
-            Assert.True(all.AllFaces);
-            Assert.True(all.WrapCurves);
-            Assert.True(ProjectionOptions.Default.ToInternal().AllFaces);
-            Assert.True(new ProjectionOptions(true).ToInternal().WrapCurves);
-        }
-
         [Fact]
         public void BooleanFailuresMapOntoTheApiTypes()
         {

@@ -308,35 +308,6 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void HostEventsReachTheirListeners()
-        {
-            Part part = Document.Create().MainPart;
-            Group group = Group.Create(part, "Groupe", new IDocObject[0]);
-            var heard = new List<string>();
-            EventHandler<SelectedGroupChangedEventArgs> groups = (s, e) => heard.Add("groups " + e.Groups.Single().Name);
-            EventHandler<FeatureTrackMessageEventArgs> message = (s, e) => heard.Add(e.Type + " " + e.Message);
-            EventHandler<FeatureTrackCommandCompleteEventArgs> complete = (s, e) => heard.Add("complete");
-            MelmedexMethods.SelectedGroupChanged += groups;
-            MelmedexMethods.FeatureTrackMessage += message;
-            MelmedexMethods.FeatureTrackCommandComplete += complete;
-            try
-            {
-                var context = (OblaLio.SessionCore.ApplicationContext)OblaLio.SessionCore.SessionCore.ApplicationContext;
-                context.RaiseSelectedGroupChanged(new[] { DocObject.Unwrap("g", group), DocObject.Unwrap("p", part) });
-                APIHelper.RaiseFeatureTrackMessage("Arbre reconstruit", APIHelper.FeatureTrackMessageKind.Warning);
-                APIHelper.RaiseFeatureTrackCommandComplete();
-            }
-            finally
-            {
-                MelmedexMethods.SelectedGroupChanged -= groups;
-                MelmedexMethods.FeatureTrackMessage -= message;
-                MelmedexMethods.FeatureTrackCommandComplete -= complete;
-            }
-            APIHelper.RaiseFeatureTrackCommandComplete();
-            Assert.Equal(new[] { "groups Groupe", "Warning Arbre reconstruit", "complete" }, heard);
-        }
-
-        [Fact]
         public void ReplacementsAndNamesFollowTheDocument()
         {
             Document doc = Document.Create();

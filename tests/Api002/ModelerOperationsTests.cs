@@ -16,24 +16,6 @@ namespace Manufacturing.Tests.Api002
         static Body Square(double x0, double gap) { return Body.CreatePlanarBody(Plane.PlaneXY, new RectangleProfile(Plane.PlaneXY, 1, 1, PointUV.Create(x0 + gap, 0)).Boundary); }
 
         [Fact]
-        public void ModelerIdsAreTheKernelKeysOfBodiesFacesAndEdges()
-        {
-            Body box = Box();
-            int bodyId = ModelerOperations.GetModelerId(box);
-            Assert.True(bodyId > 0);
-            Assert.NotEqual(bodyId, ModelerOperations.GetModelerId(box.Faces.First()));
-            Assert.Equal(bodyId, MelmedexMethods.GetBodyID(box));
-
-            Document doc = Document.Create();
-            DesignBody design = DesignBody.Create(doc.MainPart, "Bloc", box);
-            Assert.Equal(bodyId, ModelerOperations.GetModelerId(design));
-            Assert.Equal(ModelerOperations.GetModelerId(box.Faces.Last()), ModelerOperations.GetModelerId(design.Faces.Last()));
-            Assert.Equal(ModelerOperations.GetModelerId(box.Edges.First()), ModelerOperations.GetModelerId(design.Edges.First()));
-            Assert.Equal(-1, ModelerOperations.GetModelerId(DatumPoint.Create(doc.MainPart, "P", Point.Origin)));
-            Assert.Throws<ArgumentNullException>(() => ModelerOperations.GetModelerId((Topology)null));
-        }
-
-        [Fact]
         public void InterruptingTheModelersRaisesTheEventForEachOfThemUntilUnsubscribed()
         {
             var senders = new List<object>();

@@ -17,7 +17,7 @@ namespace OblaLio.Api.V251.Extensibility
 namespace OblaLio.Api.V251.Unsupported
 {
     public enum AngleUnit { Radians, Degrees }
-    public enum AngularUnit { Radians, Degrees, Gradians }
+    public enum AngularUnit { Radians, Degrees }
     public enum MassUnit { Kilogram, Gram, Pound, Ounce }
     public enum UnitsSystemType { Metric, Imperial }
     public enum ModelerType { Parasolid, Acis }

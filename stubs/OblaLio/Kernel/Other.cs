@@ -10,7 +10,7 @@ using OblaLio.Modeler;
 namespace OblaLio.Numeric
 {
     public enum AngleFactor { Radians, Degrees }
-    public enum AngularUnits { Radians, Degrees, Gradians }
+    public enum AngularUnits { Radians, Degrees }
     public enum MassType { Kilogram, Gram, Pound, Ounce }
     public enum LengthType { Meter, Centimeter, Millimeter, Micron, Inch, Foot }
     public static class Angle { public static double ToDegrees(double radians) { return radians * 180 / Math.PI; } }
@@ -222,7 +222,6 @@ namespace OblaLio.SessionCore
         public string DragDropFilter { get; private set; }
         public event EventHandler<ICollection<IEvaluation>> SelectedGroupChanged;
         public void SetDragDropFilePreSelection(string filter) { DragDropFilter = filter; }
-        public void RaiseSelectedGroupChanged(ICollection<IEvaluation> selection) { if (SelectedGroupChanged != null) SelectedGroupChanged(this, selection); }
         public string ConfigurationFilePath
         {
             get

@@ -9,7 +9,7 @@ namespace OblaLio
 {
     public delegate void Task();
 
-    public enum UpdateState { UpToDate, NeedsUpdate }
+    public enum UpdateState { UpToDate }
     public enum FillStyle { Default, Opaque, Transparent, Metal }
     public enum FinishStyle { Empty, Matte, LowGloss, MediumGloss, HighGloss }
     public enum RenderingStyle { Empty, Plastic, Metallic, Sketch, Hatch }

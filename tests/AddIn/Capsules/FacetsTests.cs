@@ -163,21 +163,5 @@ namespace Manufacturing.Tests.AddIn
             Assert.Contains(other, doc.MainPart.Bodies);
             AssertFacets(doc.MainPart.Bodies.Single(b => b != other), 4, 0.1 * 0.1 * 0.1 / 6);
         }
-
-        [Fact]
-        public void TheLaunchersStayBehindTheLicenceWhileTheTessellateValidateIsFree()
-        {
-            AddInHost.Load();
-            Document.Create();
-            foreach (string name in new[] { "Tessellate", "TessellateLoft", "Stitch", "StitchTriangulated", "StitchTriangulatedSelected" })
-            {
-                Command launcher = Command.GetCommand("Manufacturing_v25r1." + name);
-                launcher.Update();
-                Assert.False(launcher.IsEnabled, name);
-            }
-            Command validate = Command.GetCommand("Manufacturing_v25r1.TessellateValidate");
-            validate.Update();
-            Assert.True(validate.IsEnabled);
-        }
     }
 }

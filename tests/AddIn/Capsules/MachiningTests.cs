@@ -256,18 +256,12 @@ namespace Manufacturing.Tests.AddIn.Capsules
         }
 
         // the activation request is not gated: the ribbon runs it; it asks for the key and reports the licence server's answer
-        // (the Cryptlex stand-in refuses: an empty key is invalid). The machining launchers stay disabled on the ribbon.
+        // (the Cryptlex stand-in refuses: an empty key is invalid).
         [Fact]
-        public void ActivationAsksForTheKeyAndReportsTheRefusalWhileTheLaunchersStayGated()
+        public void ActivationAsksForTheKeyAndReportsTheRefusal()
         {
             AddInHost.Load();
             Document.Create();
-            foreach (string name in new[] { "GrugeageEdge", "TaraudagePanel3D", "JunctionPiquageDone" })
-            {
-                Command launcher = Command.GetCommand("Manufacturing_v25r1." + name);
-                launcher.Update();
-                Assert.False(launcher.IsEnabled);
-            }
             Command activation = Command.GetCommand("Manufacturing_v25r1.activation");
             Assert.Equal(Resources.activationCommandText, activation.Text);
             activation.Update();

@@ -148,7 +148,7 @@ namespace OblaLio.Api.V251
     }
 
     // names the add-in imports with 'using' aliases without using them
-    public enum VisibilityType { Visible, Hidden, Inherited }
+    public enum VisibilityType { Visible, Hidden }
     public enum View { Front, Back, Top, Bottom, Left, Right, Isometric }
     public abstract class ToolStripItem { internal ToolStripItem() { } }
     public sealed class ToolStripButton : ToolStripItem { internal ToolStripButton() { } }

@@ -168,12 +168,6 @@ namespace OblaLio.Api.V251
             return Wrap(doc);
         }
         public static Document Load(string path) { Argument.PathIsValid("path", path); return Wrap(DocumentFiles.Load(path)); }
-        public static Document Open(string path)
-        {
-            Document doc = Load(path);
-            if (!OblaLio.UserInterface.InteractionWindow.Windows.Any(w => w.Document == doc.Node)) OblaLio.UserInterface.InteractionWindow.Open(doc.Node);
-            return doc;
-        }
         public Part MainPart { get { return (Part)DocObject.Wrap(Node.MainPart); } }
         public string Path { get { return Node.Path ?? ""; } }
         public void Save() { if (Node.Path == null) throw new InvalidOperationException("The document has no path; use SaveAs."); Node.Save(Node.Path); }
@@ -232,7 +226,6 @@ namespace OblaLio.Api.V251
         Window(OblaLio.UserInterface.InteractionWindow w) { Subject = w; }
         internal OblaLio.UserInterface.InteractionWindow Subject { get; }
         public static Window ActiveWindow { get { return Wrap(OblaLio.UserInterface.InteractionWindow.ActiveWindow); } }
-        public static Window Create(Document document) { return Wrap(OblaLio.UserInterface.InteractionWindow.Open((DocumentNode)Document.Unwrap("document", document))); }
         public Document Document { get { return Document.Wrap(Subject.Document); } }
         public static ICollection<Window> GetWindows(Part part)
         {

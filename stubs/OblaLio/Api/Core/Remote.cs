@@ -243,7 +243,5 @@ namespace OblaLio.Api.V251
             if (Deleted != null) Deleted(null, new SubjectEventArgs<ICollection<IEvaluation>>(subjects));
             return true;
         }
-        public static void RaiseFeatureTrackCommandComplete() { if (FeatureTrackStateCommandComplete != null) FeatureTrackStateCommandComplete(null, new FeatureTrackCommandCompleteArgs()); }
-        public static void RaiseFeatureTrackMessage(string message, FeatureTrackMessageKind kind) { if (FeatureTrackMessage != null) FeatureTrackMessage(null, new FeatureTrackMessageArgs(message, kind)); }
     }
 }

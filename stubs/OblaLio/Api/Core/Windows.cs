@@ -151,16 +151,11 @@ namespace OblaLio.Api.V251
         public void Close() { tabs.Remove(this); }
     }
 
-    // the host's context menu: the commands it offers
-    public class ContextMenu
-    {
-        internal ContextMenu(IEnumerable<Command> commands) { Commands = commands.ToList(); }
-        public IList<Command> Commands { get; }
-    }
+    // the host's context menu
+    public class ContextMenu { }
 
     public class ContextMenuEventArgs : EventArgs
     {
-        internal ContextMenuEventArgs(ContextMenu menu) { ContextMenu = menu; }
         public ContextMenu ContextMenu { get; }
     }
 }

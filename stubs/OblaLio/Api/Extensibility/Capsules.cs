@@ -79,8 +79,6 @@ namespace OblaLio.Api.V251.Extensibility
         internal void Initialize() { OnInitialize(); }
         internal void Enable(bool enable) { OnEnable(enable); }
         internal IDocObject Adjust(IDocObject docObject) { return AdjustSelection(docObject); }
-        internal bool Click(System.Drawing.Point cursorPos, Line cursorRay) { return OnClickEvent(cursorPos, cursorRay); }
-        internal bool Drag(System.Drawing.Point cursorPos, Line cursorRay) { return OnDragEvent(cursorPos, cursorRay); }
     }
 }
 

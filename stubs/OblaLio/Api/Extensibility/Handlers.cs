@@ -82,13 +82,6 @@ namespace OblaLio.Api.V251
         public static IWin32Window MainWindow { get; internal set; }
 
         public static event EventHandler<ContextMenuEventArgs> ContextMenuOpening;
-        // the host opens its context menu: add-ins see it first
-        internal static ContextMenu OpenContextMenu(IEnumerable<Command> commands)
-        {
-            var menu = new ContextMenu(commands);
-            if (ContextMenuOpening != null) ContextMenuOpening(null, new ContextMenuEventArgs(menu));
-            return menu;
-        }
 
         public static void AddOptionsPage(OptionsPage page) { Argument.ObjectIsNotNull("page", page); optionsPages.Add(page); }
         public static ICollection<OptionsPage> OptionsPages { get { return optionsPages.ToList(); } }
@@ -98,7 +91,6 @@ namespace OblaLio.Api.V251
             Argument.ObjectIsNotNull("handler", handler);
             selectionHandlers.Add(new KeyValuePair<object, Func<IDocObject, ICollection<SelectionResult>>>(handler, o => o is T ? handler.CreateSelectionResults((T)o) : new SelectionResult[0]));
         }
-        public static ICollection<object> SelectionHandlers { get { return selectionHandlers.Select(h => h.Key).ToList(); } }
         // what the handlers offer for a selected object
         internal static ICollection<SelectionResult> GetSelectionResults(IDocObject selected) { return selectionHandlers.SelectMany(h => h.Value(selected) ?? new SelectionResult[0]).ToList(); }
 

@@ -124,7 +124,6 @@ namespace OblaLio.Api.V251.Geometry
         internal Surface(K.ISurface subject) { Subject = subject; }
         internal K.ISurface Subject { get; }
         public SurfaceEvaluation Evaluate(PointUV param) { return new SurfaceEvaluation(Subject, PointUV.Unwrap("param", param)); }
-        public SurfaceEvaluation ProjectPoint(Point point) { return new SurfaceEvaluation(Subject, Subject.Project(Point.Unwrap("point", point))); }
         internal static Surface Wrap(K.ISurface surface)
         {
             if (surface == null) return null;

@@ -9,7 +9,6 @@ namespace OblaLio.Api.V251.Geometry
     public static class Accuracy
     {
         public static double LinearResolution { get { return 1e-8; } }
-        public static double AngularResolution { get { return 1e-9; } }
         public static bool LengthIsZero(double length) { return Math.Abs(length) < LinearResolution; }
         public static bool LengthIsPositive(double length) { return length >= LinearResolution; }
         public static int CompareLengths(double a, double b) { return Math.Abs(a - b) < LinearResolution ? 0 : a.CompareTo(b); }
@@ -114,7 +113,6 @@ namespace OblaLio.Api.V251.Geometry
         BoxUV(K.BoxUV b) { this.b = b; }
         public static BoxUV Create(Interval rangeU, Interval rangeV) { return new BoxUV(new K.BoxUV(new K.ParamUV(rangeU.Start, rangeV.Start), new K.ParamUV(rangeU.End, rangeV.End))); }
         public bool IsEmpty { get { return b.IsEmpty; } }
-        public Interval RangeU { get { return Interval.Wrap(b.IntervalU); } }
         public Interval RangeV { get { return Interval.Wrap(b.IntervalV); } }
         internal static BoxUV Wrap(K.BoxUV box) { return new BoxUV(box); }
         internal static K.BoxUV Unwrap(string argName, BoxUV box) { return box.b; }
@@ -140,12 +138,10 @@ namespace OblaLio.Api.V251.Geometry
         public static Matrix CreateTranslation(Vector translation) { return new Matrix(K.Matrix.CreateTranslation(Vector.Unwrap("translation", translation))); }
         public static Matrix CreateRotation(Line axis, double angle) { Argument.ObjectIsNotNull("axis", axis); return new Matrix(K.Matrix.CreateRotation(axis.Subject.Origin, axis.Subject.Direction, angle)); }
         public static Matrix CreateMapping(Frame frame) { Argument.ObjectIsNotNull("frame", frame); return new Matrix(K.Matrix.CreateMapping(frame.Subject)); }
-        public static Matrix CreateScale(double scale, Point center) { return new Matrix(K.Matrix.CreateScale(scale, Point.Unwrap("center", center))); }
         public Matrix Inverse { get { return new Matrix(m.Inverse); } }
         public bool IsIdentity { get { return m.IsIdentity; } }
         public static Matrix operator *(Matrix a, Matrix b) { return new Matrix(a.m * b.m); }
         public static Point operator *(Matrix a, Point p) { return Point.Wrap(a.m * Point.Unwrap("p", p)); }
-        public static Vector operator *(Matrix a, Vector v) { return Vector.Wrap(a.m * Vector.Unwrap("v", v)); }
         public static Direction operator *(Matrix a, Direction d) { return Direction.Wrap(a.m * Direction.Unwrap("d", d)); }
         public static bool operator ==(Matrix a, Matrix b) { return a.m == b.m; }
         public static bool operator !=(Matrix a, Matrix b) { return a.m != b.m; }
@@ -163,8 +159,6 @@ namespace OblaLio.Api.V251.Geometry
         public static Frame Create(Point origin, Direction dirZ) { return new Frame(K.Frame.FromZ(Point.Unwrap("origin", origin), Direction.Unwrap("dirZ", dirZ))); }
         public static Frame World { get { return new Frame(K.Frame.World); } }
         public Point Origin { get { return Point.Wrap(Subject.Origin); } }
-        public Direction DirX { get { return Direction.Wrap(Subject.DirX); } }
-        public Direction DirY { get { return Direction.Wrap(Subject.DirY); } }
         public Direction DirZ { get { return Direction.Wrap(Subject.DirZ); } }
         internal static Frame Wrap(K.Frame frame) { return frame == null ? null : new Frame(frame); }
         internal static K.Frame Unwrap(string argName, Frame frame) { Argument.ObjectIsNotNull(argName, frame); return frame.Subject; }

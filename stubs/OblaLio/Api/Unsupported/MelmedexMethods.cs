@@ -27,11 +27,9 @@ namespace OblaLio.Api.V251.Unsupported
         { return Static.WarpBodyByMeshNew(originalCAD, originalMesh, out faceMap, negateDeformation, fitTol); }
         public static IList<IDesignBody> WarpBodyByMeshNew(IDesignBody originalCAD, IDesignMesh originalMesh, IDesignMesh deformedMesh, out IDictionary<Face, Face> faceMap, bool negateDeformation = false, double fitTol = -1)
         { return Static.WarpBodyByMeshNew(originalCAD, originalMesh, deformedMesh, out faceMap, negateDeformation, fitTol); }
-        public static void SetMeshForBody(DesignBody desBody, IList<Point> vertices, IList<int> polygons, IList<int> edges) { Static.SetMeshForBody(desBody, vertices, polygons, edges); }
         public static string GetPName(Topology body) { return Static.GetPName(body); }
         public static bool IsBodyContained(DesignBody desBodyA, DesignBody desBodyB) { return Static.IsBodyContained(desBodyA, desBodyB); }
         public static bool IsBodyContained(IDesignBody desBodyA, IDesignBody desBodyB) { return Static.IsBodyContained(desBodyA, desBodyB); }
-        public static int GetBodyID(Body body) { return Static.GetBodyID(body); }
         public static void RepairBodyVerticesInXYPlane(DesignBody desBody, Matrix transform, double cutoffTol) { Static.RepairBodyVerticesInXYPlane(desBody, transform, cutoffTol); }
         public static bool SplitOpenBodies(Body targetBody, ICollection<Body> toolBodies, ICollection<Plane> toolPlanes, bool extendIntersections) { return Static.SplitOpenBodies(targetBody, toolBodies, toolPlanes, extendIntersections); }
 
@@ -48,30 +46,21 @@ namespace OblaLio.Api.V251.Unsupported
 
         // lightweight and hybrid bodies
         public static bool IsBodyLightweight(IDesignBody body) { return Static.IsBodyLightweight(body); }
-        [Obsolete] public static bool LabelLightweightFaces(IDesignBody body) { return Static.LabelLightweightFaces(body); }
-        [Obsolete] public static bool LabelLightweightEdges(IDesignFace face) { return Static.LabelLightweightEdges(face); }
         public static bool ConvertToHybrid(IDesignBody body) { return Static.ConvertToHybrid(body); }
         public static bool HybridMultiBodyBoolean(Dictionary<IDesignBody, bool> bodies, Point seedPoint) { return Static.HybridMultiBodyBoolean(bodies, seedPoint); }
         public static bool ToggleHeavyweight(IDesignBody body) { return Static.ToggleHeavyweight(body); }
         public static ICollection<Body> ToggleHeavyweight(Body body) { return Static.ToggleHeavyweight(body); }
 
         // session, scripting and groups
-        public static bool TryUpgradeLegacyGroup(IGroup group) { return Static.TryUpgradeLegacyGroup(group); }
         public static bool IsScriptRunning() { return Static.IsScriptRunning(); }
-        public static void CloseAllScriptWindows() { Static.CloseAllScriptWindows(); }
         public static Guid StartReplace(IList<IDocObject> items) { return Static.StartReplace(items); }
         public static void EndReplace(Guid id, IList<IDocObject> items) { Static.EndReplace(id, items); }
         public static void AddReplacement<T>(Document document, Moniker<T> original, Moniker<T> replacement) where T : class, IDocObject { Static.AddReplacement(document, original, replacement); }
-        public static void EnableFileDragDropPresSelection(string filter) { Static.EnableFileDragDropPresSelection(filter); }
         public static bool TryGetInvariantCommandName(string commandName, out string invariantCommandName) { return Static.TryGetInvariantCommandName(commandName, out invariantCommandName); }
-        public static void SetDefaultTab(string commandName) { Static.SetDefaultTab(commandName); }
-        public static void SetSystemName(string systemName) { Static.SetSystemName(systemName); }
         public static void StartScriptRecord(bool withMetaData) { Static.StartScriptRecord(withMetaData); }
         public static void EndScriptRecord() { Static.EndScriptRecord(); }
         public static void RecordScript(string script, string comment) { Static.RecordScript(script, comment); }
-        public static void LogUpdateParameterCommand(Command command) { Static.LogUpdateParameterCommand(command); }
         public static void RunAfterCommand(Action action) { Static.RunAfterCommand(action); }
-        public static bool FeatureTrackRunToEnd(Document doc) { return Static.FeatureTrackRunToEnd(doc); }
         public static void RegisterCustomObjectPostUpdate(CustomWrapper wrapper) { Static.RegisterCustomObjectPostUpdate(wrapper); }
         public static bool IsCustomObjectPostUpdating(ICustomWrapperPostUpdate wrapper) { return Static.IsCustomObjectPostUpdating(wrapper); }
         public static bool IsProgressTrackerEnabled { get { return Static.IsProgressTrackerEnabled; } }

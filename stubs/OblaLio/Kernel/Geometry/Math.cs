@@ -101,10 +101,7 @@ namespace OblaLio.Geometry
         public double Start { get; }
         public double End { get; }
         public double Span { get { return End - Start; } }
-        public double Mid { get { return (Start + End) / 2; } }
         public double Lerp(double t) { return Start + (End - Start) * t; }
-        public double Fraction(double x) { return Span == 0 ? 0 : (x - Start) / Span; }
-        public bool Contains(double x, double tol) { return x >= Math.Min(Start, End) - tol && x <= Math.Max(Start, End) + tol; }
         public override string ToString() { return string.Format("[{0}, {1}]", Start, End); }
     }
 
@@ -143,10 +140,6 @@ namespace OblaLio.Geometry
             return box;
         }
         public Box Include(Point3D p) { return valid ? Create(Create(Min, p).Min, Create(Max, p).Max) : Create(p, p); }
-        public bool Contains(Point3D p, double tol)
-        {
-            return valid && p.X >= Min.X - tol && p.Y >= Min.Y - tol && p.Z >= Min.Z - tol && p.X <= Max.X + tol && p.Y <= Max.Y + tol && p.Z <= Max.Z + tol;
-        }
         public static Box operator +(Box a, Box b)
         {
             if (!a.valid) return b;
@@ -264,7 +257,6 @@ namespace OblaLio.Geometry
         public override int GetHashCode() { return Math.Round(this[0] + this[4] * 3 + this[8] * 7 + this[9] * 11 + this[10] * 13 + this[11] * 17, 6).GetHashCode(); }
         public static Matrix CreateTranslation(Vector v) { return Create(new Vector(1, 0, 0), new Vector(0, 1, 0), new Vector(0, 0, 1), v); }
         public static Matrix CreateScale(double sx, double sy, double sz) { return Create(new Vector(sx, 0, 0), new Vector(0, sy, 0), new Vector(0, 0, sz), Vector.Zero); }
-        public static Matrix CreateScale(double s, Point3D center) { return CreateTranslation(center.Vector) * CreateScale(s, s, s) * CreateTranslation(-center.Vector); }
         // rotation mapping the world X and Y axes onto dirX and dirY
         public static Matrix CreateRotation(Direction dirX, Direction dirY)
         {
