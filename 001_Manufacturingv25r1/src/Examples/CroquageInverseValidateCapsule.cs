@@ -96,7 +96,7 @@ namespace OblaLio.Api.V251.Examples
                     design.Delete();
                 }
 
-                if ((design0.Shape.StartPoint - design1.Shape.StartPoint).Magnitude < (design0.Shape.StartPoint - design1.Shape.EndPoint).Magnitude)
+                if ((design0.Shape.StartPoint - design1.Shape.StartPoint).Magnitude <= (design0.Shape.StartPoint - design1.Shape.EndPoint).Magnitude)
                 {
                     trimvalue = 0;
                     foreach (int i in Enumerable.Range(1, n))
@@ -113,11 +113,11 @@ namespace OblaLio.Api.V251.Examples
 
                 if ((design0.Shape.StartPoint - design1.Shape.StartPoint).Magnitude > (design0.Shape.StartPoint - design1.Shape.EndPoint).Magnitude)
                 {
-
+                    CurveSegment reversed = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), Interval.Create(design1.Shape.Bounds.End, design1.Shape.Bounds.Start));
                     trimvalue = 0;
                     foreach (int i in Enumerable.Range(1, n))
                     {
-                        Interval interval = Interval.Create(design1.Shape.Bounds.GetParameter(trimvalue), design1.Shape.Bounds.GetParameter(trimvalue + sideincrement));
+                        Interval interval = Interval.Create(reversed.Bounds.GetParameter(trimvalue), reversed.Bounds.GetParameter(trimvalue + sideincrement));
                         CurveSegment trim = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
                         DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
 

@@ -79,7 +79,7 @@ namespace OblaLio.Api.V251.Examples
                 cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.End, (double)trimmedCurve.Bounds.Start));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);
             };
-            if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude < (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
+            if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude <= (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
             {
                 cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.Start, trimmedCurve.Bounds.End));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);

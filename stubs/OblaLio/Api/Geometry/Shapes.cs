@@ -197,7 +197,8 @@ namespace OblaLio.Api.V251.Geometry
         public Point StartPoint { get { return Point.Wrap(Subject.StartPoint); } }
         public Point EndPoint { get { return Point.Wrap(Subject.EndPoint); } }
         public double Length { get { return Subject.Length; } }
-        public Interval Bounds { get { return Interval.Wrap(Subject.Interval); } }
+        // from the start parameter to the end one: a segment created over a swapped interval keeps it as given
+        public Interval Bounds { get { return Interval.Wrap(IsReversed ? new K.Interval(Subject.Interval.End, Subject.Interval.Start) : Subject.Interval); } }
         public Curve Geometry { get { return Curve.Wrap(Subject.Curve); } }
         public bool IsReversed { get { return Subject.IsReversed; } }
         public T GetGeometry<T>() where T : class { return Geometry as T; }
