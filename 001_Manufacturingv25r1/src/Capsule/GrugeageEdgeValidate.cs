@@ -57,7 +57,7 @@ namespace OblaLio.Api.V251.Examples
                 Point podo = Point.Origin;
                 double offset = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
                 double diam = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
-                double rad = double.Parse(GrugeageEdgeDiametreSphereTextBox.Command.Text)*0.001;
+                double rad = double.Parse(GrugeageEdgeDiametreSphereTextBox.Command.Text)*0.001/2;
                 double approx = double.Parse(GrugeageEdgeTolTextBox.Command.Text)*0.001;
 
                 ICollection<IDocObject> selectedObjects = window.ActiveContext.Selection;

@@ -144,7 +144,7 @@ namespace Manufacturing.Tests.AddIn.Capsules
 
         // the launcher's tool picks edges and offers the validate; the cut is made on a copy of the surface, named "Cut Surface",
         // the surface hidden; the imprint of the swept section (and of the sphere) is plain in the host stand-in, so the copy keeps
-        // its faces but those under 2 cm²; a cut made again on the cut surface replaces it
+        // its faces but those under 2 cm²; a cut made again on the cut surface (with the sphere) replaces it
         [Fact]
         public void GrugeageEdgeCutsACopyOfTheSurfaceAlongThePickedEdge()
         {
@@ -168,10 +168,17 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Assert.Single(cut.Shape.History, h => h.StartsWith("Imprint"));
 
             Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereCheck").IsChecked = true;
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereTextBox").Text = "4";
             Pick(At(Corner(cut), 0.01, 0, 0));
+            int made = NewBodies.Created.Count;
             Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeValidate").Execute();
             Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereCheck").IsChecked = false;
+            Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeDiametreSphereTextBox").Text = "2";
             Window.ActiveWindow.SetTool(null);
+
+            // the sphere made for the cut has the typed diameter, 4 mm
+            Sphere sphere = NewBodies.Created.Skip(made).Select(b => Body.Wrap(b).Faces.First().Geometry).OfType<Sphere>().Single();
+            Assert.Equal(0.002, sphere.Radius, 9);
 
             Assert.True(cut.IsDeleted);
             DesignBody again = doc.MainPart.Bodies.Single(b => b.Name == "Cut Surface");
