@@ -159,13 +159,15 @@ namespace Manufacturing.Tests.AddIn.Jobs
             var shown = Answer(() => Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute(), path);
             Assert.Equal("Le fichier doit être sauvegardé afin de continuer.", shown.First());
             Assert.Equal(path, doc.Path);
-            Assert.DoesNotContain("SECTION", File.ReadAllLines(path));
+            string saved = File.ReadAllText(path);
+            string dxf = TempPath("DxfPoint.dxf");
 
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { face, edge };
             Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute();
 
-            // the DXF goes to the document's own path (slip S6, left as it is): it replaces the saved document
-            string[] codes = File.ReadAllLines(path);
+            // the DXF is given the document's path; the host writes it beside the document with its own extension
+            Assert.Equal(saved, File.ReadAllText(path));
+            string[] codes = File.ReadAllLines(dxf);
             var entities = Enumerable.Range(0, codes.Length / 2).Where(i => codes[2 * i] == "0").Select(i => codes[2 * i + 1]).ToList();
             Assert.Equal(new[] { 4, 1, 4 }, new[] { "LINE", "CIRCLE", "POINT" }.Select(n => entities.Count(x => x == n)));
             Assert.Contains("20", codes.Where((c, i) => i > 0 && codes[i - 1] == "40")); // the big hole stays, radius in mm

@@ -52,10 +52,13 @@ namespace OblaLio.Api.V251
         // centres the view on what it shows and makes it span all of it
         public void ZoomExtents() { KU.WindowExport.ZoomExtents(Subject); }
 
-        // writes the view to a file: DXF (and DWG, written as DXF text) with the shown edges and curves, or a wire-frame image
+        // writes the view to a file: DXF (and DWG, written as DXF text) with the shown edges and curves, or a wire-frame image;
+        // the file takes the format's extension, whatever the path given ends with
         public void Export(WindowExportFormat format, string path)
         {
             Argument.PathIsValid("path", path);
+            string[] extensions = { ".bmp", ".jpg", ".png", ".tif", ".gif", ".dwg", ".dxf" };
+            path = System.IO.Path.ChangeExtension(path, extensions[(int)format]);
             if (format == WindowExportFormat.Dxf || format == WindowExportFormat.Dwg) KU.WindowExport.WriteDxf(Subject, path);
             else KU.WindowExport.WriteImage(Subject, path, (int)format);
         }
