@@ -87,6 +87,26 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal("A", part.GetDescendants<DatumPoint>().Single().Name);
         }
 
+        // with a coordinate system selected, the points are given from its origin, in both modes
+        [Fact]
+        public void PointsTableGivesThePointsFromTheSelectedCoordinateSystem()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            DatumPoint.Create(part, "A", Point.Create(0.15, 0.05, 0));
+            DesignCurve.Create(part, CurveSegment.Create(Point.Create(0, 0, 0.05), Point.Create(0.1, 0, 0.05)));
+            CoordinateSystem origin = CoordinateSystem.Create(part, "Repère", Frame.Create(Point.Create(0.1, 0.05, 0.02), Direction.DirZ));
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { origin };
+            int started = Excel.Application.Started.Count;
+
+            WithPointSettings(false, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+            WithPointSettings(true, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+
+            List<Excel.Application> runs = Excel.Application.Started.Skip(started).ToList();
+            Assert.Equal(new object[] { "Points1", "50", "0", "-20", null, null, null, null }, Rows(runs[0], 7, 8));
+            Assert.Equal(new object[] { "Point1", "-100", "-50", "30", "Point2", "0", "-50", "30" }, Rows(runs[1], 7, 8));
+        }
+
         // --- DXF of a flange face
 
         // answers what a run shows as a user would: message boxes are read and closed, a file dialog gets the file name and its OK button

@@ -407,11 +407,13 @@ namespace OblaLio.Api.V251
         [Extension(typeof(IDatumPoint))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new DatumPoint((IDatumPoint)subject); } }
     }
 
-    public class CoordinateSystem : DocObject, ICoordinateSystem
+    public class CoordinateSystem : DocObject, ICoordinateSystem, IHasCurveShape<PointCurve>
     {
         CoordinateSystem(OblaLio.ICoordinateSystem c) : base(c) { }
         public static CoordinateSystem Create(Part parent, string name, Frame frame) { return (CoordinateSystem)Wrap(((PartNode)Part.Unwrap("parent", parent)).Add(new CoordinateSystemNode(Frame.Unwrap("frame", frame)) { Name = name })); }
         public Frame Frame { get { return Frame.Wrap(((OblaLio.ICoordinateSystem)RawSubject).Frame); } }
+        // its origin, as a point curve
+        public ICurveShape<PointCurve> Shape { get { return new CurveShape<PointCurve>(PointCurve.Create(Frame.Origin)); } }
         public string Name { get { return ((DocNode)RawSubject).Name; } set { ((DocNode)RawSubject).Name = value; } }
         internal static OblaLio.ICoordinateSystem Unwrap(string argName, CoordinateSystem w) { return (OblaLio.ICoordinateSystem)DocObject.Unwrap(argName, w); }
         [Extension(typeof(OblaLio.ICoordinateSystem))] internal class Creator : WrapperCreator<IEvaluation, IDocObject> { public override IDocObject CreateWrapper(IEvaluation subject) { return new CoordinateSystem((OblaLio.ICoordinateSystem)subject); } }
