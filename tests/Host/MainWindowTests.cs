@@ -99,6 +99,31 @@ namespace Manufacturing.Tests.Host
             }
         }
 
+        // a tick goes through the host's click as a button does: the state toggles and the command runs, so the hopper's two
+        // types (not gated by the licence, so enabled) exclude each other in the window as they do by command
+        [Fact]
+        public void TickingAHopperTypeInTheRibbonRunsItsCommandAndUnticksTheOther()
+        {
+            AddInHost.Load();
+            using (var window = new MainWindow(Resources.Ribbon))
+            {
+                Command inner = Command.GetCommand("Manufacturing_v25r1.TypeTremieInt");
+                Command outer = Command.GetCommand("Manufacturing_v25r1.TypeTremieExt");
+                var innerCheck = (CheckBox)window.GetControls(inner.Name).Single();
+                var outerCheck = (CheckBox)window.GetControls(outer.Name).Single();
+                Assert.True(innerCheck.Checked);
+                Assert.True(outerCheck.Enabled);
+
+                outerCheck.Checked = true;
+                Assert.Equal(new[] { true, false }, new[] { outer.IsChecked, inner.IsChecked });
+                Assert.False(innerCheck.Checked);
+
+                innerCheck.Checked = true;
+                Assert.Equal(new[] { true, false }, new[] { inner.IsChecked, outer.IsChecked });
+                Assert.False(outerCheck.Checked);
+            }
+        }
+
         [Fact]
         public void TheRibbonsCheckAndTextBoxesWriteThroughToTheirCommandsAndBack()
         {

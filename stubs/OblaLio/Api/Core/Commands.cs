@@ -89,11 +89,13 @@ namespace OblaLio.Api.V251
         internal void Replay(string data) { Subject.Execute(data, Rectangle.Empty); }
         // the host asks the command to bring its state up to date before showing it
         internal void Update() { Subject.Update(); }
-        // a click on the command's button: it runs only if it is enabled once brought up to date
-        internal bool Click(Rectangle buttonRect)
+        // a click on the command's button: it runs only if it is enabled once brought up to date; on a check box (toggles),
+        // its state toggles just before it runs
+        internal bool Click(Rectangle buttonRect, bool toggles = false)
         {
             Update();
             if (!IsEnabled) return false;
+            if (toggles) IsChecked = !IsChecked;
             Subject.Execute(null, buttonRect);
             return true;
         }

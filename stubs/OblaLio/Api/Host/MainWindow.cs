@@ -109,7 +109,13 @@ namespace OblaLio.Api.V251.Host
                 case "label": return new WF.Label { AutoSize = true, Margin = new WF.Padding(3, 6, 3, 0) };
                 case "checkBox":
                     var check = new WF.CheckBox { AutoSize = true };
-                    check.CheckedChanged += (s, e) => { if (!refreshing) command.IsChecked = check.Checked; };
+                    // the user's tick goes through the host's click, as a button's does; the box then shows the command's state
+                    check.CheckedChanged += (s, e) =>
+                    {
+                        if (refreshing) return;
+                        command.Click(check.RectangleToScreen(check.ClientRectangle), true);
+                        RefreshState();
+                    };
                     return check;
                 case "textBox":
                     var text = new WF.TextBox { Width = 90 };
