@@ -87,6 +87,26 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal("A", part.GetDescendants<DatumPoint>().Single().Name);
         }
 
+        // with a coordinate system selected, the points are given from its origin, in both modes
+        [Fact]
+        public void PointsTableGivesThePointsFromTheSelectedCoordinateSystem()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            DatumPoint.Create(part, "A", Point.Create(0.15, 0.05, 0));
+            DesignCurve.Create(part, CurveSegment.Create(Point.Create(0, 0, 0.05), Point.Create(0.1, 0, 0.05)));
+            CoordinateSystem origin = CoordinateSystem.Create(part, "Repère", Frame.Create(Point.Create(0.1, 0.05, 0.02), Direction.DirZ));
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { origin };
+            int started = Excel.Application.Started.Count;
+
+            WithPointSettings(false, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+            WithPointSettings(true, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+
+            List<Excel.Application> runs = Excel.Application.Started.Skip(started).ToList();
+            Assert.Equal(new object[] { "Points1", "50", "0", "-20", null, null, null, null }, Rows(runs[0], 7, 8));
+            Assert.Equal(new object[] { "Point1", "-100", "-50", "30", "Point2", "0", "-50", "30" }, Rows(runs[1], 7, 8));
+        }
+
         // --- DXF of a flange face
 
         // answers what a run shows as a user would: message boxes are read and closed, a file dialog gets the file name and its OK button
@@ -159,13 +179,15 @@ namespace Manufacturing.Tests.AddIn.Jobs
             var shown = Answer(() => Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute(), path);
             Assert.Equal("Le fichier doit être sauvegardé afin de continuer.", shown.First());
             Assert.Equal(path, doc.Path);
-            Assert.DoesNotContain("SECTION", File.ReadAllLines(path));
+            string saved = File.ReadAllText(path);
+            string dxf = TempPath("DxfPoint.dxf");
 
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { face, edge };
             Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute();
 
-            // the DXF goes to the document's own path (slip S6, left as it is): it replaces the saved document
-            string[] codes = File.ReadAllLines(path);
+            // the DXF is given the document's path; the host writes it beside the document with its own extension
+            Assert.Equal(saved, File.ReadAllText(path));
+            string[] codes = File.ReadAllLines(dxf);
             var entities = Enumerable.Range(0, codes.Length / 2).Where(i => codes[2 * i] == "0").Select(i => codes[2 * i + 1]).ToList();
             Assert.Equal(new[] { 4, 1, 4 }, new[] { "LINE", "CIRCLE", "POINT" }.Select(n => entities.Count(x => x == n)));
             Assert.Contains("20", codes.Where((c, i) => i > 0 && codes[i - 1] == "40")); // the big hole stays, radius in mm
