@@ -22,6 +22,8 @@ namespace Manufacturing.Tests.Api002
             Body ring = Body.SweepProfile(profile, new ITrimmedCurve[] { CurveSegment.CreateArc(Point.Origin, Point.Create(2, 0, 0), Point.Create(0, 2, 0), Direction.DirZ) });
             var tube = FaceMethods.FindMinRadius(ring.Faces.Single(f => f.Geometry is Torus)).Single();
             Assert.Equal(0.25, tube.First, 3);
+            Face ball = Body.CreateSurfaceBody(Sphere.Create(Frame.World, 2.5)).Faces.Single();
+            Assert.Equal(2.5, FaceMethods.FindMinRadius(ball).Single().First, 3);
             Assert.Throws<ArgumentNullException>(() => FaceMethods.FindMinRadius(null));
         }
 
@@ -42,6 +44,9 @@ namespace Manufacturing.Tests.Api002
             Assert.Same(plate, inside.Face);
             Assert.Equal(1, Math.Abs(inside.Normal.Z), 12);
             Assert.Null(inside.SecondaryTopology);
+            Assert.All(grid[4], e => Assert.True(e.HasPoint)); // the max-u edge
+            Assert.All(grid, row => Assert.True(row[4].HasPoint)); // the max-v edge
+            Assert.Equal(0, (grid[4][4].Point - Point.Create(2, 2, 0)).Magnitude, 9);
 
             Face side = Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 1, PointUV.Origin), 1).Faces.Single(f => f.Geometry is Cylinder);
             var samples = FaceMethods.FindFaceSampleGrid(side, 3, 2).SelectMany(r => r).ToList();

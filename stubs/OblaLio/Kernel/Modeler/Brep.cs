@@ -270,11 +270,28 @@ namespace OblaLio.Modeler
             {
                 if (Math.Abs(Plane.SignedDistance(p)) > tol) return false;
                 int crossings = 0;
-                foreach (var loop in LoopList) crossings += Crossings(loop.Polygon(1e-6, 0.02), p);
+                foreach (var loop in LoopList)
+                {
+                    var poly = loop.Polygon(1e-6, 0.02);
+                    if (IsOnPolygon(poly, p, tol)) return true; // the boundary belongs to the face
+                    crossings += Crossings(poly, p);
+                }
                 return crossings % 2 == 1;
             }
             ParamUV st = Domain.Project(p);
             return st.U > -1e-7 && st.U < 1 + 1e-7 && st.V > -1e-7 && st.V < 1 + 1e-7 && (Domain.Evaluate(st.U, st.V) - p).Magnitude <= tol;
+        }
+
+        static bool IsOnPolygon(IList<Point3D> poly, Point3D p, double tol)
+        {
+            for (int i = 0; i < poly.Count; i++)
+            {
+                Point3D a = poly[i];
+                Vector ab = poly[(i + 1) % poly.Count] - a;
+                double t = Math.Max(0, Math.Min(1, Vector.Dot(p - a, ab) / Vector.Dot(ab, ab)));
+                if ((a + ab * t - p).Magnitude <= tol) return true;
+            }
+            return false;
         }
 
         int Crossings(IList<Point3D> poly, Point3D p)

@@ -220,20 +220,42 @@ namespace OblaLio.Modeler
             foreach (var p in f.Tessellate(1e-3, 0.3).Points)
             {
                 ParamUV uv = s.Project(p);
-                double k = Math.Max(Curvature(s, uv, true), Curvature(s, uv, false));
+                double k = MaxPrincipalCurvature(s, uv);
                 if (k > 1e-9 && 1 / k < best) { best = 1 / k; at = uv; }
             }
             if (best < double.MaxValue) results.Add(new Pair<double, SurfaceEvaluation>(best, new SurfaceEvaluation(s, at)));
         }
 
-        // normal curvature along one parameter direction, from three nearby points
-        static double Curvature(ISurface s, ParamUV uv, bool alongU)
+        // largest principal curvature |H| + sqrt(H² - K), from the first and second fundamental forms (finite differences);
+        // 0 where the parameterization is singular (a sphere's poles)
+        static double MaxPrincipalCurvature(ISurface s, ParamUV uv)
         {
             double h = 1e-3;
-            Point3D a = alongU ? s.Evaluate(uv.U - h, uv.V) : s.Evaluate(uv.U, uv.V - h), b = s.Evaluate(uv.U, uv.V), c = alongU ? s.Evaluate(uv.U + h, uv.V) : s.Evaluate(uv.U, uv.V + h);
-            double ab = (b - a).Magnitude, bc = (c - b).Magnitude, ca = (a - c).Magnitude;
-            double area2 = Vector.Cross(b - a, c - a).Magnitude;
-            return ab * bc * ca < 1e-30 ? 0 : 2 * area2 / (ab * bc * ca);
+            double u = uv.U;
+            double v = uv.V;
+            Point3D p = s.Evaluate(u, v);
+            Point3D pu1 = s.Evaluate(u + h, v);
+            Point3D pu0 = s.Evaluate(u - h, v);
+            Point3D pv1 = s.Evaluate(u, v + h);
+            Point3D pv0 = s.Evaluate(u, v - h);
+            Vector su = (pu1 - pu0) / (2 * h);
+            Vector sv = (pv1 - pv0) / (2 * h);
+            Vector suu = ((pu1 - p) + (pu0 - p)) / (h * h);
+            Vector svv = ((pv1 - p) + (pv0 - p)) / (h * h);
+            Vector suv = ((s.Evaluate(u + h, v + h) - s.Evaluate(u + h, v - h)) - (s.Evaluate(u - h, v + h) - s.Evaluate(u - h, v - h))) / (4 * h * h);
+            Vector n = Vector.Cross(su, sv);
+            if (n.Magnitude < 1e-9) return 0;
+            n = n / n.Magnitude;
+            double e = Vector.Dot(su, su);
+            double f = Vector.Dot(su, sv);
+            double g = Vector.Dot(sv, sv);
+            double l = Vector.Dot(suu, n);
+            double m = Vector.Dot(suv, n);
+            double nn = Vector.Dot(svv, n);
+            double det = e * g - f * f;
+            double mean = (e * nn - 2 * f * m + g * l) / (2 * det);
+            double gauss = (l * nn - m * m) / det;
+            return Math.Abs(mean) + Math.Sqrt(Math.Max(0, mean * mean - gauss));
         }
 
         public IEnumerable<IEnumerable<FaceEvaluation>> FindFaceSampleGrid(IFace face, int nU, int nV, double snapTol)
