@@ -87,5 +87,31 @@ namespace Manufacturing.Tests.Api002
             Apply(o => o.ImportCurves = false);
             Assert.Empty(heard);
         }
+
+        [Fact]
+        public void SettingsNamedApartFromTheirPathAnnounceTheirChangesToo()
+        {
+            var heard = new List<string>();
+            EventHandler<EventArgs> heal = (s, e) => heard.Add("HealBodies");
+            EventHandler<EventArgs> improve = (s, e) => heard.Add("ImproveImportedData");
+            EventHandler<EventArgs> hidden = (s, e) => heard.Add("ImportHiddenComponentsAndGeometry");
+            Apply(o => { o.HealBodies = false; o.ImproveImportedData = false; o.ImportHiddenComponentsAndGeometry = false; });
+            ImportOptions.HealBodiesChanged += heal;
+            ImportOptions.ImproveImportedDataChanged += improve;
+            ImportOptions.ImportHiddenComponentsAndGeometryChanged += hidden;
+            try
+            {
+                Apply(o => o.HealBodies = true);
+                Apply(o => o.ImproveImportedData = true);
+                Apply(o => o.ImportHiddenComponentsAndGeometry = true);
+                Assert.Equal(new[] { "HealBodies", "ImproveImportedData", "ImportHiddenComponentsAndGeometry" }, heard);
+            }
+            finally
+            {
+                ImportOptions.HealBodiesChanged -= heal;
+                ImportOptions.ImproveImportedDataChanged -= improve;
+                ImportOptions.ImportHiddenComponentsAndGeometryChanged -= hidden;
+            }
+        }
     }
 }

@@ -55,12 +55,14 @@ namespace OblaLio.Properties
             if (typeof(T).IsEnum) return (T)Enum.Parse(typeof(T), v.ToString());
             return (T)Convert.ChangeType(v, typeof(T), System.Globalization.CultureInfo.InvariantCulture); // values read from the configuration file are text
         }
-        public void Set<T>(string name, T value)
+        // a change is told under the setting's path, and under the name it is registered by when that differs
+        public void Set<T>(string name, T value, string registeredName = null)
         {
             object old;
             if (values.TryGetValue(name, out old) && Equals(old, value)) return;
             values[name] = value;
             if (SettingChanged != null) SettingChanged(this, name);
+            if (SettingChanged != null && registeredName != null) SettingChanged(this, registeredName);
         }
         // reloads the settings from the configuration file: <settings><setting name="..." value="..." /></settings>
         public void Reload(string configurationFile)

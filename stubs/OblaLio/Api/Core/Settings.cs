@@ -16,18 +16,18 @@ namespace OblaLio.Api.V251
 
     public enum ImportCompleteness { Everything, StructureAndRenderingWithBackup, StructureAndRendering, Structure }
 
-    // a view on the kernel settings bag; names are the settings' dotted paths
+    // a view on the kernel settings bag; names are the settings' dotted paths (a setting registered by another name gives it too)
     public abstract class SettingsView
     {
         internal SettingsView(KS bag, string prefix) { Bag = bag; Prefix = prefix; }
         internal KS Bag { get; }
         internal string Prefix { get; }
         protected bool GetBool(string name, bool fallback = false) { return Bag.Get(Prefix + name, fallback); }
-        protected void SetBool(string name, bool value) { Bag.Set(Prefix + name, value); }
+        protected void SetBool(string name, bool value, string registeredName = null) { Bag.Set(Prefix + name, value, registeredName); }
         protected double GetDouble(string name, double fallback) { return Bag.Get(Prefix + name, fallback); }
         protected void SetDouble(string name, double value) { Bag.Set(Prefix + name, value); }
         protected int GetInt(string name, int fallback) { return Bag.Get(Prefix + name, fallback); }
-        protected void SetInt(string name, int value) { Bag.Set(Prefix + name, value); }
+        protected void SetInt(string name, int value, string registeredName = null) { Bag.Set(Prefix + name, value, registeredName); }
     }
 
     public class UserSettings : SettingsView
@@ -70,7 +70,7 @@ namespace OblaLio.Api.V251
     public class ComponentFileSettings : SettingsView
     {
         internal ComponentFileSettings(KS bag) : base(bag, "FileSettings.ComponentSettings.") { }
-        public bool AllowHiddenImport { get { return GetBool("AllowHiddenImport"); } set { SetBool("AllowHiddenImport", value); } }
+        public bool AllowHiddenImport { get { return GetBool("AllowHiddenImport"); } set { SetBool("AllowHiddenImport", value, "FileSettings.ImportProcessing.ImportHiddenComponentsAndGeometry"); } }
     }
 
     public class CatiaFileSettings : SettingsView
@@ -84,7 +84,7 @@ namespace OblaLio.Api.V251
     {
         internal ImportProcessingFileSettings(KS bag) : base(bag, "FileSettings.ImportProcessing.") { }
         public bool CleanAndSimplifyGeometry { get { return GetBool("CleanAndSimplifyGeometry"); } set { SetBool("CleanAndSimplifyGeometry", value); } }
-        public bool ImproveImportedBodies { get { return GetBool("ImproveImportedBodies", true); } set { SetBool("ImproveImportedBodies", value); } }
+        public bool ImproveImportedBodies { get { return GetBool("ImproveImportedBodies", true); } set { SetBool("ImproveImportedBodies", value, "FileSettings.ImportProcessing.ImproveImportedData"); } }
         public bool StitchNearbySurfacesTogether { get { return GetBool("StitchNearbySurfacesTogether"); } set { SetBool("StitchNearbySurfacesTogether", value); } }
         public double StitchTolerance { get { return GetDouble("StitchTolerance", 0); } set { SetDouble("StitchTolerance", value); } }
         public bool ImportFreeCurves { get { return GetBool("ImportFreeCurves"); } set { SetBool("ImportFreeCurves", value); } }
@@ -93,7 +93,7 @@ namespace OblaLio.Api.V251
         public bool ImportPlanes { get { return GetBool("ImportPlanes"); } set { SetBool("ImportPlanes", value); } }
         public bool ImportAxes { get { return GetBool("ImportAxes"); } set { SetBool("ImportAxes", value); } }
         public bool ImportCoordinateSystems { get { return GetBool("ImportCoordinateSystems"); } set { SetBool("ImportCoordinateSystems", value); } }
-        public int BodyHealingLevel { get { return GetInt("BodyHealingLevel", 0); } set { SetInt("BodyHealingLevel", value); } }
+        public int BodyHealingLevel { get { return GetInt("BodyHealingLevel", 0); } set { SetInt("BodyHealingLevel", value, "FileSettings.ImportProcessing.BodyHealing"); } }
         public bool ImportMaterials { get { return GetBool("ImportMaterials"); } set { SetBool("ImportMaterials", value); } }
     }
 
