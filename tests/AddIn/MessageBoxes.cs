@@ -1,14 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
 namespace Manufacturing.Tests.AddIn
 {
-    // answers the message boxes (and other modal forms) a command shows, as a user would, and records their texts
+    // answers the message boxes (and other modal forms) a command shows, as a user would, and records their texts;
+    // a file dialog gets the file name typed in and its OK button
     static class MessageBoxes
     {
-        public static List<string> Answer(Action run, DialogResult answer = DialogResult.OK)
+        public static List<string> Answer(Action run, DialogResult answer = DialogResult.OK, string fileName = null)
         {
             var texts = new List<string>();
             var timer = new Timer { Interval = 20 };
@@ -20,6 +22,13 @@ namespace Manufacturing.Tests.AddIn
                         continue;
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     texts.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    ComboBox name = Descendants(form).OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                    if (name != null && fileName != null)
+                    {
+                        name.Text = fileName;
+                        ((Button)form.AcceptButton).PerformClick();
+                        break;
+                    }
                     form.DialogResult = answer;
                     form.Close();
                     break;
@@ -36,6 +45,11 @@ namespace Manufacturing.Tests.AddIn
                 timer.Dispose();
             }
             return texts;
+        }
+
+        static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
     }
 }

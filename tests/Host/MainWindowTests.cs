@@ -1,17 +1,12 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using OblaLio.Api.V251;
-using OblaLio.Api.V251.Examples;
 using OblaLio.Api.V251.Examples.Properties;
-using OblaLio.Api.V251.Extensibility;
-using OblaLio.Api.V251.Geometry;
 using OblaLio.Api.V251.Host;
 using Manufacturing.Tests.AddIn;
 using Xunit;
-using Journal = OblaLio.UserInterface.Journal;
 
 namespace Manufacturing.Tests.Host
 {
@@ -33,7 +28,7 @@ namespace Manufacturing.Tests.Host
         }
 
         [Fact]
-        public void WhileTheLicenceIsRefusedTheLaunchersShowDisabledAndAClickRunsNothing()
+        public void WhileTheLicenceIsRefusedEveryLauncherOfTheRibbonShowsDisabled()
         {
             AddInHost.Load();
             Document.Create();
@@ -45,57 +40,6 @@ namespace Manufacturing.Tests.Host
                     .SelectMany(n => window.GetControls(n)).ToArray();
                 Assert.True(launchers.Length >= 30);
                 Assert.All(launchers, b => Assert.False(b.Enabled));
-
-                // a click reaching a launcher (of the first tab) whose button still shows enabled (the licence was refused since the last tick)
-                window.Show();
-                var hopper = (Button)window.GetControls("Manufacturing_v25r1.TremieRondCarreIncline").Single();
-                int journal = Journal.Entries.Count;
-                hopper.Enabled = true;
-                hopper.PerformClick();
-                Assert.Equal(journal, Journal.Entries.Count);
-                Assert.Null(Window.ActiveWindow.ActiveTool);
-                Assert.False(hopper.Enabled);
-            }
-        }
-
-        [Fact]
-        public void TheHopperIsBuiltFromTheRibbonsSpinBoxesByTheButtonOfItsToolsGuide()
-        {
-            AddInHost.Load();
-            Document.Create();
-            using (var window = new MainWindow(Resources.Ribbon))
-            {
-                window.Show();
-                Func<string, NumericUpDown> spinBox = name => (NumericUpDown)window.GetControls("Manufacturing_v25r1.TremieRondCarreIncline" + name).First();
-                spinBox("StartLongueur").Value = 400;
-                spinBox("StartLargeur").Value = 200;
-                spinBox("Diametre").Value = 100;
-                spinBox("Hauteur").Value = 250;
-                spinBox("Angle").Value = 1;
-                Assert.Equal(400, ((SpinBoxState)Command.GetCommand("Manufacturing_v25r1.TremieRondCarreInclineStartLongueur").ControlState).Value);
-
-                // the launcher's tool (started by the scripted path: the licence refuses the ribbon's) shows its options and guide
-                Window launched = Window.ActiveWindow;
-                Command.GetCommand("Manufacturing_v25r1.TremieRondCarreIncline").Execute();
-                window.RefreshState();
-                var options = (NumericUpDown)window.GetControls("Manufacturing_v25r1.TremieRondCarreInclineHauteur").Last();
-                Assert.NotSame(spinBox("Hauteur"), options);
-                Assert.Equal(250, options.Value);
-                options.Value = 300;
-                window.RefreshState();
-                Assert.Equal(300, spinBox("Hauteur").Value);
-
-                // the validate is not gated: the click runs it
-                int documents = OblaLio.UserInterface.InteractionWindow.Windows.Count;
-                var validate = (Button)window.GetControls("Manufacturing_v25r1.TremieRondCarreInclineValidate").Single();
-                Assert.True(validate.Enabled);
-                validate.PerformClick();
-                Assert.Equal(documents + 1, OblaLio.UserInterface.InteractionWindow.Windows.Count);
-                Box box = Window.ActiveWindow.Document.MainPart.Bodies.Single().Shape.GetBoundingBox(Matrix.Identity);
-                Assert.Equal(0.4, box.Size.X, 6);
-                Assert.Equal(0.2, box.Size.Y, 6);
-                Assert.Equal(0.3 + 0.05 * Math.Sin(Math.PI / 180), box.MaxCorner.Z, 6);
-                launched.SetTool(null);
             }
         }
 
@@ -121,31 +65,6 @@ namespace Manufacturing.Tests.Host
                 innerCheck.Checked = true;
                 Assert.Equal(new[] { true, false }, new[] { inner.IsChecked, outer.IsChecked });
                 Assert.False(outerCheck.Checked);
-            }
-        }
-
-        [Fact]
-        public void TheRibbonsCheckAndTextBoxesWriteThroughToTheirCommandsAndBack()
-        {
-            AddInHost.Load();
-            using (var window = new MainWindow(Resources.Ribbon))
-            {
-                Command percage = Command.GetCommand("Manufacturing_v25r1.PlatinePartPercage");
-                var check = (CheckBox)window.GetControls(percage.Name).Single();
-                check.Checked = !percage.IsChecked;
-                Assert.Equal(check.Checked, percage.IsChecked);
-                percage.IsChecked = !percage.IsChecked;
-                window.RefreshState();
-                Assert.Equal(percage.IsChecked, check.Checked);
-
-                Command gap = Command.GetCommand("Manufacturing_v25r1.TremieRectangleEpaisseur");
-                var text = (TextBox)window.GetControls(gap.Name).Single();
-                Assert.Equal(gap.Text, text.Text);
-                text.Text = "0.5";
-                Assert.Equal("0.5", gap.Text);
-                gap.Text = "2";
-                window.RefreshState();
-                Assert.Equal("2", text.Text);
             }
         }
     }

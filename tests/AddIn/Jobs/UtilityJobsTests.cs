@@ -109,46 +109,6 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
         // --- DXF of a flange face
 
-        // answers what a run shows as a user would: message boxes are read and closed, a file dialog gets the file name and its OK button
-        static List<string> Answer(Action run, string fileName)
-        {
-            var texts = new List<string>();
-            var timer = new Forms.Timer { Interval = 20 };
-            timer.Tick += (sender, e) =>
-            {
-                Forms.Form form = Forms.Application.OpenForms.Cast<Forms.Form>().FirstOrDefault(f => f.Modal);
-                if (form == null)
-                    return;
-                Forms.ComboBox name = Descendants(form).OfType<Forms.ComboBox>().FirstOrDefault(c => c.GetType() == typeof(Forms.ComboBox) && c.DropDownStyle == Forms.ComboBoxStyle.DropDown);
-                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                texts.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                if (name == null)
-                {
-                    form.DialogResult = Forms.DialogResult.OK;
-                    form.Close();
-                    return;
-                }
-                name.Text = fileName;
-                ((Forms.Button)form.AcceptButton).PerformClick();
-            };
-            timer.Start();
-            try
-            {
-                run();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return texts;
-        }
-
-        static IEnumerable<Forms.Control> Descendants(Forms.Control control)
-        {
-            return control.Controls.Cast<Forms.Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-        }
-
         static string TempPath(string name)
         {
             string path = Path.Combine(Path.GetTempPath(), "Manufacturing.Tests." + name);
@@ -176,7 +136,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             string path = TempPath("DxfPoint.scdoc");
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { face, edge };
 
-            var shown = Answer(() => Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute(), path);
+            var shown = MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute(), Forms.DialogResult.OK, path);
             Assert.Equal("Le fichier doit être sauvegardé afin de continuer.", shown.First());
             Assert.Equal(path, doc.Path);
             string saved = File.ReadAllText(path);
@@ -306,9 +266,9 @@ namespace Manufacturing.Tests.AddIn.Jobs
             SheetMetalFormHandler handler = FormHandler("TemplateFormHandler");
             SheetMetalFormPreview preview = null;
 
-            Answer(() => preview = handler.CreatePreview(), plain);
+            MessageBoxes.Answer(() => preview = handler.CreatePreview(), Forms.DialogResult.OK, plain);
             Assert.Null(preview);
-            Answer(() => preview = handler.CreatePreview(), template);
+            MessageBoxes.Answer(() => preview = handler.CreatePreview(), Forms.DialogResult.OK, template);
             Frame at = Frame.Create(Point.Create(0.05, 0, 0.002), Direction.DirY, -Direction.DirX);
             var form = (ExtrusionForm)handler.CreateForm(face, Place(preview.Profile, at));
 
