@@ -64,11 +64,11 @@ namespace OblaLio.Api.V251.Examples
 
 
         // Déplie chaque chaîne de faces planes de la tôle (bande pliée, ou triangles de croquage) dans un composant
-        // "Multibend part" : un corps par face, à plat dans le plan XY, les faces dans l'ordre de la chaîne vers les Y
-        // négatifs, chaque face partageant son arête de pliage avec la suivante (la première sur l'axe X).
-        // IntersectCurve et AngleMoyenne lisent ces composants : les points des arêtes de deux corps voisins y sont
-        // appariés par leur X, le premier point de chaque X étant gardé ; chaque face plane commence donc par son
-        // arête de pliage vers la suivante.
+        // "Multibend part" : un corps par face (les faces voisines dans un même plan : un seul corps), à plat dans le plan
+        // XY, les corps dans l'ordre de la chaîne vers les Y négatifs, chacun partageant son arête de pliage avec le
+        // suivant (la première sur l'axe X). IntersectCurve et AngleMoyenne lisent ces composants : les points des arêtes
+        // de deux corps voisins y sont appariés par leur X, le premier point de chaque X étant gardé ; chaque corps
+        // commence donc par son arête de pliage vers le suivant.
         private static void Unfold()
         {
             Window window = Window.ActiveWindow;
@@ -128,8 +128,10 @@ namespace OblaLio.Api.V251.Examples
                 Point origin = Vector.Dot(b - a, x) < 0 ? b : a;
                 List<Matrix> flat = new List<Matrix> { Matrix.CreateMapping(Frame.Create(origin, x.Direction, y.Direction)).Inverse };
 
-                // chaque face suivante tourne autour de l'arête de pliage jusque dans le plan de la précédente, de l'autre côté
-                bool bent = false;
+                // chaque face suivante tourne autour de l'arête de pliage jusque dans le plan de la précédente, de l'autre côté ;
+                // les faces voisines dans un même plan sont à plat un seul corps, une ligne de pliage sépare les autres
+                List<List<DesignFace>> flatFaces = new List<List<DesignFace>>();
+                flatFaces.Add(new List<DesignFace> { chain[0] });
                 List<CurveSegment> bendLines = new List<CurveSegment>();
                 foreach (int i in Enumerable.Range(0, chain.Count - 1))
                 {
@@ -137,11 +139,18 @@ namespace OblaLio.Api.V251.Examples
                     Point p = bend.StartPoint, q = bend.EndPoint;
                     Vector axis = (q - p).Direction.UnitVector, back = -Into(chain[i], p, q), turned = Into(chain[i + 1], p, q);
                     double angle = Math.Atan2(Vector.Dot(Vector.Cross(turned, back), axis), Vector.Dot(turned, back));
-                    bent |= Math.Abs(angle) > tolerance;
                     flat.Add(flat[i] * Matrix.CreateRotation(Line.Create(p, axis.Direction), angle));
-                    bendLines.Add(CurveSegment.Create(flat[i] * p, flat[i] * q));
+                    if (Math.Abs(angle) <= tolerance)
+                    {
+                        flatFaces.Last().Add(chain[i + 1]);
+                    }
+                    else
+                    {
+                        bendLines.Add(CurveSegment.Create(flat[i] * p, flat[i] * q));
+                        flatFaces.Add(new List<DesignFace> { chain[i + 1] });
+                    }
                 }
-                if (!bent)
+                if (flatFaces.Count < 2)
                 {
                     continue;
                 }
@@ -149,31 +158,46 @@ namespace OblaLio.Api.V251.Examples
                 Part flatPart = Part.Create(doc, "Multibend part");
                 Component component = Component.Create(mastPart, flatPart);
                 List<DesignBody> flatBodies = new List<DesignBody>();
-                foreach (int i in Enumerable.Range(0, chain.Count))
+                foreach (int g in Enumerable.Range(0, flatFaces.Count))
                 {
-                    Edge toNext = i < chain.Count - 1 ? bends[chain[i]][chain[i + 1]] : null;
-                    Edge toPrevious = i > 0 ? bends[chain[i]][chain[i - 1]] : null;
-                    List<ITrimmedCurve> boundary = new List<ITrimmedCurve>();
-                    foreach (Loop loop in chain[i].Shape.Loops.OrderBy(l => l.IsOuter ? 0 : 1))
+                    List<DesignFace> group = flatFaces[g];
+                    Matrix toFlat = flat[chain.IndexOf(group[0])];
+                    // le contour commence par la ligne de pliage vers le corps suivant (le dernier : vers le précédent) ; les
+                    // lignes de pliage sont les mêmes segments pour les deux corps voisins
+                    List<CurveSegment> curves = new List<CurveSegment>();
+                    List<Edge> leftOut = new List<Edge>();
+                    if (g < flatFaces.Count - 1)
                     {
-                        List<Edge> edges = loop.Fins.Select(f => f.Edge).ToList();
-                        int first = edges.IndexOf(toNext ?? toPrevious);
-                        // les arêtes de pliage sont les mêmes segments pour les deux faces voisines
-                        List<CurveSegment> curves = edges.Skip(first).Concat(edges.Take(first)).Select(edge => edge == toNext ? bendLines[i]
-                            : edge == toPrevious ? bendLines[i - 1] : CurveSegment.Create(edge.Geometry, edge.Bounds).CreateTransformedCopy(flat[i])).ToList();
-                        // bout à bout : chaque courbe part de la fin de la précédente
-                        foreach (int k in Enumerable.Range(0, curves.Count))
+                        curves.Add(bendLines[g]);
+                        leftOut.Add(bends[group.Last()][flatFaces[g + 1][0]]);
+                    }
+                    if (g > 0)
+                    {
+                        curves.Add(bendLines[g - 1]);
+                        leftOut.Add(bends[group[0]][flatFaces[g - 1].Last()]);
+                    }
+                    // une arête commune à deux faces du corps est à l'intérieur
+                    foreach (DesignFace face in group)
+                    {
+                        foreach (DesignFace other in group)
                         {
-                            Point end = k > 0 ? curves[k - 1].EndPoint : curves[k].EndPoint;
-                            CurveSegment following = curves[(k + 1) % curves.Count];
-                            if (k > 0 ? (curves[k].StartPoint - end).Magnitude > tolerance : (following.StartPoint - end).Magnitude > tolerance && (following.EndPoint - end).Magnitude > tolerance)
+                            if (bends[face].ContainsKey(other))
                             {
-                                curves[k] = curves[k].CreateReversedCopy();
+                                leftOut.Add(bends[face][other]);
                             }
                         }
-                        boundary.AddRange(curves);
                     }
-                    flatBodies.Add(DesignBody.Create(flatPart, Properties.Resources.FlatPatternText, Body.CreatePlanarBody(Plane.PlaneXY, boundary)));
+                    foreach (DesignFace face in group)
+                    {
+                        foreach (Edge edge in face.Shape.Edges)
+                        {
+                            if (!leftOut.Contains(edge))
+                            {
+                                curves.Add(CurveSegment.Create(edge.Geometry, edge.Bounds).CreateTransformedCopy(toFlat));
+                            }
+                        }
+                    }
+                    flatBodies.Add(DesignBody.Create(flatPart, Properties.Resources.FlatPatternText, Body.CreatePlanarBody(Plane.PlaneXY, EndToEnd(curves))));
                 }
 
                 // les courbes d'esquisse posées sur une face suivent cette face
@@ -205,6 +229,31 @@ namespace OblaLio.Api.V251.Examples
             {
                 MessageBox.Show(Properties.Resources.UnfoldNotPlanarError);
             }
+        }
+
+        // les courbes bout à bout, chacune partant de la fin de la précédente ; une boucle fermée, la courbe suivante en
+        // commence une autre (un trou)
+        private static List<ITrimmedCurve> EndToEnd(List<CurveSegment> curves)
+        {
+            List<ITrimmedCurve> ordered = new List<ITrimmedCurve>();
+            ordered.Add(curves[0]);
+            curves.RemoveAt(0);
+            while (curves.Count > 0)
+            {
+                Point end = ordered.Last().EndPoint;
+                CurveSegment next = curves.FirstOrDefault(c => (c.StartPoint - end).Magnitude < tolerance || (c.EndPoint - end).Magnitude < tolerance);
+                if (next == null)
+                {
+                    next = curves[0];
+                }
+                curves.Remove(next);
+                if ((next.EndPoint - end).Magnitude < tolerance)
+                {
+                    next = next.CreateReversedCopy();
+                }
+                ordered.Add(next);
+            }
+            return ordered;
         }
 
         // l'arête droite de la face qui est aussi une arête de l'autre face (mêmes extrémités)

@@ -34,6 +34,39 @@ namespace Manufacturing.Tests.AddIn.Jobs
             return new[] { Triangle(O, a, b), Triangle(O, a, c), Triangle(O, c, d) }.Select(t => DesignBody.Create(part, "facette", t)).ToList();
         }
 
+        // a strip 200 mm wide along Y of flats 200 mm long, each bent from the previous by the given angle, every flat two
+        // facets cut along its diagonal (as croquage leaves a cone frustum); the first facet is the one at the free end
+        static List<DesignBody> TriangulatedStrip(Part part, params double[] bends)
+        {
+            var facets = new List<DesignBody>();
+            Vector w = Vector.Create(0, 0.2, 0);
+            Point p = O;
+            double angle = 0;
+            foreach (double bend in new[] { 0.0 }.Concat(bends))
+            {
+                angle += bend;
+                Point q = p + Vector.Create(Math.Cos(angle), 0, Math.Sin(angle)) * 0.2;
+                facets.Add(DesignBody.Create(part, "facette", Triangle(p, q + w, p + w)));
+                facets.Add(DesignBody.Create(part, "facette", Triangle(p, q, q + w)));
+                p = q;
+            }
+            return facets;
+        }
+
+        // the places of the flat pattern's notes, and the middles of its bend lines (plane XY)
+        static IEnumerable<string> NotePlaces(Part flat) { return flat.GetDescendants<Note>().Select(n => Place(n.Location.U, n.Location.V)); }
+
+        static IEnumerable<string> BendMiddles(Part flat)
+        {
+            foreach (DesignCurve bend in flat.Curves.Where(c => c.Layer.Name == "Bend"))
+            {
+                Point middle = bend.Shape.Geometry.Evaluate(bend.Shape.Bounds.GetParameter(0.5)).Point;
+                yield return Place(middle.X, middle.Y);
+            }
+        }
+
+        static string Place(double x, double y) { return Math.Round(x, 9) + " " + Math.Round(y, 9); }
+
         static void Select(params IDocObject[] objects) { Window.ActiveWindow.ActiveContext.Selection = objects.ToList(); }
 
         static void Run(string name) { Command.GetCommand("Manufacturing_v25r1." + name).Execute(); }
@@ -99,6 +132,22 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal("ok", flat.CustomProperties["angle"].Value.ToString());
         }
 
+        // facets lying in one plane unfold as one flat body: a bend line only where the sheet turns, one angle note on each
+        [Fact]
+        public void MultipleWritesOneAngleOnEachRealBendOfCoplanarFacets()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            Select(TriangulatedStrip(part, Math.PI / 2, Math.PI / 4)[0].Faces.Single());
+
+            Run("Multiple");
+
+            Part flat = Flat(part);
+            Assert.Equal(3, flat.Bodies.Count);
+            Assert.Equal(new[] { "90", "135" }, Notes(flat, "Angle"));
+            Assert.Equal(BendMiddles(flat), NotePlaces(flat));
+        }
+
         // the faces of the bent strip walked from the picked end: the angles between their normals on the bend lines (layer Angle+)
         [Fact]
         public void AngleWritesTheBendAnglesOfTheStripFromThePickedEnd()
@@ -158,6 +207,25 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { "90", "45" }, Notes(croquage, "Angle"));
             Assert.Equal(new[] { 0.0, -0.3 }, Round(croquage.GetDescendants<Note>().Select(n => n.Location.V)));
             Assert.All(new[] { 0, 2, 4 }, i => Assert.Equal(System.Drawing.Color.Blue, strip.Faces.ElementAt(i).GetColor(null)));
+        }
+
+        // on croquage facets, two to a flat, the diagonal is the skipped facet: the angles go on the unfolded bend lines
+        [Fact]
+        public void AngleSimplifiedWritesOnTheBendLinesOfTheUnfoldedFacets()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            Select(TriangulatedStrip(part, Math.PI / 2, Math.PI / 4)[0].Faces.Single());
+            Run("StitchTriangulated");
+            Run("Unfold");
+            Run("IntersectCurve");
+
+            var messages = MessageBoxes.Answer(() => Run("AngleSimplified"));
+
+            Part flat = Flat(part);
+            Assert.Equal(new[] { "nb courbe : 2", "nb angle : 2" }, messages);
+            Assert.Equal(new[] { "90", "45" }, Notes(flat, "Angle"));
+            Assert.Equal(BendMiddles(flat), NotePlaces(flat));
         }
 
         // the faces the user marked red: the mean angle between each and the next (180° less the angle of their normals)
