@@ -80,7 +80,15 @@ namespace OblaLio.Api.V251.Examples
 
                 // ses bouts libres : les extrémités qu'aucune autre extrémité ne rejoint
                 List<Point> ends = chain.SelectMany(Ends).ToList();
-                List<Point> free = ends.Where((p, i) => !ends.Where((q, j) => j != i).Any(q => Near(p, q))).ToList();
+                List<Point> free = new List<Point>();
+                foreach (Point p in ends)
+                {
+                    // la seule extrémité proche de p est p elle-même
+                    if (ends.Count(q => Near(p, q)) == 1)
+                    {
+                        free.Add(p);
+                    }
+                }
                 if (free.Count != 2)
                 {
                     continue;

@@ -119,8 +119,19 @@ namespace OblaLio.Api.V251.Examples
         static bool SameFace(Face face, Face copy)
         {
             const double tolerance = 1e-6;
-            return System.Math.Abs(face.Area - copy.Area) <= tolerance * copy.Area && copy.Edges.All(e =>
-                face.GetClosestSeparation(CurveSegment.Create(PointCurve.Create(e.Geometry.Evaluate(e.Bounds.GetParameter(0.5)).Point))).Distance < tolerance);
+            if (System.Math.Abs(face.Area - copy.Area) > tolerance * copy.Area)
+            {
+                return false;
+            }
+            foreach (Edge edge in copy.Edges)
+            {
+                Point middle = edge.Geometry.Evaluate(edge.Bounds.GetParameter(0.5)).Point;
+                if (face.GetClosestSeparation(CurveSegment.Create(PointCurve.Create(middle))).Distance >= tolerance)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
 

@@ -117,7 +117,8 @@ namespace OblaLio.Api.V251.Examples
 
                 // la première face à plat au-dessus de l'axe X, vue du côté de sa normale, son arête de pliage sur l'axe X
                 Edge firstBend = bends[chain[0]][chain[1]];
-                Point a = firstBend.StartPoint, b = firstBend.EndPoint;
+                Point a = firstBend.StartPoint;
+                Point b = firstBend.EndPoint;
                 Direction normal = ((Plane)chain[0].Shape.Geometry).Frame.DirZ;
                 if (chain[0].Shape.IsReversed)
                 {
@@ -136,8 +137,11 @@ namespace OblaLio.Api.V251.Examples
                 foreach (int i in Enumerable.Range(0, chain.Count - 1))
                 {
                     Edge bend = bends[chain[i]][chain[i + 1]];
-                    Point p = bend.StartPoint, q = bend.EndPoint;
-                    Vector axis = (q - p).Direction.UnitVector, back = -Into(chain[i], p, q), turned = Into(chain[i + 1], p, q);
+                    Point p = bend.StartPoint;
+                    Point q = bend.EndPoint;
+                    Vector axis = (q - p).Direction.UnitVector;
+                    Vector back = -Into(chain[i], p, q);
+                    Vector turned = Into(chain[i + 1], p, q);
                     double angle = Math.Atan2(Vector.Dot(Vector.Cross(turned, back), axis), Vector.Dot(turned, back));
                     flat.Add(flat[i] * Matrix.CreateRotation(Line.Create(p, axis.Direction), angle));
                     if (Math.Abs(angle) <= tolerance)

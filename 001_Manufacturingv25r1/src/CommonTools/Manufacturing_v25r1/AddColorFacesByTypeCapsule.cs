@@ -46,10 +46,42 @@ public const string CommandName = "Manufacturing_v25r1.AddColorFacesByType";
         }
         protected override void OnExecute(Command command, ExecutionContext context, Rectangle buttonRect) {
             foreach (IDocObject selected in Window.ActiveWindow.ActiveContext.Selection)
-                foreach (IDesignFace face in (selected as IDesignBody ?? (selected as IDesignFace)?.Parent)?.Faces ?? new IDesignFace[0]) {
-                    var surface = face.Shape.Geometry; // une couleur par type de surface
-                    face.Master.SetColor(null, surface is Plane ? Color.DodgerBlue : surface is Cylinder ? Color.Red : surface is Cone ? Color.Orange : surface is Torus ? Color.Green : surface is Sphere ? Color.Magenta : Color.Yellow);
+            {
+                IDesignBody body = selected as IDesignBody ?? (selected as IDesignFace)?.Parent;
+                if (body == null)
+                {
+                    continue;
                 }
+                foreach (IDesignFace face in body.Faces)
+                {
+                    face.Master.SetColor(null, ColorOf(face.Shape.Geometry));
+                }
+            }
+        }
+
+        // une couleur par type de surface
+        static Color ColorOf(Surface surface) {
+            if (surface is Plane)
+            {
+                return Color.DodgerBlue;
+            }
+            if (surface is Cylinder)
+            {
+                return Color.Red;
+            }
+            if (surface is Cone)
+            {
+                return Color.Orange;
+            }
+            if (surface is Torus)
+            {
+                return Color.Green;
+            }
+            if (surface is Sphere)
+            {
+                return Color.Magenta;
+            }
+            return Color.Yellow;
         }
     }
 }
