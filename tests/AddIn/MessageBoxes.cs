@@ -18,7 +18,7 @@ namespace Manufacturing.Tests.AddIn
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (!form.Modal)
+                    if (!form.Modal || Listing(form))
                         continue;
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     texts.Add(text != null ? (string)text.GetValue(form) : form.Text);
@@ -45,6 +45,20 @@ namespace Manufacturing.Tests.AddIn
                 timer.Dispose();
             }
             return texts;
+        }
+
+        // Mono's file dialog lists its folder on a worker thread that then calls the dialog back: closing the dialog before
+        // that call ends the process, so the dialog is answered once its listing is done
+        static bool Listing(Form form)
+        {
+            foreach (Control view in Descendants(form).Where(c => c.GetType().Name == "MWFFileView"))
+            {
+                object folders = view.GetType().GetField("vfs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                var worker = (System.Threading.Thread)folders.GetType().GetField("worker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(folders);
+                if (worker != null && worker.IsAlive)
+                    return true;
+            }
+            return false;
         }
 
         static IEnumerable<Control> Descendants(Control control)
