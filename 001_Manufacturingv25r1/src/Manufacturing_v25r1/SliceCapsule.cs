@@ -84,6 +84,7 @@ namespace OblaLio.Api.V251.Examples
             }
             DesignFace selectFace = factors[0] as DesignFace;
             DatumPlane selectDatum = factors[1] as DatumPlane;
+            if (selectFace == null || selectDatum == null) { System.Windows.Forms.MessageBox.Show("Sélectionnez une face puis un plan de référence"); return; }
             Plane selectPlane = selectDatum.Shape.Geometry;
 
             Body copy = selectFace.Parent.Shape.Copy();

@@ -104,6 +104,22 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { "Split by the plane at (0.08, 0, 0) normal (1, 0, 0): not performed" }, piece.Shape.History);
         }
 
+        // the datum plane picked first, or two faces: the user is asked for a face then a datum plane, and nothing is cut
+        [Fact]
+        public void SliceWantsAFaceThenADatumPlane()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            DesignBody block = DesignBody.Create(doc.MainPart, "Bloc", Block(Point.Create(0, 0, 0), Point.Create(0.2, 0.1, 0.05)));
+            DatumPlane datum = DatumPlane.Create(doc.MainPart, "Coupe", Plane.Create(Frame.Create(Point.Create(0.08, 0, 0), Direction.DirY, Direction.DirZ)));
+            foreach (var selection in new[] { new List<IDocObject> { datum, block.Faces.First() }, new List<IDocObject> { block.Faces.First(), block.Faces.Last() } })
+            {
+                Window.ActiveWindow.ActiveContext.Selection = selection;
+                Assert.Equal(new[] { "Sélectionnez une face puis un plan de référence" }, MessageBoxes.Answer(() => Cmd("Slice").Execute()));
+            }
+            Assert.Equal(new[] { block }, doc.MainPart.Bodies);
+        }
+
         // runs the job with the hexagon settings of the options page (clearance and depth, mm)
         static void WithHexagonSettings(string clearance, string depth, Action run)
         {
