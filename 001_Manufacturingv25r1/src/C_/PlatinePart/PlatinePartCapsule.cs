@@ -55,7 +55,7 @@ namespace OblaLio.Api.V251.Examples
                 if (isLicenseGenuine == 0 || isTrialGenuine == 0)
                 {
                     string message = "License is activated: " + isLicenseGenuine.ToString();
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
                 else
                 {
