@@ -55,6 +55,7 @@ namespace OblaLio.Api.V251.Examples
                 Part selPart = window.ActiveContext.ActivePart.Master;
 
                 Point podo = Point.Origin;
+                if (!new[] { GrugeageEdgeGapTextBox.Command.Text, GrugeageEdgeDiametreSphereTextBox.Command.Text, GrugeageEdgeTolTextBox.Command.Text }.All(t => double.TryParse(t, out double n))) { MessageBox.Show("Veuillez saisir des nombres"); return; }
                 double offset = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
                 double diam = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
                 double rad = double.Parse(GrugeageEdgeDiametreSphereTextBox.Command.Text)*0.001/2;
@@ -79,7 +80,7 @@ namespace OblaLio.Api.V251.Examples
 
 
                 if (selectedBody.Master.Shape.IsClosed == true) 
-                { MessageBox.Show("Ne fontionne que sur des surfaces. Copier le surfaces intérieures"); }
+                { MessageBox.Show("Ne fontionne que sur des surfaces. Copier le surfaces intérieures"); if (!parentPart.IsSheetMetalSuspended) return; }
   
 
                 List<double> h = new List<double>();

@@ -196,10 +196,18 @@ namespace Manufacturing.Tests.AddIn.Capsules
 
             Window.ActiveWindow.ActiveContext.Selection = null;
             Assert.Equal(new[] { "Veuillez sélectinner des arêtes" }, MessageBoxes.Answer(() => validate.Execute()));
-            // on a solid the validate warns, goes on and stops on the missing copy of the surface (as found in the code)
+            // on a solid the validate warns and stops
             Pick(At(Corner(box), 0.1, 0, 0));
-            Assert.Equal(new[] { "Ne fontionne que sur des surfaces. Copier le surfaces intérieures" }, MessageBoxes.Answer(() => Record.Exception(() => validate.Execute())));
+            Assert.Equal(new[] { "Ne fontionne que sur des surfaces. Copier le surfaces intérieures" }, MessageBoxes.Answer(() => validate.Execute()));
             Assert.Equal(new[] { "Bloc" }, doc.MainPart.Bodies.Select(b => b.Name));
+            // a width left empty or not a number: the user is asked for numbers
+            Command gap = Command.GetCommand("Manufacturing_v25r1.GrugeageEdgeGapTextBox");
+            foreach (string text in new[] { "", "a" })
+            {
+                gap.Text = text;
+                Assert.Equal(new[] { "Veuillez saisir des nombres" }, MessageBoxes.Answer(() => validate.Execute()));
+            }
+            gap.Text = "1";
         }
 
         // the tap panel: the panel tab holds the tap control while the command is checked; the user picks the hole's edge, lets the
