@@ -71,7 +71,7 @@ namespace OblaLio.Api.V251.Examples
             Window wind = Window.ActiveWindow;
             ICollection<IDocObject> selection = wind.ActiveContext.Selection;
             if (selection.Count() == 0)
-            { MessageBox.Show(Resources.MessageBendSelection); }
+            { MessageBox.Show(Resources.MessageBendSelection); return; }
 
             // Sélection de la face active
             List<IDocObject> faceActive = new List<IDocObject>();
@@ -82,6 +82,7 @@ namespace OblaLio.Api.V251.Examples
 
             foreach (IDocObject ObjSelect in selection)
             {
+                if (!(ObjSelect is IDesignFace)) continue;
                 faceActive.Add(ObjSelect);
             }
             Face0 = faceActive[0] as IDesignFace;

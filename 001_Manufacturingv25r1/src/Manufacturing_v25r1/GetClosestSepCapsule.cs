@@ -119,6 +119,7 @@ namespace OblaLio.Api.V251.Examples
             }
             var edges1 = dff1.Edges;
 
+            if (!(de1.Shape.Geometry is OblaLio.Api.V251.Geometry.Line)) { System.Windows.Forms.MessageBox.Show("Sélectionnez une face près d'une arête droite"); return; }
             var d1 = de1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
             List<double> gap1 = new List<double>();
 
@@ -128,7 +129,7 @@ namespace OblaLio.Api.V251.Examples
             foreach (IDesignEdge de2 in edges1)
             {
 
-                if (de2.Shape.Geometry.GetType().Name == "Circle")
+                if (de2.Shape.Geometry.GetType().Name != "Line")
                 {
                     continue;
                 }

@@ -266,6 +266,19 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Empty(part.Curves);
         }
 
+        // picked on the top of a round bar, the closest edge is a circle: the user is asked for a face near a straight edge
+        [Fact]
+        public void GetClosestSepWantsAStraightEdge()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            DesignBody bar = DesignBody.Create(part, "bar", Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 0.05, PointUV.Origin, 0), 0.1));
+            DesignFace top = bar.Faces.Single(f => f.Shape.Geometry is Plane && f.Shape.GetBoundingBox(Matrix.Identity).MinCorner.Z > 0.05);
+            Window.ActiveWindow.ActiveContext.Pick(top, Point.Create(0.04, 0, 0.1), false);
+
+            Assert.Equal(new[] { "Sélectionnez une face près d'une arête droite" }, MessageBoxes.Answer(() => Run("GetClosestSep")));
+        }
+
         // one message per selected face, saying whether it is reversed (its plane's normal against the outward one); none
         // selected, the user is asked to select
         [Fact]
@@ -338,6 +351,21 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { Millimetres(length) }, messages);
             Assert.Equal(Round(new[] { 0.2, Math.PI / 2 * 0.1, 0.15 }), Round(part.Curves.Select(c => c.Shape.Length)));
             AssertStraightTube(part.Bodies.Single(b => b.Name == "Tube avant cintrage"), length, 0.02);
+        }
+
+        // nothing selected: the user is asked to select and nothing is made; what is not a face in the selection is passed over
+        [Fact]
+        public void CintrageWantsAFace()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            DesignBody tube = Tube(part, new[] { 0.02 }, 0.2, 0.15);
+            Select();
+            Assert.Equal(new[] { Resources.MessageBendSelection }, MessageBoxes.Answer(() => Run("Cintrage")));
+            Assert.Empty(part.Curves);
+
+            Select(tube.Edges.First(), FirstRun(tube));
+            Assert.Equal(new[] { Millimetres(0.35 + Math.PI / 2 * 0.1) }, MessageBoxes.Answer(() => Run("Cintrage")));
         }
 
         // the same with the bends' positions: the faces walked are marked (runs red, bends black), and the middle of each bend
