@@ -30,5 +30,21 @@ namespace Manufacturing.Tests.AddIn
             Assert.Equal(6, stitched.Shape.Faces.Count);
             Assert.Equal(0.2 * 0.1 * 0.05, stitched.Shape.Volume, 9);
         }
+
+        // nothing selected, or an edge: the user is asked for a face and nothing is detached
+        [Fact]
+        public void DetachWantsAFace()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            DesignBody box = DesignBody.Create(doc.MainPart, "box", Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 0.2, 0.1, PointUV.Origin), 0.05));
+            foreach (var selection in new[] { new List<IDocObject>(), new List<IDocObject> { box.Edges.First() } })
+            {
+                Window.ActiveWindow.ActiveContext.Selection = selection;
+                Assert.Equal(new[] { "Sélectionnez une face" }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.Detach").Execute()));
+            }
+            Assert.Equal(new[] { box }, doc.MainPart.Bodies);
+            Assert.NotEqual(false, box.GetVisibility(null));
+        }
     }
 }

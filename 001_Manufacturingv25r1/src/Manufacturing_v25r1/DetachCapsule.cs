@@ -77,6 +77,7 @@ namespace OblaLio.Api.V251.Examples
                 factors.Add(factor);
             }
 
+            if (factors.Count == 0 || !(factors[0] is DesignFace)) { System.Windows.Forms.MessageBox.Show("Sélectionnez une face"); return; }
             DesignFace selectFace = factors[0] as DesignFace;
 
             DesignBody bodyPart = selectFace.Parent;
