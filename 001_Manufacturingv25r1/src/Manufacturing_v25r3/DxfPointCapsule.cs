@@ -105,16 +105,17 @@ namespace OblaLio.Api.V251.Examples
                 Window activeWindow = Window.ActiveWindow; //la selection dans l'onglet en temps réel
                 ICollection<IDocObject> selection = activeWindow.ActiveContext.Selection; //l'objet actif
 
-                if (selection.Count != 2)
+                if (SelectedFace.Count != 1 || SelectedEdge.Count != 1)
                 {
                     System.Windows.Forms.MessageBox.Show("Veuillez sélectionner une face et une arête");
+                    return;
                 }
 
             
                 // Check if each object is a face or an edge 
 
-                IDesignFace selectedFace = selection.ToArray()[0] as IDesignFace;
-                IDesignEdge selectedEdge = selection.ToArray()[1] as IDesignEdge;
+                IDesignFace selectedFace = SelectedFace.First();
+                IDesignEdge selectedEdge = SelectedEdge.First();
             
                 // getter le body auquel la face appartient 
                 IDesignBody selectedFaceBody = selectedFace.Parent; 
@@ -126,10 +127,10 @@ namespace OblaLio.Api.V251.Examples
                 DesignBody designBody = DesignBody.Create(part, "dxf", copiedFaceBody);
 
 
-                if(selectedEdge.Shape.Geometry.GetType()!= typeof(Circle))
+                if(selectedEdge.Shape.Geometry.GetType()!= typeof(Circle) || !(selectedFace.Shape.Geometry is Plane))
                 {
-                    System.Windows.Forms.MessageBox.Show("merci de sélectionner une face cylindrique");
-                
+                    System.Windows.Forms.MessageBox.Show("merci de sélectionner une face plane et une arête circulaire");
+                    designBody.Delete();
                 }
                 else
                 {
@@ -191,7 +192,7 @@ namespace OblaLio.Api.V251.Examples
 
 
                     // faire un export de la vue active 
-                    activeWindow.Export(WindowExportFormat.Dxf, path);
+                    activeWindow.Export(WindowExportFormat.Dxf, Path.ChangeExtension(path, ".dxf"));
 
 
 

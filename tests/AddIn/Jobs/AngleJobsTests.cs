@@ -267,7 +267,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
         }
 
         // one message per selected face, saying whether it is reversed (its plane's normal against the outward one); none
-        // selected, the user is asked to select
+        // selected, the user is asked to select; other objects give no message
         [Fact]
         public void TestReverseTellsForEachSelectedFaceWhetherItIsReversed()
         {
@@ -282,6 +282,8 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { reversed(caps[0], -1), reversed(caps[1], 1) }, MessageBoxes.Answer(() => Run("TestReverse")));
             Select();
             Assert.Equal(new[] { "Veuillez sélectinner des arêtes" }, MessageBoxes.Answer(() => Run("TestReverse")));
+            Select(caps[1].Edges.First(), caps[1]); // an edge, as the message asks, is passed over
+            Assert.Equal(new[] { reversed(caps[1], 1) }, MessageBoxes.Answer(() => Run("TestReverse")));
         }
 
         // a tube of the given radii (one: solid; two: hollow) swept along straight runs joined by quarter bends of 100 mm radius

@@ -213,8 +213,8 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.True(Near(box.MaxCorner, 0.1, 0, 0));
         }
 
-        // edges that are not perpendicular: a message, nothing moves; edges of a component's body: the component is placed, its
-        // part's body stays where it was drawn
+        // edges that are not perpendicular or not straight: a message, nothing moves; edges of a component's body: the component
+        // is placed, its part's body stays where it was drawn
         [Fact]
         public void AlignToOriginWantsPerpendicularEdgesAndPlacesTheComponentOfTheEdges()
         {
@@ -230,6 +230,10 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { along, opposite };
             Assert.Equal(new[] { "Les arêtres ne sont pas perpendiculaires" }, MessageBoxes.Answer(() => Cmd("AlignToOrigin").Execute()));
+            Assert.True(component.Placement.IsIdentity);
+            DesignBody ring = DesignBody.Create(doc.MainPart, "Anneau", Block(Point.Origin, Point.Create(0.1, 0.05, 0.02), 0.05, 0.025, 0.01));
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { ring.Edges.First(e => e.Shape.Geometry is Circle), across };
+            Assert.Equal(new[] { "Les arêtes ne sont pas droites" }, MessageBoxes.Answer(() => Cmd("AlignToOrigin").Execute()));
             Assert.True(component.Placement.IsIdentity);
 
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { along, across };

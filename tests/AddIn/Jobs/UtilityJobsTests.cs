@@ -87,7 +87,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal("A", part.GetDescendants<DatumPoint>().Single().Name);
         }
 
-        // with a coordinate system selected, the points are given from its origin, in both modes
+        // with a coordinate system selected, the points are given from its origin, in both modes; another object selected: a message
         [Fact]
         public void PointsTableGivesThePointsFromTheSelectedCoordinateSystem()
         {
@@ -105,6 +105,30 @@ namespace Manufacturing.Tests.AddIn.Jobs
             List<Excel.Application> runs = Excel.Application.Started.Skip(started).ToList();
             Assert.Equal(new object[] { "Points1", "50", "0", "-20", null, null, null, null }, Rows(runs[0], 7, 8));
             Assert.Equal(new object[] { "Point1", "-100", "-50", "30", "Point2", "0", "-50", "30" }, Rows(runs[1], 7, 8));
+
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { part.GetDescendants<DatumPoint>().Single() };
+            foreach (bool curves in new[] { false, true })
+                WithPointSettings(curves, () => Assert.Equal(new[] { "Sélectionnez un repère." }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute())));
+        }
+
+        // a main part without points of its own: the points of its placed component are listed once each, where it places them
+        [Fact]
+        public void PointsTableGivesThePointsOfThePlacedComponentsOnceEach()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            Part sub = Part.Create(doc, "sous-ensemble");
+            DatumPoint.Create(sub, "A", Point.Create(0.01, 0.02, 0));
+            DesignCurve.Create(sub, CurveSegment.Create(Point.Create(0, 0, 0.05), Point.Create(0.1, 0, 0.05)));
+            Component.Create(doc.MainPart, sub).Transform(Matrix.CreateTranslation(Vector.Create(0.2, 0, 0)));
+            int started = Excel.Application.Started.Count;
+
+            WithPointSettings(false, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+            WithPointSettings(true, () => Command.GetCommand("Manufacturing_v25r1.PointsTable").Execute());
+
+            List<Excel.Application> runs = Excel.Application.Started.Skip(started).ToList();
+            Assert.Equal(new object[] { "Points1", "210", "20", "0", null, null, null, null }, Rows(runs[0], 7, 8));
+            Assert.Equal(new object[] { "Point1", "200", "0", "50", "Point2", "300", "0", "50", null, null, null, null }, Rows(runs[1], 7, 9));
         }
 
         // --- DXF of a flange face
@@ -145,7 +169,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { face, edge };
             Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute();
 
-            // the DXF is given the document's path; the host writes it beside the document with its own extension
+            // the DXF goes beside the document under its own extension; the document stays as saved
             Assert.Equal(saved, File.ReadAllText(path));
             string[] codes = File.ReadAllLines(dxf);
             var entities = Enumerable.Range(0, codes.Length / 2).Where(i => codes[2 * i] == "0").Select(i => codes[2 * i + 1]).ToList();
@@ -156,6 +180,30 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { flange }, doc.MainPart.Bodies);
             Assert.Empty(doc.MainPart.Curves);
             Assert.NotEqual(false, flange.GetVisibility(null));
+        }
+
+        // the edge may be picked before the face; a curved face is refused with a message and leaves no helper body
+        [Fact]
+        public void DxfPointTakesTheEdgeBeforeTheFaceAndWantsAPlanarFace()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            var boundary = new RectangleProfile(Plane.PlaneXY, 0.2, 0.1).Boundary.ToList();
+            boundary.Add(Hole(0.05, 0, 0.005));
+            DesignBody flange = DesignBody.Create(doc.MainPart, "flange", Body.CreatePlanarBody(Plane.PlaneXY, boundary));
+            DesignFace face = flange.Faces.Single();
+            doc.SaveAs(TempPath("DxfPointOrder.scdoc"));
+            string dxf = TempPath("DxfPointOrder.dxf");
+
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { face.Edges.First(e => e.Shape.Geometry is Circle), face };
+            Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute();
+            Assert.Single(File.ReadAllLines(dxf).Where(c => c == "POINT"));
+
+            DesignBody rod = DesignBody.Create(doc.MainPart, "rod", Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 0.01, PointUV.Origin), 0.05));
+            DesignFace side = rod.Faces.First(f => f.Shape.Geometry is Cylinder);
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { side, side.Edges.First() };
+            Assert.Equal(new[] { "merci de sélectionner une face plane et une arête circulaire" }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.DxfPoint").Execute()));
+            Assert.Equal(new[] { flange, rod }, doc.MainPart.Bodies);
         }
 
         // --- what the start file gives the host besides the commands
@@ -336,6 +384,12 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.False(display.SetValue(circle, "abc"));
             Assert.False(display.SetValue(circle, "-5"));
             Assert.Equal("35 mm", display.GetValue(circle));
+
+            // an arc keeps its bounds: its ends move out along their radii
+            DesignCurve arc = DesignCurve.Create(part, CurveSegment.CreateArc(Point.Origin, Point.Create(0.01, 0, 0), Point.Create(0, 0.01, 0), Direction.DirZ));
+            Assert.True(display.SetValue(arc, "40"));
+            Assert.Equal(Point.Create(0.02, 0, 0), arc.Shape.StartPoint);
+            Assert.True((arc.Shape.EndPoint - Point.Create(0, 0.02, 0)).Magnitude < 1e-12);
         }
     }
 }

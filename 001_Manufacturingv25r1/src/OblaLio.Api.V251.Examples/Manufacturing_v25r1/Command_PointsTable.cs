@@ -124,7 +124,7 @@ namespace OblaLio.Api.V251.Examples
                     foreach (DatumPoint pnt in point)
                     {
                         
-                        DatumPoints.Add(pnt);
+                        if (!DatumPoints.Contains(pnt)) DatumPoints.Add(pnt);
                     }
                 }
                 
@@ -181,6 +181,11 @@ namespace OblaLio.Api.V251.Examples
                     MyselectionObjet.AddRange(SelectionSC);
 
                     var EntityRepere = MyselectionObjet[0] as ICoordinateSystem;
+                    if (EntityRepere == null)
+                    {
+                        MessageBox.Show("Sélectionnez un repère.");
+                        return;
+                    }
 
 
 
@@ -193,9 +198,9 @@ namespace OblaLio.Api.V251.Examples
                         double zI = ((Prime.Geometry.IHasCurveShape<Prime.Geometry.PointCurve>)EntityRepere).Shape.Geometry.Position.Z;
 
                         // EXTRACTION DONNEES X Y Z 
-                        double pntX = pnt.Position.X;
-                        double pntY = pnt.Position.Y;
-                        double pntZ = pnt.Position.Z;
+                        double pntX = Placed(pnt, pnt.Position).X;
+                        double pntY = Placed(pnt, pnt.Position).Y;
+                        double pntZ = Placed(pnt, pnt.Position).Z;
                         // FIN EXTRACTIONS DONNEES X Y Z
 
 
@@ -224,9 +229,9 @@ namespace OblaLio.Api.V251.Examples
                     foreach (DatumPoint pnt in DatumPoints)
                     {
 
-                        double pntX = pnt.Position.X;
-                        double pntY = pnt.Position.Y;
-                        double pntZ = pnt.Position.Z;
+                        double pntX = Placed(pnt, pnt.Position).X;
+                        double pntY = Placed(pnt, pnt.Position).Y;
+                        double pntZ = Placed(pnt, pnt.Position).Z;
 
 
                         a = a + 1;
@@ -254,6 +259,14 @@ namespace OblaLio.Api.V251.Examples
         }
 
         // FIN DU TRAITEMENT DES POINTS
+
+        // POSITION DU POINT DANS LA PIECE PRINCIPALE : A TRAVERS LES PLACEMENTS DES COMPOSANTS QUI LE PORTENT
+        private static Prime.Geometry.Point Placed(IDocObject point, Prime.Geometry.Point position)
+        {
+            for (IComponent component = point.GetAncestor<IComponent>(); component != null; component = component.GetAncestor<IComponent>())
+                position = component.Master.Placement * position;
+            return position;
+        }
 
 
         private static void PointCurve()
@@ -297,7 +310,7 @@ namespace OblaLio.Api.V251.Examples
 
                     foreach (ICurvePoint pt in point)
                     {
-                        Points.Add(pt);
+                        if (!Points.Contains(pt)) Points.Add(pt);
                     }
                 }
 
@@ -342,6 +355,11 @@ namespace OblaLio.Api.V251.Examples
                     MyselectionObjet.AddRange(SelectionSC);
 
                     var EntityRepere = MyselectionObjet[0] as ICoordinateSystem;
+                    if (EntityRepere == null)
+                    {
+                        MessageBox.Show("Sélectionnez un repère.");
+                        return;
+                    }
 
 
                     foreach (ICurvePoint pt in Points)
@@ -354,9 +372,9 @@ namespace OblaLio.Api.V251.Examples
                         double zI = ((Prime.Geometry.IHasCurveShape<Prime.Geometry.PointCurve>)EntityRepere).Shape.Geometry.Position.Z;
 
                         // EXTRACTION DONNEES X Y Z 
-                        double ptX = pt.Position.X;
-                        double ptY = pt.Position.Y;
-                        double ptZ = pt.Position.Z;
+                        double ptX = Placed(pt, pt.Position).X;
+                        double ptY = Placed(pt, pt.Position).Y;
+                        double ptZ = Placed(pt, pt.Position).Z;
                         // FIN EXTRACTIONS DONNEES X Y Z
 
 
@@ -392,9 +410,9 @@ namespace OblaLio.Api.V251.Examples
                     {
                         ID++;
 
-                        double ptX = pt.Position.X;
-                        double ptY = pt.Position.Y;
-                        double ptZ = pt.Position.Z;
+                        double ptX = Placed(pt, pt.Position).X;
+                        double ptY = Placed(pt, pt.Position).Y;
+                        double ptZ = Placed(pt, pt.Position).Z;
 
 
                         row++;

@@ -70,6 +70,7 @@ namespace OblaLio.Api.V251.Examples
             {
                 
                 IDesignFace faceCurves = Mysel as IDesignFace;
+                if (faceCurves == null) continue;
                
                 
 

@@ -65,6 +65,11 @@ namespace OblaLio.Api.V251.Examples
             OblaLio.Api.V251.IComponent comp = e1.GetAncestor<OblaLio.Api.V251.IComponent>();
 
             Point orStart = e1.Shape.StartPoint;
+            if (!(e1.Shape.Geometry is OblaLio.Api.V251.Geometry.Line) || !(e2.Shape.Geometry is OblaLio.Api.V251.Geometry.Line))
+            {
+                System.Windows.Forms.MessageBox.Show("Les arêtes ne sont pas droites");
+                return;
+            }
             Direction d1 = ((IShape)e1.Shape).GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
             Direction d2 = ((IShape)e2.Shape).GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
 

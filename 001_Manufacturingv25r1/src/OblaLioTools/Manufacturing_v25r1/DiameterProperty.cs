@@ -47,7 +47,7 @@ namespace OblaLio.Api.V251.Examples
             IDesignCurve design = (IDesignCurve)obj;
             Circle circle = (Circle)design.Shape.Geometry;
             double radius = num / 2;
-            design.Shape = CurveSegment.Create(Circle.Create(circle.Frame, radius));
+            design.Shape = CurveSegment.Create(Circle.Create(circle.Frame, radius), design.Shape.Bounds);
             return true;
         }
     }
