@@ -74,6 +74,38 @@ namespace Manufacturing.Tests.AddIn
             Assert.Equal(Strip(k => At(0.2, 0, k * Math.PI / 6), k => At(0.1, 0, k * Math.PI / 6), 3), facets);
         }
 
+        // a curve the user drew before the run stays; two design curves picked instead of edges: the user is told, nothing
+        // is made; with no window open the command is off
+        [Theory]
+        [InlineData("CroquageValidate", "CroquageNB")]
+        [InlineData("CroquageInverseValidate", "CroquageNBInverse")]
+        public void CroquagesKeepTheUserCurvesAndRefuseDesignCurves(string validate, string steps)
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            Func<double, double, ITrimmedCurve> circle = (r, z) => CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0, 0, z), Direction.DirX, Direction.DirY), r));
+            DesignBody frustum = DesignBody.Create(part, "cone", Body.LoftProfiles(new List<ICollection<ITrimmedCurve>> { new[] { circle(0.2, 0) }, new[] { circle(0.1, 0.1) } }, false, true));
+            var circles = frustum.Edges.OrderBy(e => e.Shape.StartPoint.Z).ToList();
+            DesignCurve mine = DesignCurve.Create(part, CurveSegment.Create(Point.Origin, Point.Create(0.3, 0, 0)));
+            Command command = Command.GetCommand("Manufacturing_v25r1." + validate);
+
+            Assert.Equal(8, Run(validate, steps, 4, circles[0], circles[1]).Count);
+            Assert.Equal(new[] { mine }, part.Curves);
+
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { mine, DesignCurve.Create(part, circle(0.3, 0)) };
+            command.Update();
+            Assert.True(command.IsEnabled);
+            Assert.Equal(new[] { "Veuillez sélectionner deux arêtes" }, MessageBoxes.Answer(() => command.Execute()));
+            Assert.Equal(8, part.Bodies.Count(b => b.Name == "croquage"));
+            Assert.Equal(2, part.Curves.Count);
+
+            foreach (var window in OblaLio.UserInterface.InteractionWindow.Windows.ToList())
+                OblaLio.UserInterface.InteractionWindow.Close(window);
+            command.Update();
+            Assert.False(command.IsEnabled);
+            Document.Create();
+        }
+
         static Point At(double r, double z, double angle) { return Point.Create(r * Math.Cos(angle), r * Math.Sin(angle), z); }
 
         static List<string> Run(string validate, string steps, int n, DesignEdge first, DesignEdge second)

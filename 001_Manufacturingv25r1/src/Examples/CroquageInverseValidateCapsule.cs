@@ -19,7 +19,7 @@ namespace OblaLio.Api.V251.Examples
 
         protected override void OnUpdate(Command command)
         {
-            command.IsEnabled = Window.ActiveWindow.GetAllSelectedITrimmedCurves().Count() == 2; 
+            command.IsEnabled = Window.ActiveWindow != null && Window.ActiveWindow.GetAllSelectedITrimmedCurves().Count() == 2; 
         }
 
 
@@ -35,6 +35,7 @@ namespace OblaLio.Api.V251.Examples
 
                 Window w = Window.ActiveWindow;
                 Part PartModifiable = w.ActiveContext.ActivePart.Master;
+                List<DesignCurve> userCurves = PartModifiable.Curves.ToList();
 
                 ICollection<IDocObject> selectedItems = w.ActiveContext.Selection;
                 List<IDocObject> DesignEdges = new List<IDocObject>();
@@ -55,6 +56,7 @@ namespace OblaLio.Api.V251.Examples
 
                 IDesignEdge design0 = sels[0] as IDesignEdge;
                 IDesignEdge design1 = sels[1] as IDesignEdge;
+                if (design0 == null || design1 == null) { System.Windows.Forms.MessageBox.Show("Veuillez sélectionner deux arêtes"); return; }
                 design0.GetAncestor<IDesignBody>().SetVisibility(null, false);
 
                 
@@ -223,7 +225,7 @@ namespace OblaLio.Api.V251.Examples
 
                 }
 
-                ICollection<DesignCurve> delcurves = PartModifiable.Curves;
+                ICollection<DesignCurve> delcurves = PartModifiable.Curves.Except(userCurves).ToList();
                 foreach (DesignCurve d in delcurves)
                 {
                     d.Delete();

@@ -45,7 +45,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (genuineLicense == 0 | genuineTrial == 0)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
             }
             catch (LexActivatorException)

@@ -25,7 +25,7 @@ namespace OblaLio.Api.V251.Examples
 
         protected override void OnUpdate(Command command)
         {
-            command.IsEnabled = (Window.ActiveWindow.GetAllSelectedITrimmedCurves().Count == 2);
+            command.IsEnabled = Window.ActiveWindow != null && (Window.ActiveWindow.GetAllSelectedITrimmedCurves().Count == 2);
         }
 
         protected override void OnExecute(Command command, ExecutionContext context, Rectangle buttonRect)
@@ -43,6 +43,7 @@ namespace OblaLio.Api.V251.Examples
 
             Window win = Window.ActiveWindow;
             Part p = win.ActiveContext.ActivePart.Master;
+            List<DesignCurve> userCurves = p.Curves.ToList();
             ICollection<IDocObject> coll = win.ActiveContext.Selection;
             List<IDocObject> collectionCroquage1 = new List<IDocObject>();
             List<IDocObject> collectionCroquage2 = new List<IDocObject>();
@@ -59,6 +60,7 @@ namespace OblaLio.Api.V251.Examples
 
             IDesignEdge edge = points1[0] as IDesignEdge;
             IDesignEdge secondEdge = points1[1] as IDesignEdge;
+            if (edge == null) { MessageBox.Show("Veuillez sélectionner deux arêtes"); return; }
             IDesignBody myBody = edge.GetAncestor<IDesignBody>();
 
             myBody.SetVisibility(null, false);
@@ -211,7 +213,7 @@ namespace OblaLio.Api.V251.Examples
                 }
             }
 
-            var curveTodelete = p.Curves;
+            var curveTodelete = p.Curves.Except(userCurves).ToList();
             foreach (DesignCurve des in curveTodelete)
             {
                 des.Delete();

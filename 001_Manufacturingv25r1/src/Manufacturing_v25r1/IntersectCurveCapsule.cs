@@ -47,7 +47,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (genuineLicense == 0 | genuineTrial == 0)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
             }
             catch (LexActivatorException)
@@ -110,7 +110,7 @@ namespace OblaLio.Api.V251.Examples
                             bendPartsFaces.Add(_bendPartBody);
                         }
 
-                        foreach (int i in Enumerable.Range(0, _bendPartBodies.Count<IDesignBody>() - 1))
+                        foreach (int i in Enumerable.Range(0, Math.Max(0, _bendPartBodies.Count<IDesignBody>() - 1)))
                         {
                             ICollection<IDesignEdge> topOuterInner = bendPartsFaces[0 + i].Edges;
                             List<double> topOneLevelCoord = new List<double>();

@@ -96,7 +96,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (rc0 == 0 | rc1 == 0)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
                 else
                 {

@@ -48,7 +48,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (genuineLicense == 0 | genuineTrial == 0)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
             }
             catch (LexActivatorException)
@@ -115,8 +115,15 @@ namespace OblaLio.Api.V251.Examples
                     continue;
                 }
 
-                // la première face à plat au-dessus de l'axe X, vue du côté de sa normale, son arête de pliage sur l'axe X
+                // le premier corps à plat au-dessus de l'axe X, vu du côté de la normale de la première face, sa ligne de pliage
+                // (la première arête entre deux faces qui ne sont pas dans un même plan) sur l'axe X
+                int first = 0;
                 Edge firstBend = bends[chain[0]][chain[1]];
+                while (first < chain.Count - 2 && (Into(chain[first], firstBend.StartPoint, firstBend.EndPoint) + Into(chain[first + 1], firstBend.StartPoint, firstBend.EndPoint)).Magnitude <= tolerance)
+                {
+                    first++;
+                    firstBend = bends[chain[first]][chain[first + 1]];
+                }
                 Point a = firstBend.StartPoint;
                 Point b = firstBend.EndPoint;
                 Direction normal = ((Plane)chain[0].Shape.Geometry).Frame.DirZ;
@@ -124,7 +131,7 @@ namespace OblaLio.Api.V251.Examples
                 {
                     normal = -normal;
                 }
-                Vector y = Into(chain[0], a, b);
+                Vector y = Into(chain[first], a, b);
                 Vector x = Vector.Cross(y, normal.UnitVector);
                 Point origin = Vector.Dot(b - a, x) < 0 ? b : a;
                 List<Matrix> flat = new List<Matrix> { Matrix.CreateMapping(Frame.Create(origin, x.Direction, y.Direction)).Inverse };

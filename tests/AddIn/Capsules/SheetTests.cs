@@ -50,6 +50,28 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Assert.Equal(new[] { 0.0, -0.3 }, notes.Select(n => Math.Round(n.Location.V, 9)));
         }
 
+        // the end face split in two (a flat 150 mm long in two faces, then a 90° bend): the first body is the whole flat above
+        // the X axis, its real bend on the axis; IntersectCurve draws that bend and skips a "Croquage" component without bodies
+        [Fact]
+        public void UnfoldPutsTheRealBendOfASplitFirstFlatOnTheXAxis()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            DesignBody strip = DesignBody.Create(part, "strip", Strip(new[] { 0.3, 0.1, 0.05 }, new[] { Math.PI / 2, 0 }));
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { strip.Faces.Last() };
+
+            Command.GetCommand("Manufacturing_v25r1.Unfold").Execute();
+            Component.Create(part, Part.Create(part.Document, "Croquage"));
+            Command.GetCommand("Manufacturing_v25r1.IntersectCurve").Execute();
+
+            Part flat = part.Components.First().Content.Master;
+            var boxes = flat.Bodies.Select(b => b.Shape.GetBoundingBox(Matrix.Identity)).ToList();
+            Assert.Equal(new[] { 0.15, 0.0 }, boxes.Select(b => Math.Round(b.MaxCorner.Y, 9)));
+            Assert.Equal(new[] { 0.0, -0.3 }, boxes.Select(b => Math.Round(b.MinCorner.Y, 9)));
+            DesignCurve bend = flat.Curves.Single(c => c.Layer.Name == "Bend");
+            Assert.Equal(new[] { 0.0, 0.0 }, new[] { bend.Shape.StartPoint.Y, bend.Shape.EndPoint.Y }.Select(y => Math.Round(y, 9)));
+        }
+
         // facets of a hopper corner (separate triangle bodies) unfold as one chain: the triangles keep their areas,
         // each shares its bend line with the next, so IntersectCurve finds them all
         [Fact]

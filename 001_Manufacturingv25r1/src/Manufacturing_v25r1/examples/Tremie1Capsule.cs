@@ -63,7 +63,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (licenseStatus == Cryptlex.LexStatusCodes.LA_OK | trialStatus == Cryptlex.LexStatusCodes.LA_OK)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
 
             }

@@ -414,7 +414,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (isLicenseGenuine == LexStatusCodes.LA_OK || isTrialGenuine == LexStatusCodes.LA_OK)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
             }
             catch (LexActivatorException)
