@@ -69,6 +69,7 @@ namespace OblaLio.Api.V251.Examples
                 foreach (IDocObject docobj in selected)
                 {
                     IDesignEdge edge = docobj as IDesignEdge;
+                    if (edge == null || edge.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Circle>() == null) continue;
                     diam = edge.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Circle>().Radius*1000;
                     double d = 0;
                     double tet = 0;
@@ -90,6 +91,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (Math.Round(diam,1) == 5.5)
                 { tet = 8 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
+                if (d == 0) { MessageBox.Show("Taille de trou non reconnue"); continue; }
 
 
 

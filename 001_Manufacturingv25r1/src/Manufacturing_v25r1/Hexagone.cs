@@ -72,6 +72,7 @@ namespace OblaLio.Api.V251.Examples
                 MessageBox.Show("Veuillez sélectinner des arêtes");
             foreach (IDocObject docObj in coll)
             {
+                depth = Double.Parse(Properties.Settings.Default.textBoxHexagoneProfondeur) * 0.001; // default value
                 IDesignEdge edge = null;
                 IDesignFace firstFace = null;
                 IDesignFace face = null;
@@ -125,7 +126,7 @@ namespace OblaLio.Api.V251.Examples
                 }
 
                 //Check if the edge is a circle
-                if (edge.Shape.Geometry.GetType() != typeof(Circle))
+                if (edge == null || face == null || edge.Shape.Geometry.GetType() != typeof(Circle))
                 {
                     continue;
                 }
@@ -143,6 +144,7 @@ namespace OblaLio.Api.V251.Examples
                     if (Math.Round(diameter, 3) == 3.375) padding2 = 5.5 + padding / 2; // M4
                     if (Math.Round(diameter, 2) == 4.25) padding2 = 6.5 + padding / 2; // M5
                     if (Math.Round(diameter, 1) == 5.5) padding2 = 8 + padding / 2; // M6
+                    if (padding2 == 0) { MessageBox.Show("Taille de trou non reconnue"); continue; }
 
                     diameterN = (padding2 * 2) / Math.Sqrt(3);
 
@@ -162,6 +164,7 @@ namespace OblaLio.Api.V251.Examples
                     if (firstFace != null)
                     {
                         //Get the normal of entry plan face
+                        if (firstFace.Shape.GetGeometry<Cylinder>() == null) continue;
                         Direction normalD2 = firstFace.Shape.GetGeometry<Cylinder>().Axis.Direction;
                         if (direction.IsParallel(normalD2).Equals(false))
                         { MessageBox.Show("pas parallèle");  }

@@ -105,7 +105,7 @@ namespace OblaLio.Api.V251.Examples
 						depth = edge1.Shape.GetClosestSeparation(edge2.Shape).Distance;
 					}
 				}
-				if (edge == null || edge.Shape.Geometry.GetType() != typeof(Circle))
+				if (edge == null || face == null || edge.Shape.Geometry.GetType() != typeof(Circle))
 				{
 					continue;
 				}
@@ -122,6 +122,7 @@ namespace OblaLio.Api.V251.Examples
 				Direction dirFace = face.Master.Shape.GetGeometry<Plane>().Frame.DirZ;
 				if (faceCylinder != null)
 				{
+					if (faceCylinder.Shape.GetGeometry<Cylinder>() == null) continue;
 					Direction dirCylinder = faceCylinder.Shape.GetGeometry<Cylinder>().Axis.Direction;
 					if (dirCircle.IsParallel(dirCylinder).Equals(false)) continue;
 				}

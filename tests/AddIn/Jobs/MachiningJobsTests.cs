@@ -117,7 +117,8 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
         // a plate 20 mm thick in a component with two tapping holes: r 2.5 mm (M3 in the job's table, slip S7) picked by its top
         // edge, pocket 5 mm deep from the settings; r 4.25 mm (M5) picked by its bore, pocket as deep as the bore; across flats
-        // 2 x (table value + clearance / 2); each pocket is a body "Hexagone" in the plate's part, subtracted from the plate
+        // 2 x (table value + clearance / 2); each pocket is a body "Hexagone" in the plate's part, subtracted from the plate;
+        // the bore is picked first: the edge after it keeps the depth of the settings
         [Fact]
         public void HexagonePocketsAHexagonAroundEachPickedHoleFromItsSizeTable()
         {
@@ -126,7 +127,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             DesignBody plate = InComponent(doc, "Platine", Block(Point.Create(0, 0, 0), Point.Create(0.1, 0.06, 0.02), 0.03, 0.03, 0.0025, 0.07, 0.03, 0.00425));
             DesignEdge edge = plate.Edges.Single(e => e.Shape.Geometry is Circle && ((Circle)e.Shape.Geometry).Radius < 0.003 && e.Shape.StartPoint.Z > 0.01);
             DesignFace bore = plate.Faces.Single(f => f.Shape.Geometry is Cylinder && ((Cylinder)f.Shape.Geometry).Radius > 0.004);
-            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { edge, bore };
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { bore, edge };
 
             WithHexagonSettings("1", "5", () => Cmd("Hexagone").Execute());
 
@@ -167,19 +168,52 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Single(plate.Shape.History, h => h.StartsWith("Subtract with 1 tool(s)"));
         }
 
-        // both hexagon jobs ask for a selection, and pass over what is not a circular edge or a bore
+        // the old hexagon job is not on the ribbon: its command is made once, as the add-in makes the others
+        static void LoadOldHexagone()
+        {
+            AddInHost.Load();
+            if (Cmd("Hexagone_old") == null) new Hexagone_oldCapsule().Initialize();
+        }
+
+        // the hexagon jobs ask for a selection, and pass over what is not a circular edge or a bore: a straight edge, a planar
+        // face, the body, the flat end of a round bar (r 2.5 mm), and for the two jobs that need it, the circular edge of an open
+        // tube (no plane beside it)
         [Fact]
         public void TheHexagonJobsAskForEdgesAndPassOverStraightOnes()
         {
-            AddInHost.Load();
+            LoadOldHexagone();
             Document doc = Document.Create();
             DesignBody plate = InComponent(doc, "Platine", Block(Point.Create(0, 0, 0), Point.Create(0.1, 0.06, 0.02), 0.03, 0.03, 0.0025));
-            foreach (string job in new[] { "Hexagone", "HexagoneFromCylinder" })
+            DesignBody bar = InComponent(doc, "Barre", Body.ExtrudeProfile(new CircleProfile(Plane.PlaneXY, 0.0025, PointUV.Origin), 0.03));
+            var circle = new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.World, 0.0025)) };
+            DesignBody tube = InComponent(doc, "Tube", Body.SweepChain(circle, new List<ITrimmedCurve> { CurveSegment.Create(Point.Origin, Point.Create(0, 0, 0.03)) }));
+            var wrong = new IDocObject[] { plate.Edges.First(e => e.Shape.Geometry is Line), plate.Faces.First(f => f.Shape.Geometry is Plane), plate,
+                bar.Faces.First(f => f.Shape.Geometry is Plane), tube.Edges.First(e => e.Shape.Geometry is Circle) };
+            foreach (string job in new[] { "Hexagone", "HexagoneFromCylinder", "Hexagone_old" })
             {
                 Window.ActiveWindow.ActiveContext.Selection = null;
                 Assert.Equal(new[] { "Veuillez sélectinner des arêtes" }, MessageBoxes.Answer(() => WithHexagonSettings("1", "5", () => Cmd(job).Execute())));
-                Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { plate.Edges.First(e => e.Shape.Geometry is Line) };
-                Assert.Empty(MessageBoxes.Answer(() => WithHexagonSettings("1", "5", () => Cmd(job).Execute())));
+                foreach (IDocObject o in wrong.Take(job == "Hexagone_old" ? 4 : 5))
+                {
+                    Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { o };
+                    Assert.Empty(MessageBoxes.Answer(() => WithHexagonSettings("1", "5", () => Cmd(job).Execute())));
+                }
+            }
+            Assert.All(new[] { plate, bar, tube }, b => Assert.Single(b.Parent.Bodies));
+            Assert.Empty(plate.Shape.History);
+        }
+
+        // a hole of no size of the table (r 3 mm): the table jobs say so and pass over it, no pocket is cut
+        [Fact]
+        public void TheHexagonTableJobsPassOverAHoleNotInTheTable()
+        {
+            LoadOldHexagone();
+            Document doc = Document.Create();
+            DesignBody plate = InComponent(doc, "Platine", Block(Point.Create(0, 0, 0), Point.Create(0.1, 0.06, 0.02), 0.03, 0.03, 0.003));
+            foreach (string job in new[] { "Hexagone", "Hexagone_old" })
+            {
+                Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { plate.Edges.First(e => e.Shape.Geometry is Circle) };
+                Assert.Equal(new[] { "Taille de trou non reconnue" }, MessageBoxes.Answer(() => WithHexagonSettings("1", "5", () => Cmd(job).Execute())));
             }
             Assert.Equal(new[] { "Platine" }, plate.Parent.Bodies.Select(b => b.Name));
             Assert.Empty(plate.Shape.History);
