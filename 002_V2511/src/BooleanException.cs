@@ -481,6 +481,8 @@ namespace OblaLio.Api.V251.Modeler
                     return CheckMessage.CheckMessageID.InfoSliverEdge;
                 case CheckMessageID.ErrorMesh:
                     return CheckMessage.CheckMessageID.ErrorMesh;
+                case CheckMessageID.ErrorNoGeometry:
+                    return CheckMessage.CheckMessageID.ErrorNoGeometry;
                 case CheckMessageID.VertexOverlap:
                     return CheckMessage.CheckMessageID.VertexOverlap;
                 default:

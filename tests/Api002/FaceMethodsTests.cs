@@ -56,7 +56,7 @@ namespace Manufacturing.Tests.Api002
         }
 
         [Fact]
-        public void TagsAreSetOnFreeFacesAndCleanedOnlyFromDesignFaces()
+        public void TagsAreSetAndCleanedOnlyOnFreeFaces()
         {
             Body free = Body.ExtrudeProfile(new RectangleProfile(Plane.PlaneXY, 1, 1), 1);
             Face face = free.Faces.First();
@@ -65,14 +65,15 @@ namespace Manufacturing.Tests.Api002
             Assert.True(FaceMethods.SetTagAttribute(face, "dessus"));
             Assert.True(FaceMethods.GetTagAttribute(face, ref tag));
             Assert.Equal("dessus", tag);
-            Assert.False(FaceMethods.CleanTagAttribute(face));
-            Assert.True(FaceMethods.GetTagAttribute(face, ref tag));
+            Assert.True(FaceMethods.CleanTagAttribute(face));
+            Assert.False(FaceMethods.GetTagAttribute(face, ref tag));
+            Assert.True(FaceMethods.SetTagAttribute(face, "dessus"));
 
             DesignBody.Create(Document.Create().MainPart, "Bloc", free);
             var error = Assert.Throws<ArgumentException>(() => FaceMethods.SetTagAttribute(face, "autre"));
             Assert.Equal("The modeler face belongs to a design body.", error.Message);
-            Assert.True(FaceMethods.CleanTagAttribute(face));
-            Assert.False(FaceMethods.GetTagAttribute(face, ref tag));
+            Assert.False(FaceMethods.CleanTagAttribute(face));
+            Assert.True(FaceMethods.GetTagAttribute(face, ref tag));
         }
     }
 }

@@ -45,6 +45,9 @@ namespace Manufacturing.Tests.Api002
             Assert.Empty(info.ProblemPoints);
             Assert.Equal("Subtract: body " + ModelerOperations.GetModelerId(box) + " is both target and tool", info.Notes); // the kernel's notes are carried over
             Assert.Contains(info.Notes, info.ToString());
+            BooleanFailureInfo empty = BooleanFailureInfo.Create();
+            Assert.Empty(empty.Entities);
+            Assert.Contains("Entities 0, Points 0", empty.ToString());
 
             Body tool = Box();
             box.Subtract(tool);
@@ -65,5 +68,21 @@ namespace Manufacturing.Tests.Api002
             Assert.Throws<ArgumentOutOfRangeException>(() => OffsetErrorInfo.Wrap(new KM.OffsetErrorInfo((KM.OffsetErrorInfo.ErrorType)7, null, new List<KM.ITopology>(), new List<OblaLio.Geometry.Point3D>())));
         }
 
+        [Fact]
+        public void ChecksOptionsAndOutcomesCarryEveryValueOver()
+        {
+            foreach (CheckMessage.CheckMessageID id in Enum.GetValues(typeof(CheckMessage.CheckMessageID)))
+                Assert.Equal(id, id.GetInternal().GetExternal());
+
+            MergeBodiesOptions merge = MergeBodiesOptions.Create();
+            merge.Merge = true;
+            Assert.True(MergeBodiesOptions.UnWrap(merge).Merge);
+
+            Body box = Box();
+            SweepOutcome swept = SweepOutcome.Wrap(new KM.SweepOutcome(Body.Unwrap("b", box), null, false)); // a kernel outcome may carry no failure info
+            Assert.True(swept.Success);
+            Assert.Same(box, swept.ResultBody);
+            Assert.Equal(SweepOutcome.ErrorType.Failure, SweepOutcome.Wrap(new KM.SweepOutcome(null, null, false)).ErrorCode);
+        }
     }
 }

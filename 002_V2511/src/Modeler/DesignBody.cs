@@ -249,6 +249,8 @@ namespace OblaLio.Api.V251
                 {
                     OblaLio.Geometry.Box box;
                     IBodyDisplay display = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(Subject);
+                    if (display == null)
+                        return new Box();
                     display.EnsureBodyFaceting();
 
                     OblaLio.Geometry.Matrix trans2 = Matrix.Unwrap("trans", trans);
@@ -1240,7 +1242,7 @@ namespace OblaLio.Api.V251
             set
             {
                 RemoteObject.Execute(
-                    RemoteObject.Access.Read,
+                    RemoteObject.Access.Write,
                     RemoteObject.UseThread.Any,
                     () => SuppressHelper.SetIsSuppressed(Subject, value));
             }

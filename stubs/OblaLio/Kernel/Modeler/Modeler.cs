@@ -129,7 +129,7 @@ namespace OblaLio.Modeler
         public bool AllowNonManifold { get; set; }
         public bool TightenTolerances { get; set; }
     }
-    public class MergeBodiesOptions { public double Tolerance { get; set; } }
+    public class MergeBodiesOptions { public bool Merge { get; set; } public double Tolerance { get; set; } }
     public class SheetExtendOptions { }
     public struct ImprintOptionsStruct
     {

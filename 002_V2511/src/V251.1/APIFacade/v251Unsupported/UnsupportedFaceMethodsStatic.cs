@@ -95,7 +95,7 @@ namespace OblaLio.Api.V251.Unsupported
             var iface = Face.Unwrap("face", face);
             var isolidBody = iface.Body as ISolidBody;
             var nominalBody = isolidBody != null ? NominalBodyHelper.GetNominalBody(isolidBody) : null;
-            if (nominalBody != null)
+            if (isolidBody != null && nominalBody == null)
             {
                 iface.SetAttribute(AttributeType.DisplayAlias, null);
                 return true;

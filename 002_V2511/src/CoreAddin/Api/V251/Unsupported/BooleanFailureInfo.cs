@@ -15,6 +15,9 @@ namespace OblaLio.Api.V251.Unsupported
     {
         private BooleanFailureInfo()
         {
+            TargetEntities = new List<Topology>();
+            ToolEntities = new List<Topology>();
+            ProblemPoints = new List<Point>();
         }
 
         /// <summary>

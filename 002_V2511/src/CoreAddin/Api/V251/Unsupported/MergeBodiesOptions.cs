@@ -53,7 +53,7 @@ namespace OblaLio.Api.V251.Unsupported
 
         public static OblaLio.Modeler.MergeBodiesOptions UnWrap(MergeBodiesOptions opts)
         {
-            return new OblaLio.Modeler.MergeBodiesOptions { Tolerance = opts.Tolerance };
+            return new OblaLio.Modeler.MergeBodiesOptions { Merge = opts.Merge, Tolerance = opts.Tolerance };
         }
     }
 }
