@@ -20,6 +20,7 @@ namespace Manufacturing.Tests.Api002
         static string TempFile(string name, string text) { string p = Path.Combine(Path.GetTempPath(), name); File.WriteAllText(p, text); return p; }
         class PostUpdated : CustomWrapper, ICustomWrapperPostUpdate { public int Count; public bool Inside; public void PostUpdate() { Count++; Inside = MelmedexMethods.IsCustomObjectPostUpdating(this); } }
         class NoPostUpdate : CustomWrapper { }
+        class FailingPostUpdate : CustomWrapper, ICustomWrapperPostUpdate { public void PostUpdate() { throw new InvalidOperationException("échec"); } }
         class TestAddIn : OblaLio.Api.V251.Extensibility.AddIn { }
 
         [Fact]
@@ -261,6 +262,13 @@ namespace Manufacturing.Tests.Api002
             Design(opened.MainPart, "Exportée", Box(1));
             MelmedexMethods.ExportDocument(Path.Combine(Path.GetTempPath(), "unused.step"), config);
             Assert.Contains("Exportée", File.ReadAllText(saved)); // the document is saved to its own path
+
+            string missing = config + ".absent", lockPath = OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock";
+            foreach (Action call in new Action[] { () => MelmedexMethods.OpenDocument(model, missing), () => MelmedexMethods.InsertDocument(model, missing), () => MelmedexMethods.ExportDocument(saved, missing) })
+            {
+                call();
+                using (new FileStream(lockPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None)) { } // the settings lock is free again
+            }
         }
 
         [Fact]
@@ -363,6 +371,9 @@ namespace Manufacturing.Tests.Api002
             Assert.True(wrapper.Inside);
             Assert.False(MelmedexMethods.IsCustomObjectPostUpdating(wrapper));
             Assert.Throws<ArgumentException>(() => MelmedexMethods.RegisterCustomObjectPostUpdate(new NoPostUpdate()));
+            Assert.Throws<InvalidOperationException>(() => WriteBlock.ExecuteTask("Commande", () => MelmedexMethods.RegisterCustomObjectPostUpdate(new FailingPostUpdate())));
+            WriteBlock.ExecuteTask("Commande", () => MelmedexMethods.RegisterCustomObjectPostUpdate(wrapper));
+            Assert.Equal(2, wrapper.Count); // a failed post-update does not stop the later ones
 
             var addIn = new TestAddIn();
             Assert.Same(addIn, MelmedexMethods.GetAddInInstance(typeof(TestAddIn).FullName));
@@ -370,6 +381,8 @@ namespace Manufacturing.Tests.Api002
             Body same;
             Assert.True(MelmedexMethods.TryConvertAPI(body, out same));
             Assert.Same(body, same);
+            Face face;
+            Assert.False(MelmedexMethods.TryConvertAPI(body, out face)); // a body does not convert into a face
         }
     }
 }

@@ -1054,9 +1054,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           var extSettingsPath = OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath;
           var extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
           File.Copy(extSettingsPath, extSettingsPath + ".ScriptBackup", true);
-          File.Copy(configFilePath, extSettingsPath, true);
           try
           {
+            File.Copy(configFilePath, extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
             extSettingsStream.Close();
             extSettingsStream.Dispose();
@@ -1064,6 +1064,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           }
           finally
           {
+            extSettingsStream.Dispose();
             extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
             File.Copy(extSettingsPath + ".ScriptBackup", extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
@@ -1096,9 +1097,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           var extSettingsPath = OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath;
           var extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
           File.Copy(extSettingsPath, extSettingsPath + ".ScriptBackup", true);
-          File.Copy(configFilePath, extSettingsPath, true);
           try
           {
+            File.Copy(configFilePath, extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
             extSettingsStream.Close();
             extSettingsStream.Dispose();
@@ -1106,6 +1107,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           }
           finally
           {
+            extSettingsStream.Dispose();
             extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
             File.Copy(extSettingsPath + ".ScriptBackup", extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
@@ -1350,13 +1352,19 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     {
       OblaLio.UserInterface.Session.Current.StartCommand("Custom Update");
       _postUpdating = new HashSet<ICustomWrapperPostUpdate>(_postUpdateSet);
-      foreach (var wrapper in _postUpdating)
+      try
       {
-        wrapper.PostUpdate();
+        foreach (var wrapper in _postUpdating)
+        {
+          wrapper.PostUpdate();
+        }
       }
-      OblaLio.UserInterface.Session.Current.EndCommand(true);
-      _postUpdating = null;
-      _postUpdateSet = null;
+      finally
+      {
+        OblaLio.UserInterface.Session.Current.EndCommand(true);
+        _postUpdating = null;
+        _postUpdateSet = null;
+      }
     }
 
     public bool SplitOpenBodies(Api.V251.Modeler.Body targetBody, ICollection<Api.V251.Modeler.Body> toolBodies,
@@ -1377,9 +1385,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           var extSettingsPath = OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath;
           var extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
           File.Copy(extSettingsPath, extSettingsPath + ".ScriptBackup", true);
-          File.Copy(configFilePath, extSettingsPath, true);
           try
           {
+            File.Copy(configFilePath, extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
             extSettingsStream.Close();
             extSettingsStream.Dispose();
@@ -1394,6 +1402,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           }
           finally
           {
+            extSettingsStream.Dispose();
             extSettingsStream = WaitForFile(OblaLio.SessionCore.SessionCore.ApplicationContext.ConfigurationFilePath + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
             File.Copy(extSettingsPath + ".ScriptBackup", extSettingsPath, true);
             SettingsAPIHelper.Reset(OblaLio.SessionCore.SessionCore.ApplicationContext.IsHeadless);
@@ -1465,7 +1474,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         {
         }
       }
-      return (true);
+      return (false);
     }
 
     public ICollection<Document> GetAllDocuments()
