@@ -121,6 +121,11 @@ namespace OblaLio.Api.V251.Examples
 
 
             DesignFace face = sels[0] as DesignFace;
+            if (face == null)
+            {
+                System.Windows.Forms.MessageBox.Show("Veuillez ouvrir le composant de la face");
+                return;
+            }
 
             face.SetColor(null, Color.Blue);
             ICollection<DesignFace> Faces = ((IDocObject)face).GetAncestor<DesignBody>().Faces;
@@ -147,6 +152,11 @@ namespace OblaLio.Api.V251.Examples
                 }
 
 
+                if (adjacents.Count == 0)
+                {
+                    System.Windows.Forms.MessageBox.Show("Veuillez sélectionner une face d'extrémité");
+                    return;
+                }
                 DesignFace nextface = adjacents[0];
 
 
@@ -171,7 +181,7 @@ namespace OblaLio.Api.V251.Examples
                     ICollection<DesignCurve> curves = Component.Content.Master.Curves; //Liste des courbes de design de la pièce.
                     foreach (DesignCurve curve in curves)
                     {
-                        if (curve.Layer == layercurve)
+                        if (curve.Layer == layercurve & k < Angles.Count)
                         {
 
                             CurveEvaluation eval = curve.Shape.Geometry.Evaluate((curve.Shape.Bounds.Start + curve.Shape.Bounds.End) / 2); // On récupère le milieu du pli donc le milieu de la courbe.

@@ -112,6 +112,10 @@ namespace OblaLio.Api.V251.Examples
 		}
 		
 		DesignFace desFaceClicked = listFaces[0] as DesignFace;
+		if (desFaceClicked == null) {
+			MessageBox.Show("Veuillez ouvrir le composant de la face");
+			return;
+		}
 		
 		//color the desFaceClicked in red    
 		desFaceClicked.SetColor(null, Color.Red);
@@ -215,7 +219,7 @@ namespace OblaLio.Api.V251.Examples
 			
 			foreach (DesignCurve crv1 in DesBodyCurves)
 			{
-				if (crv1.Layer == BendLayer){
+				if (crv1.Layer == BendLayer && i2 < ListOfDegAngles.Count){
 					var pos = ((ICurveShape)crv1.Shape).Geometry.Evaluate((crv1.Shape.Bounds.Start + crv1.Shape.Bounds.End) / 2).Point;
 
 					

@@ -50,6 +50,24 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Assert.Equal(new[] { 0.0, -0.3 }, notes.Select(n => Math.Round(n.Location.V, 9)));
         }
 
+        // two sheets in the part: AngleMoyenne writes the picked one's angles on its flat pattern, the other's is left
+        [Fact]
+        public void AngleMoyenneWritesOnThePickedSheetsFlatPatternOnly()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            Func<DesignBody> strip = () => DesignBody.Create(part, "strip", Strip(new[] { 0.15, 0.3, 0.1 }, new[] { Math.PI / 2, Math.PI / 4 }));
+            Window.ActiveWindow.ActiveContext.Selection = new List<IDocObject> { strip().Faces.Last() };
+            strip().Transform(Matrix.CreateTranslation(Vector.Create(0, 1, 0)));
+
+            foreach (string command in new[] { "Unfold", "IntersectCurve", "AngleMoyenne" })
+                Command.GetCommand("Manufacturing_v25r1." + command).Execute();
+
+            var flats = part.Components.Select(c => c.Content.Master).ToList();
+            Assert.Equal(new[] { "135", "90" }, flats[0].GetDescendants<Note>().Select(n => n.Text));
+            Assert.Empty(flats[1].GetDescendants<Note>());
+        }
+
         // facets of a hopper corner (separate triangle bodies) unfold as one chain: the triangles keep their areas,
         // each shares its bend line with the next, so IntersectCurve finds them all
         [Fact]

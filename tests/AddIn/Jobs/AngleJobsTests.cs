@@ -77,6 +77,20 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
         static IEnumerable<double> Round(IEnumerable<double> values, int digits = 9) { return values.Select(v => Math.Round(v, digits)); }
 
+        // two strips bent 90° then 45°, the second 1 m along Y, unfolded with the end face of the first picked (its flat
+        // pattern comes first), bend lines drawn; the faces of both
+        static List<DesignFace> TwoStripsUnfolded(Part part)
+        {
+            Func<DesignBody> strip = () => DesignBody.Create(part, "strip", Strip(new[] { 0.15, 0.3, 0.1 }, new[] { Math.PI / 2, Math.PI / 4 }));
+            var faces = strip().Faces.ToList();
+            DesignBody other = strip();
+            other.Transform(Matrix.CreateTranslation(Vector.Create(0, 1, 0)));
+            Select(faces[0]);
+            Run("Unfold");
+            Run("IntersectCurve");
+            return faces.Concat(other.Faces).ToList();
+        }
+
         // the user picks two arcs drawn the same way; each of the N steps gives a triangle on the first arc's piece with its
         // apex on the second, and one on the second's piece with its apex on the first
         [Fact]
@@ -167,6 +181,27 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.All(faces.Skip(1), f => Assert.Equal(System.Drawing.Color.Blue, f.GetColor(null)));
         }
 
+        // two sheets: the angles of the picked one go on its flat pattern, the other's bend lines are left; a face in the
+        // middle of a strip is refused (the walk would run out of faces before its end)
+        [Theory]
+        [InlineData("Angle", "90", "45")]
+        [InlineData("AngleTriangulated", "90", "-45")]
+        public void AngleWritesOnThePickedSheetOnlyAndRefusesAMiddleFace(string command, string first, string second)
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            var faces = TwoStripsUnfolded(part);
+            var flats = part.Components.Select(c => c.Content.Master).ToList();
+
+            MessageBoxes.Answer(() => Run(command));
+            Assert.Equal(new[] { first, second }, Notes(flats[0], "Angle+"));
+            Assert.Empty(Notes(flats[1], "Angle+"));
+
+            Select(faces[4]);
+            Assert.Equal("Veuillez sélectionner une face d'extrémité", MessageBoxes.Answer(() => Run(command)).Last());
+            Assert.Equal(2, flats.Sum(f => Notes(f, "Angle+").Count()));
+        }
+
         // the same walk over the stitched facets, the angle of every second bend written negative
         [Fact]
         public void AngleTriangulatedAlternatesTheSignOfTheAnglesBetweenTheStitchedFacets()
@@ -192,13 +227,8 @@ namespace Manufacturing.Tests.AddIn.Jobs
         {
             AddInHost.Load();
             Document doc = Document.Create();
-            double q = Math.PI / 4, e = Math.PI / 8;
-            DesignBody strip = DesignBody.Create(doc.MainPart, "strip", Strip(new[] { 0.15, 0.02, 0.3, 0.02, 0.2, 0.02, 0.1 }, new[] { q, q, e, e, q, q }));
-            Part croquage = Part.Create(doc, "Croquage");
-            Component.Create(doc.MainPart, croquage);
-            Layer bend = Layer.Create(doc, "Bend", System.Drawing.Color.Gray);
-            foreach (double y in new[] { 0.0, -0.3 })
-                DesignCurve.Create(croquage, CurveSegment.Create(Point.Create(0, y, 0), Point.Create(0.2, y, 0))).Layer = bend;
+            Part croquage;
+            DesignBody strip = StripAndDrawnBendLines(doc, out croquage);
             Select(strip.Faces.First());
 
             var messages = MessageBoxes.Answer(() => Run("AngleSimplified"));
@@ -207,6 +237,46 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { "90", "45" }, Notes(croquage, "Angle"));
             Assert.Equal(new[] { 0.0, -0.3 }, Round(croquage.GetDescendants<Note>().Select(n => n.Location.V)));
             Assert.All(new[] { 0, 2, 4 }, i => Assert.Equal(System.Drawing.Color.Blue, strip.Faces.ElementAt(i).GetColor(null)));
+        }
+
+        // a strip of four flats joined by narrow bend facets (90°, 45°, 90°), and a "Croquage" part placed in the document
+        // holding two bend lines the user drew
+        static DesignBody StripAndDrawnBendLines(Document doc, out Part croquage)
+        {
+            double q = Math.PI / 4, e = Math.PI / 8;
+            DesignBody strip = DesignBody.Create(doc.MainPart, "strip", Strip(new[] { 0.15, 0.02, 0.3, 0.02, 0.2, 0.02, 0.1 }, new[] { q, q, e, e, q, q }));
+            croquage = Part.Create(doc, "Croquage");
+            Component.Create(doc.MainPart, croquage);
+            Layer bend = Layer.Create(doc, "Bend", System.Drawing.Color.Gray);
+            foreach (double y in new[] { 0.0, -0.3 })
+                DesignCurve.Create(croquage, CurveSegment.Create(Point.Create(0, y, 0), Point.Create(0.2, y, 0))).Layer = bend;
+            return strip;
+        }
+
+        // a second "Croquage" part with a bend line: the angles are used up on the first, the second is left; a flat or a
+        // bend facet in the middle of the strip is refused (the walk would run out of faces before its end)
+        [Fact]
+        public void AngleSimplifiedWritesEachAngleOnceAndRefusesAMiddleFace()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            Part croquage;
+            DesignBody strip = StripAndDrawnBendLines(doc, out croquage);
+            Part second = Part.Create(doc, "Croquage");
+            Component.Create(doc.MainPart, second);
+            DesignCurve.Create(second, CurveSegment.Create(O, Point.Create(0.2, 0, 0))).Layer = doc.GetLayer("Bend");
+            Select(strip.Faces.First());
+            MessageBoxes.Answer(() => Run("AngleSimplified"));
+            Assert.Equal(new[] { "90", "45" }, Notes(croquage, "Angle"));
+            Assert.Empty(Notes(second, "Angle"));
+
+            foreach (int middle in new[] { 4, 5 })
+            {
+                strip = StripAndDrawnBendLines(Document.Create(), out croquage);
+                Select(strip.Faces.ElementAt(middle));
+                Assert.Equal(new[] { "Veuillez sélectionner une face d'extrémité" }, MessageBoxes.Answer(() => Run("AngleSimplified")));
+                Assert.Empty(Notes(croquage, "Angle"));
+            }
         }
 
         // on croquage facets, two to a flat, the diagonal is the skipped facet: the angles go on the unfolded bend lines
@@ -246,6 +316,21 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.Equal(new[] { "90", "135" }, Notes(Flat(part), "Angle"));
             Assert.Equal(new[] { System.Drawing.Color.Green, System.Drawing.Color.Green, System.Drawing.Color.Red }, faces.Select(f => f.GetColor(null).Value));
             Assert.Equal(faces[2], Window.ActiveWindow.ActiveContext.Selection.Single());
+        }
+
+        // a face left uncoloured is walked over; the one angle between the two red faces goes on the first bend line
+        [Fact]
+        public void AngleColorWalksOverUncolouredFaces()
+        {
+            AddInHost.Load();
+            Part part = Document.Create().MainPart;
+            var faces = TwoStripsUnfolded(part);
+            faces[0].SetColor(null, System.Drawing.Color.Red);
+            faces[1].SetColor(null, System.Drawing.Color.Red);
+
+            Run("AngleColor");
+
+            Assert.Equal(new[] { "90" }, part.Components.SelectMany(c => Notes(c.Content.Master, "Angle")));
         }
 
         // picked near the top's short edge: the gaps (mm) from that edge to the edges parallel to it on the smaller face along

@@ -92,6 +92,11 @@ namespace OblaLio.Api.V251.Examples
             }
 
             var ed = Listede[0] as DesignFace;
+            if (ed == null)
+            {
+                System.Windows.Forms.MessageBox.Show("Veuillez ouvrir le composant de la face");
+                return;
+            }
             ICollection<DesignFace> listAllFaces = ed.GetAncestor<DesignBody>().Faces;
 
 
@@ -119,7 +124,7 @@ namespace OblaLio.Api.V251.Examples
 
                 {
                     j++;
-                    if (face.GetColor(null).Value.A.ToString() == "255"
+                    if (face.GetColor(null).HasValue && face.GetColor(null).Value.A.ToString() == "255"
                     & face.GetColor(null).Value.R.ToString() == "255"
                     & face.GetColor(null).Value.G.ToString() == "0"
                     & face.GetColor(null).Value.B.ToString() == "0")
@@ -173,7 +178,7 @@ namespace OblaLio.Api.V251.Examples
 
                         foreach (DesignCurve curve in curves)
                         {
-                            if (curve.Layer == Layer_Bend)
+                            if (curve.Layer == Layer_Bend & indexBend < ListAngle.Count)
                             {
                                 CurveEvaluation eval = curve.Shape.Geometry.Evaluate((curve.Shape.Bounds.Start + curve.Shape.Bounds.End) / 2);
                                 Point point = eval.Point;

@@ -91,6 +91,11 @@ namespace OblaLio.Api.V251.Examples
                 Listede.Add(face);
             }
             var ed = Listede[0] as DesignFace;
+            if (ed == null)
+            {
+                MessageBox.Show("Veuillez ouvrir le composant de la face");
+                return;
+            }
             ed.SetColor(null, Color.Blue);
             ICollection<DesignFace> listAllFaces = ed.GetAncestor<DesignBody>().Faces;
             int j = 0;
@@ -116,6 +121,11 @@ namespace OblaLio.Api.V251.Examples
                     }
 
                 }
+                if (listf1.Count == 0)
+                {
+                    MessageBox.Show("Veuillez sélectionner une face d'extrémité");
+                    return;
+                }
                 List<DesignFace> listf2 = new List<DesignFace>();
                 ICollection<DesignFace> faces2 = listf1[0].AdjacentFaces;
                 foreach (var face in faces2)
@@ -126,6 +136,11 @@ namespace OblaLio.Api.V251.Examples
                     else listf2.Add(face);
                 }
 
+                if (listf2.Count == 0)
+                {
+                    MessageBox.Show("Veuillez sélectionner une face d'extrémité");
+                    return;
+                }
                 List<IDocObject> Listede2 = new List<IDocObject>();
                 Listede2.Add(listf2[0]);
                 SurfaceEvaluation eval2 = listf2[0].Shape.Geometry.Evaluate(PointUV.Create(0, 0));
@@ -151,7 +166,7 @@ namespace OblaLio.Api.V251.Examples
                         MessageBox.Show("nb angle : " + ListAngle.Count.ToString());
                         foreach (DesignCurve curve in curves)
                         {
-                            if (curve.Layer == Layer_Bend)
+                            if (curve.Layer == Layer_Bend & indexBend < ListAngle.Count)
                             {
                                 CurveEvaluation eval = curve.Shape.Geometry.Evaluate((curve.Shape.Bounds.Start + curve.Shape.Bounds.End) / 2);
                                 Point point = eval.Point;

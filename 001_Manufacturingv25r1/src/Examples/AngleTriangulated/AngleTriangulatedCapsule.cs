@@ -108,6 +108,11 @@ namespace OblaLio.Api.V251.Examples
                 Listede.Add(face);
             }
             var ed = Listede[0] as DesignFace;
+            if (ed == null)
+            {
+                MessageBox.Show("Veuillez ouvrir le composant de la face");
+                return;
+            }
             ed.SetColor(null, Color.Blue);
 
             ICollection<DesignFace> listAllFaces = ed.GetAncestor<DesignBody>().Faces;
@@ -141,6 +146,11 @@ namespace OblaLio.Api.V251.Examples
                     }
                 }
 
+                if (listf1.Count == 0)
+                {
+                    MessageBox.Show("Veuillez sélectionner une face d'extrémité");
+                    return;
+                }
                 DesignFace faceRigth = listf1[0];
                 SurfaceEvaluation evalf0 = faceRigth.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                 Direction f1normal = evalf0.Normal.UnitVector.Direction;
@@ -176,7 +186,7 @@ namespace OblaLio.Api.V251.Examples
 
                         foreach (DesignCurve curve in curves)
                         {
-                            if (curve.Layer == Layer_Bend)
+                            if (curve.Layer == Layer_Bend & indexBend < ListAngle.Count)
                             {
                                 CurveEvaluation eval = curve.Shape.Geometry.Evaluate((curve.Shape.Bounds.Start + curve.Shape.Bounds.End) / 2);
                                 Point point = eval.Point;
