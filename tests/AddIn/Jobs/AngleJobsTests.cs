@@ -233,14 +233,14 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
             var messages = MessageBoxes.Answer(() => Run("AngleSimplified"));
 
-            Assert.Equal(new[] { "nb courbe : 2", "nb angle : 2" }, messages);
-            Assert.Equal(new[] { "90", "45" }, Notes(croquage, "Angle"));
-            Assert.Equal(new[] { 0.0, -0.3 }, Round(croquage.GetDescendants<Note>().Select(n => n.Location.V)));
-            Assert.All(new[] { 0, 2, 4 }, i => Assert.Equal(System.Drawing.Color.Blue, strip.Faces.ElementAt(i).GetColor(null)));
+            Assert.Equal(new[] { "nb courbe : 3", "nb angle : 3" }, messages);
+            Assert.Equal(new[] { "90", "45", "90" }, Notes(croquage, "Angle"));
+            Assert.Equal(new[] { 0.0, -0.3, -0.5 }, Round(croquage.GetDescendants<Note>().Select(n => n.Location.V)));
+            Assert.All(new[] { 0, 2, 4, 6 }, i => Assert.Equal(System.Drawing.Color.Blue, strip.Faces.ElementAt(i).GetColor(null)));
         }
 
         // a strip of four flats joined by narrow bend facets (90°, 45°, 90°), and a "Croquage" part placed in the document
-        // holding two bend lines the user drew
+        // holding the three bend lines the user drew
         static DesignBody StripAndDrawnBendLines(Document doc, out Part croquage)
         {
             double q = Math.PI / 4, e = Math.PI / 8;
@@ -248,7 +248,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             croquage = Part.Create(doc, "Croquage");
             Component.Create(doc.MainPart, croquage);
             Layer bend = Layer.Create(doc, "Bend", System.Drawing.Color.Gray);
-            foreach (double y in new[] { 0.0, -0.3 })
+            foreach (double y in new[] { 0.0, -0.3, -0.5 })
                 DesignCurve.Create(croquage, CurveSegment.Create(Point.Create(0, y, 0), Point.Create(0.2, y, 0))).Layer = bend;
             return strip;
         }
@@ -267,7 +267,7 @@ namespace Manufacturing.Tests.AddIn.Jobs
             DesignCurve.Create(second, CurveSegment.Create(O, Point.Create(0.2, 0, 0))).Layer = doc.GetLayer("Bend");
             Select(strip.Faces.First());
             MessageBoxes.Answer(() => Run("AngleSimplified"));
-            Assert.Equal(new[] { "90", "45" }, Notes(croquage, "Angle"));
+            Assert.Equal(new[] { "90", "45", "90" }, Notes(croquage, "Angle"));
             Assert.Empty(Notes(second, "Angle"));
 
             foreach (int middle in new[] { 4, 5 })

@@ -102,7 +102,7 @@ namespace OblaLio.Api.V251.Examples
 
             int TotalfaceNb = listAllFaces.Count();
             double angle = 0;
-            while (j < (TotalfaceNb / 2 - 1))
+            while (j < ((TotalfaceNb + 1) / 2 - 1))
             {
                 SurfaceEvaluation eval = ed.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                 Direction f0normal = eval.Normal.UnitVector.Direction;
