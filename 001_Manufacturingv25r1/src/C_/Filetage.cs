@@ -55,7 +55,7 @@ namespace OblaLio.Api.V251.Examples
                 if (isLicenseGenuine == 0 | isTrialGenuine == 0)
                 {
                     
-		    		command.IsEnabled = true;
+		    		command.IsEnabled = window != null;
 
 
                 }

@@ -49,7 +49,7 @@ namespace OblaLio.Api.V251.Examples
 
                 if (isLicenseGenuine == 0 | isTrialGenuine == 0)
                 {
-                    command.IsEnabled = true;
+                    command.IsEnabled = Window.ActiveWindow != null;
                 }
             }
             catch (Cryptlex.LexActivatorException) { }
