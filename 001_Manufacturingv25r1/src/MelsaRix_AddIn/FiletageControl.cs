@@ -348,14 +348,14 @@ namespace OblaLio.Api.V251.Examples
                         matParentWindow = parentComponent.Master.Placement;
                     }
 
-                    if (textBox1.Text == "")
+                    if (!double.TryParse(textBox1.Text, out _))
                     {
                         MessageBox.Show("Veuillez saisir une hauteur de Filetage");
                         return;
                     }
                     if (selectedEdge.GetType().Name == "DesignEdgeGeneral" || selectedEdge.GetType().Name == "DesignEdge")
                     {
-                        foreach (IDesignEdge designEdge in IDocObjectSelectionEdge)
+                        foreach (IDesignEdge designEdge in new[] { selectedEdge })
                         {
                             //Recupere les edge circulaires
                             IDesignBody designBody = designEdge.GetAncestor<IDesignBody>();
@@ -368,7 +368,7 @@ namespace OblaLio.Api.V251.Examples
                                     continue;
                                 }
                                 double txtTextResult = Convert.ToDouble(textBox1.Text) * 0.001;
-                                double boxItemResult = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1)) * 0.001;
+                                double boxItemResult = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1), System.Globalization.CultureInfo.InvariantCulture) * 0.001;
 
                                
                                 double d = 0;
@@ -1202,6 +1202,11 @@ namespace OblaLio.Api.V251.Examples
             else if (SelectedEdge.Count >= 1)
             {
                 IDesignEdge selectedEdge = activewindow.ActiveContext.SingleSelection as IDesignEdge;
+                if (selectedEdge.Master.Shape.GetGeometry<Circle>() == null)
+                {
+                    MessageBox.Show("Veuillez sélectionner une arête circulaire");
+                    return;
+                }
                 double radius = selectedEdge.Master.Shape.GetGeometry<Circle>().Radius;
                 if (Math.Round(radius, 4) >= 0.0015 && Math.Round(radius, 4) < 0.0020)
                 {

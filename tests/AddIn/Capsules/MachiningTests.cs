@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OblaLio.Api.V251;
 using OblaLio.Api.V251.Extensibility;
@@ -231,6 +232,8 @@ namespace Manufacturing.Tests.AddIn.Capsules
 
                 Window.ActiveWindow.ActiveContext.Selection = null;
                 Assert.Equal(new[] { "Merci de sélectionner une arête" }, MessageBoxes.Answer(update.PerformClick));
+                Window.ActiveWindow.ActiveContext.Selection = new IDocObject[] { plate.Edges.First(e => e.Shape.Geometry is Line) };
+                Assert.Equal(new[] { "Veuillez sélectionner une arête circulaire" }, MessageBoxes.Answer(update.PerformClick));
                 Pick(At(plate.Faces.First(), 0.01, 0.01, 0.02), At(hole, 0.0545, 0.03, 0.02));
                 Assert.Empty(MessageBoxes.Answer(update.PerformClick));
                 Assert.Equal("M8", named("comboBoxTap2").Text);
@@ -238,6 +241,8 @@ namespace Manufacturing.Tests.AddIn.Capsules
                 Assert.Equal(20.0, double.Parse(named("textBox1").Text));
 
                 named("textBox1").Text = "";
+                Assert.Equal(new[] { "Veuillez saisir une hauteur de taraudage" }, MessageBoxes.Answer(insert.PerformClick));
+                named("textBox1").Text = "douze";
                 Assert.Equal(new[] { "Veuillez saisir une hauteur de taraudage" }, MessageBoxes.Answer(insert.PerformClick));
                 named("textBox1").Text = "12";
                 named("comboBoxTap2").Text = "M10";
@@ -259,6 +264,54 @@ namespace Manufacturing.Tests.AddIn.Capsules
             panel.Execute();
             Assert.False(panel.IsChecked);
             Assert.Empty(PanelTab.GetTabs(panel));
+            Window.ActiveWindow.SetTool(null);
+        }
+
+        // a plate 100 x 60 x 20 mm from x0 along X with a hole of r 4.5 mm: the hole's top edge
+        static DesignEdge PlateHole(Document doc, string name, double x0)
+        {
+            var p = new[] { Point.Create(x0, 0, 0), Point.Create(x0 + 0.1, 0, 0), Point.Create(x0 + 0.1, 0.06, 0), Point.Create(x0, 0.06, 0) };
+            var boundary = Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 4])).ToList();
+            boundary.Add(CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(x0 + 0.05, 0.03, 0), Direction.DirX, Direction.DirY), 0.0045)));
+            DesignBody plate = DesignBody.Create(doc.MainPart, name, Body.ExtrudeProfile(new Profile(Plane.PlaneXY, boundary), 0.02));
+            return plate.Edges.Single(e => e.Shape.Geometry is Circle && e.Shape.StartPoint.Z > 0.01);
+        }
+
+        // under a French culture (comma decimals) the dotted size M3.5 and pitch 0.6 still read; the holes of two plates picked
+        // together are tapped once each; with an edge and a face picked, the edge is tapped and the face refused
+        [Fact]
+        public void TaraudagePanelTapsEachPickedHoleOnce()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            var holes = new[] { 0, 0.2, 0.4 }.Select((x, i) => PlateHole(doc, "P" + i, x)).ToList();
+            var plates = holes.Select(h => h.GetAncestor<DesignBody>()).ToList();
+            Command panel = Command.GetCommand("Manufacturing_v25r1.TaraudagePanel3D");
+            panel.Execute();
+            var control = (TaraudageControl)PanelTab.GetTabs(panel).Single().Control;
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (var form = new System.Windows.Forms.Form { Controls = { control } })
+                try
+                {
+                    form.Show();
+                    CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+                    control.Controls.Find("textBox1", true)[0].Text = "12";
+                    control.Controls.Find("comboBoxTap2", true)[0].Text = "M3.5";
+                    var insert = (System.Windows.Forms.Button)control.Controls.Find("btnTapInsert", true)[0];
+                    Window.ActiveWindow.ActiveContext.Selection = new IDocObject[] { holes[0], holes[1] };
+                    Assert.Empty(MessageBoxes.Answer(insert.PerformClick));
+                    Window.ActiveWindow.ActiveContext.Selection = new IDocObject[] { holes[2], plates[2].Faces.First() };
+                    Assert.Equal(new[] { "Veuillez sélectionner une arête" }, MessageBoxes.Answer(insert.PerformClick));
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                    form.Controls.Remove(control);
+                }
+            Assert.True(plates.All(p => p.IsDeleted));
+            Assert.Equal(new[] { "P0", "P1", "P2" }, doc.MainPart.Bodies.Select(b => b.Name).OrderBy(n => n));
+            Assert.All(doc.MainPart.Bodies, b => Assert.Equal(2, b.Shape.History.Count));
+            panel.Execute();
             Window.ActiveWindow.SetTool(null);
         }
 

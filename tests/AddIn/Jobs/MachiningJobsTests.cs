@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using OblaLio.Api.V251;
 using OblaLio.Api.V251.Examples;
@@ -277,6 +278,8 @@ namespace Manufacturing.Tests.AddIn.Jobs
 
                 named("textBox1").Text = "";
                 Assert.Equal(new[] { "Veuillez saisir une hauteur de Filetage" }, MessageBoxes.Answer(insert.PerformClick));
+                named("textBox1").Text = "douze";
+                Assert.Equal(new[] { "Veuillez saisir une hauteur de Filetage" }, MessageBoxes.Answer(insert.PerformClick));
                 Assert.False(shaft.IsDeleted);
                 named("textBox1").Text = "12";
                 Assert.Empty(MessageBoxes.Answer(insert.PerformClick));
@@ -293,6 +296,49 @@ namespace Manufacturing.Tests.AddIn.Jobs
             panel.Execute();
             Assert.False(panel.IsChecked);
             Assert.Empty(PanelTab.GetTabs(panel));
+            Window.ActiveWindow.SetTool(null);
+        }
+
+        // "Update" on a straight edge is refused; under a French culture (comma decimals) the dotted pitch 1.25 still reads; the
+        // ends of two shafts (r 4 mm) picked together are threaded once each; with an edge and a face picked, the edge is threaded
+        // and the face refused
+        [Fact]
+        public void FiletagePanelThreadsEachPickedShaftOnce()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            DesignBody block = DesignBody.Create(doc.MainPart, "Bloc", Block(Point.Create(0, 0.1, 0), Point.Create(0.05, 0.15, 0.02)));
+            var shafts = new[] { 0, 0.05, 0.1 }.Select((x, i) => DesignBody.Create(doc.MainPart, "Axe" + i, Body.ExtrudeProfile(new Profile(Plane.PlaneXY,
+                new List<ITrimmedCurve> { CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(x, 0, 0), Direction.DirX, Direction.DirY), 0.004)) }), 0.03))).ToList();
+            var ends = shafts.Select(s => s.Edges.Single(e => e.Shape.StartPoint.Z > 0.01)).ToList();
+            Command panel = Cmd("FiletagePanel3D");
+            panel.Execute();
+            var control = (FiletageControl)PanelTab.GetTabs(panel).Single().Control;
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (var form = new System.Windows.Forms.Form { Controls = { control } })
+                try
+                {
+                    form.Show();
+                    Func<string, IDocObject[], List<string>> click = (button, picked) =>
+                    {
+                        Window.ActiveWindow.ActiveContext.Selection = picked;
+                        return MessageBoxes.Answer(((System.Windows.Forms.Button)control.Controls.Find(button, true)[0]).PerformClick);
+                    };
+                    Assert.Equal(new[] { "Veuillez sélectionner une arête circulaire" }, click("btnUpdateThread", new IDocObject[] { block.Edges.First() }));
+                    Assert.Empty(click("btnUpdateThread", new IDocObject[] { ends[0] }));
+                    CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+                    Assert.Empty(click("btnThreadInsert", new IDocObject[] { ends[0], ends[1] }));
+                    Assert.Equal(new[] { "Veuillez sélectionner une arête" }, click("btnThreadInsert", new IDocObject[] { ends[2], shafts[2].Faces.First() }));
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                    form.Controls.Remove(control);
+                }
+            Assert.True(shafts.All(s => s.IsDeleted));
+            Assert.Equal(new[] { "Axe0", "Axe1", "Axe2", "Bloc" }, doc.MainPart.Bodies.Select(b => b.Name).OrderBy(n => n));
+            Assert.All(doc.MainPart.Bodies.Where(b => b != block), b => Assert.Single(b.Shape.History));
+            panel.Execute();
             Window.ActiveWindow.SetTool(null);
         }
 

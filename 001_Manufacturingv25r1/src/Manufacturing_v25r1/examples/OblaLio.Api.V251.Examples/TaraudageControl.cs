@@ -247,7 +247,7 @@ namespace OblaLio.Api.V251.Examples
                         MessageBox.Show("Veuillez sélectionner une arête");
                         return;
                     }
-                    if (textBox1.Text == "")
+                    if (!double.TryParse(textBox1.Text, out _))
                     {
                         MessageBox.Show("Veuillez saisir une hauteur de taraudage");
                         return;
@@ -257,7 +257,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         IDesignEdge designEdge = null;
 
-                        foreach (IDesignEdge edge in selection)
+                        foreach (IDesignEdge edge in new[] { docObj })
                         {
                             IDesignBody myDB = edge.GetAncestor<IDesignBody>();
                             if (((object)edge.Shape.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Circle")
@@ -272,7 +272,7 @@ namespace OblaLio.Api.V251.Examples
                                 double lengthtap = (Convert.ToDouble(textBox1.Text))*0.001;
                                 double tapOffset = 0.0;
                                 double tapDiameter = 0.0;
-                                double pitch = (Convert.ToDouble(comboBoxTap3.Text.Substring(index + 1)))*0.001;
+                                double pitch = (Convert.ToDouble(comboBoxTap3.Text.Substring(index + 1), System.Globalization.CultureInfo.InvariantCulture))*0.001;
                                 double OpenSpaceWantDrill = 0.0;
                                 double Profondeouverture = 0.0;
                                 double Profondeouverture1 = pitch - pitch / 8;
@@ -284,7 +284,7 @@ namespace OblaLio.Api.V251.Examples
                                 double hauteurans = 0.002;
 
                                 int index2 = comboBoxTap3.Text.IndexOf("M");
-                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1))) > raduis2 * 1000 * 2)
+                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1), System.Globalization.CultureInfo.InvariantCulture)) > raduis2 * 1000 * 2)
                                 {
                                     MessageBox.Show("La valeur du taraudage doit être inférieur au diamètre du perçage");
                                     return;
@@ -754,6 +754,11 @@ namespace OblaLio.Api.V251.Examples
                     {
                         if (aWindow.ActiveContext.SingleSelection is IDesignEdge designEdge)
                         {
+                            if (designEdge.Master.Shape.GetGeometry<Circle>() == null)
+                            {
+                                MessageBox.Show("Veuillez sélectionner une arête circulaire");
+                                return;
+                            }
                             double raduis2 = designEdge.Master.Shape.GetGeometry<Circle>().Radius;
 
                             if (Math.Round(raduis2, 4) >= 0.0015 && Math.Round(raduis2, 4) < 0.00175)
