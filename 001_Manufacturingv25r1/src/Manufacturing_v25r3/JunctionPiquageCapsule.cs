@@ -123,6 +123,12 @@ namespace OblaLio.Api.V251.Examples
                 selectionList.Add(docObject);
             }
 
+            if (selectionList.Count < 2 || !(selectionList[0] is IDesignFace) || !(selectionList[1] is IDesignFace))
+            {
+                MessageBox.Show("Sélectionnez deux faces cylindriques");
+                return;
+            }
+
             IDesignFace selectedFace = selectionList[0] as IDesignFace;
             IDesignFace selectedFace2 = selectionList[1] as IDesignFace;
 
@@ -155,6 +161,10 @@ namespace OblaLio.Api.V251.Examples
             else if (selectedFace2.Shape.Geometry.GetType().Name != "Cylinder")
             {
                 MessageBox.Show("La sélection 2 doit être une face cylindrique");
+            }
+            else if (Window.ActiveWindow.ActiveContext.GetSelectionPoint(selectedFace) == null)
+            {
+                MessageBox.Show("La sélection 1 doit être cliquée près de l'arête");
             }
             else
             {
@@ -357,6 +367,11 @@ namespace OblaLio.Api.V251.Examples
                 ICollection<ICoordinateSystem> coordinateSystem1Collection = object1component.Content.CoordinateSystems;
                 ICollection<ICoordinateSystem> coordinateSystem2Collection = object2Component.Content.CoordinateSystems;
                 List<OblaLio.Api.V251.Geometry.Frame> coordinateSystemFrames = new List<OblaLio.Api.V251.Geometry.Frame>();
+                if (coordinateSystem1Collection.Count == 0 || coordinateSystem2Collection.Count == 0)
+                {
+                    MessageBox.Show("Chaque composant doit avoir un système de coordonnées");
+                    return;
+                }
 
                 CoordinateSystem coordinateSystemObject2 = null;
 
@@ -378,7 +393,7 @@ namespace OblaLio.Api.V251.Examples
                 }
 
                 Matrix initialProfileToOriginMatrix = Matrix.CreateMapping(coordinateSystemFrames[0]);
-                Matrix mortaiseProfileToOriginMatrix = Matrix.CreateMapping(coordinateSystemFrames[1]);
+                Matrix mortaiseProfileToOriginMatrix = Matrix.CreateMapping(coordinateSystemFrames[coordinateSystem1Collection.Count]);
 
                 Matrix object1Transformation = object1component.TransformToMaster;
                 Matrix placementObject1 = object1component.Master.Placement;
@@ -391,7 +406,7 @@ namespace OblaLio.Api.V251.Examples
                 Profile profile1 = new Profile(arete.Shape.Geometry, pointsListTenon); 
                 Profile profile2 = new Profile(arete.Shape.Geometry, pointsListMortaise);
 
-                Body tenon1 = Body.ExtrudeProfile(profile1, sizeTenonDistance1 + jeu);
+                Body tenon1 = Body.ExtrudeProfile(profile1, sizeTenonDistance1 + Math.Sign(sizeTenonDistance1) * jeu);
 
 
                 Body tenonProfileMortaise2 = Body.ExtrudeProfile(profile2, sizeTenonDistance2);

@@ -52,12 +52,12 @@ namespace Manufacturing.Tests.AddIn.Capsules
             var mortises = part2.Bodies.Where(b => b.Name == "mortaise").Select(BoxOf).ToList();
             Assert.Equal(2, tenons.Count);
             Assert.Equal(2, mortises.Count);
-            // 15 mm of arc on the tube wall, at 0° and 180°; the tenon 9 mm deep (10 mm less the 1 mm play), its mortise 10 mm on the same side
+            // 15 mm of arc on the tube wall, at 0° and 180°; the tenon 11 mm deep (10 mm and the 1 mm play), its mortise 10 mm on the same side
             for (int i = 0; i < 2; i++)
             {
                 Assert.Equal(i == 0 ? 1 : -1, Math.Sign(tenons[i].Center.X));
                 Assert.Equal(0.015, 2 * 0.05 * Math.Asin(tenons[i].Size.Y / 2 / 0.05), 4);
-                Assert.Equal(0.009, tenons[i].Size.Z, 9);
+                Assert.Equal(0.011, tenons[i].Size.Z, 9);
                 Assert.Equal(0.010, mortises[i].Size.Z, 9);
                 Assert.Equal(Math.Sign(tenons[i].Center.Z - 0.3), Math.Sign(mortises[i].Center.Z - 0.3));
                 Assert.True(mortises[i].Size.Y > tenons[i].Size.Y);
@@ -73,6 +73,49 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Assert.Equal(new[] { "Repère" }, part2.GetChildren<CoordinateSystem>().Select(c => c.Name));
             Assert.Equal(new[] { "Tube1", "tenon", "tenon" }, part1.Bodies.Select(b => b.Name));
             Assert.Equal(new[] { "Tube2", "mortaise", "mortaise" }, part2.Bodies.Select(b => b.Name));
+        }
+
+        static DesignFace Outside(DesignBody tube, double radius) { return Face(tube, s => s is Cylinder && ((Cylinder)s).Radius == radius); }
+
+        static string Run(string command) { return MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1." + command).Execute()).Single(); }
+
+        // tube 1 drawn, up or down (its end face then reversed), to the inside of tube 2's wall (z 310 mm): the tenons
+        // run from there through the wall (10 mm) and the 1 mm play into tube 1, their mortises through the wall
+        [Fact]
+        public void PiquageTenonsCrossTheWallAndThePlayWhicheverWayTheTubeWasDrawn()
+        {
+            AddInHost.Load();
+            foreach (Frame frame in new[] { Frame.World, Frame.Create(Point.Create(0, 0, 0.31), Direction.DirX, -Direction.DirY) })
+            {
+                Document doc = Document.Create();
+                DesignBody tube1 = InComponent(doc, "Tube1", Tube(frame, 0.05, 0.04, 0.31));
+                DesignBody tube2 = InComponent(doc, "Tube2", Tube(Frame.Create(Point.Create(-0.3, 0, 0.36), Direction.DirY, Direction.DirZ), 0.06, 0.05, 0.6));
+                Pick(At(Outside(tube1, 0.05), 0.05, 0, 0.3), At(Outside(tube2, 0.06), 0, 0, 0.3));
+                Command.GetCommand("Manufacturing_v25r1.JunctionPiquage").Execute();
+                Assert.Equal(2, tube1.Parent.Bodies.Count(b => b.Name == "tenon"));
+                Assert.All(tube1.Parent.Bodies.Where(b => b.Name == "tenon").Select(BoxOf), t => { Assert.Equal(0.299, t.MinCorner.Z, 9); Assert.Equal(0.31, t.MaxCorner.Z, 9); });
+                Assert.All(tube2.Parent.Bodies.Where(b => b.Name == "mortaise").Select(BoxOf), m => { Assert.Equal(0.3, m.MinCorner.Z, 9); Assert.Equal(0.31, m.MaxCorner.Z, 9); });
+            }
+        }
+
+        // two faces, the first clicked near its end edge, each in a component with a coordinate system; else a message, nothing made
+        [Fact]
+        public void PiquageWantsTwoFacesTheFirstClickedNearItsEdgeInComponentsWithACoordinateSystem()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            DesignFace face1 = Outside(InComponent(doc, "Tube1", Tube(Frame.World, 0.05, 0.04, 0.3)), 0.05);
+            DesignFace face2 = Outside(InComponent(doc, "Tube2", Tube(Frame.Create(Point.Create(-0.3, 0, 0.36), Direction.DirY, Direction.DirZ), 0.06, 0.05, 0.6)), 0.06);
+            Pick(At(face1, 0.05, 0, 0.29));
+            Assert.Equal("Sélectionnez deux faces cylindriques", Run("JunctionPiquage"));
+            Pick(At(face1.Edges.First(), 0.05, 0, 0.3), At(face2, 0, 0, 0.3));
+            Assert.Equal("Sélectionnez deux faces cylindriques", Run("JunctionPiquage"));
+            Window.ActiveWindow.ActiveContext.Selection = new IDocObject[] { face1, face2 };
+            Assert.Equal("La sélection 1 doit être cliquée près de l'arête", Run("JunctionPiquage"));
+            face1.Parent.Parent.GetChildren<CoordinateSystem>().Single().Delete();
+            Pick(At(face1, 0.05, 0, 0.29), At(face2, 0, 0, 0.3));
+            Assert.Equal("Chaque composant doit avoir un système de coordonnées", Run("JunctionPiquage"));
+            Assert.Single(face1.Parent.Parent.Bodies);
         }
 
         // a plate 20 mm thick lying on the tube's top end (z 300 mm), its top edge at +X chamfered 5 mm
@@ -126,7 +169,35 @@ namespace Manufacturing.Tests.AddIn.Capsules
             Assert.Equal(new[] { "La sélection 1 doit être une face cylindrique" }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").Execute()));
             Pick(At(cylinder, 0.05, 0, 0.29), At(Face(tube, s => s is Cylinder && ((Cylinder)s).Radius == 0.04), 0.04, 0, 0.29));
             Assert.Equal(new[] { "La sélection 2 doit être une face plane" }, MessageBoxes.Answer(() => Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").Execute()));
+            // the tube selected without a click; the chamfer, which has no parallel face; the tube's part without a coordinate system
+            DesignFace bottom = plate.Faces.First(f => f.Shape.GetBoundingBox(Matrix.Identity).MaxCorner.Z < 0.3 + 1e-9);
+            Window.ActiveWindow.ActiveContext.Selection = new IDocObject[] { cylinder, bottom };
+            Assert.Equal("La sélection 1 doit être cliquée près de l'arête", Run("TenonTubeMultipleValidate"));
+            Pick(At(cylinder, 0.05, 0, 0.29), At(plate.Faces.First(f => Math.Abs(f.Shape.GetBoundingBox(Matrix.Identity).Size.X - 0.005) < 1e-9), 0.1475, 0, 0.3175));
+            Assert.Equal("Aucune face parallèle trouvée", Run("TenonTubeMultipleValidate"));
+            tube.Parent.GetChildren<CoordinateSystem>().Single().Delete();
+            Pick(At(cylinder, 0.05, 0, 0.29), At(bottom, 0, 0, 0.3));
+            Assert.Equal("Chaque composant doit avoir un système de coordonnées", Run("TenonTubeMultipleValidate"));
             Assert.Equal(new[] { "Tube" }, tube.Parent.Bodies.Select(b => b.Name));
+            // with no document open the validate is disabled
+            while (OblaLio.UserInterface.InteractionWindow.Windows.Count > 0) OblaLio.UserInterface.InteractionWindow.Close(OblaLio.UserInterface.InteractionWindow.Windows[0]);
+            Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").Update();
+            Assert.False(Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").IsEnabled);
+            Document.Create();
+        }
+
+        // a tube drawn downwards from the plate (its end face reversed): the tenons still pass the plate by the height play
+        [Fact]
+        public void TenonTubeMultipleTenonsPassThePlateByTheHeightPlayWhicheverWayTheTubeWasDrawn()
+        {
+            AddInHost.Load();
+            Document doc = Document.Create();
+            DesignBody tube = InComponent(doc, "Tube", Tube(Frame.Create(Point.Create(0, 0, 0.3), Direction.DirX, -Direction.DirY), 0.05, 0.04, 0.3));
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TenonTubeMultipleGapHeigth", 3);
+            Pick(At(Outside(tube, 0.05), 0.05, 0, 0.29), At(ChamferedPlate(doc).Faces.First(f => f.Shape.GetBoundingBox(Matrix.Identity).MaxCorner.Z < 0.3 + 1e-9), 0, 0, 0.3));
+            Command.GetCommand("Manufacturing_v25r1.TenonTubeMultipleValidate").Execute();
+            Assert.NotEmpty(tube.Parent.Bodies.Where(b => b.Name == "tenon"));
+            Assert.All(tube.Parent.Bodies.Where(b => b.Name == "tenon").Select(BoxOf), t => { Assert.Equal(0.3, t.MinCorner.Z, 9); Assert.Equal(0.323, t.MaxCorner.Z, 9); });
         }
 
         // the inside surface of a tray 200 x 100 mm with walls 1.5 mm high: its short walls (1.5 cm²) are below 2 cm²

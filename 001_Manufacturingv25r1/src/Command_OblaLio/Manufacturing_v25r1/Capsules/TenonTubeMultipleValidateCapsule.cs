@@ -22,7 +22,7 @@ namespace OblaLio.Api.V251.Examples
 
         protected override void OnUpdate(Command command)
         {
-            command.IsEnabled = Window.ActiveWindow.GetAllSelectedIDesignFaces().Count == 2;
+            command.IsEnabled = Window.ActiveWindow != null && Window.ActiveWindow.GetAllSelectedIDesignFaces().Count == 2;
         }
         protected override void OnExecute(Command command, ExecutionContext context, Rectangle buttonRect)
         {
@@ -68,6 +68,10 @@ namespace OblaLio.Api.V251.Examples
                 else if (!(((ISurfaceShape)((IHasTrimmedSurface)des2).Shape).Geometry.GetType().Name == "Plane"))
                 {
                     MessageBox.Show("La sélection 2 doit être une face plane");
+                }
+                else if (Window.ActiveWindow.ActiveContext.GetSelectionPoint(des1) == null)
+                {
+                    MessageBox.Show("La sélection 1 doit être cliquée près de l'arête");
                 }
 
                 //Récupération des arètes
@@ -233,6 +237,11 @@ namespace OblaLio.Api.V251.Examples
                         }
                     }
 
+                    if (distanceCurveList.Count == 0)
+                    {
+                        MessageBox.Show("Aucune face parallèle trouvée");
+                        return;
+                    }
                     distanceCurveList.Sort();
                     double distancefinal = distanceCurveList[0];
 
@@ -279,6 +288,11 @@ namespace OblaLio.Api.V251.Examples
 
                     ICollection<ICoordinateSystem> tenonCoordColl = designObject.Content.CoordinateSystems;
                     ICollection<ICoordinateSystem> mortaiseCoordColl = designObject2.Content.CoordinateSystems;
+                    if (tenonCoordColl.Count == 0 || mortaiseCoordColl.Count == 0)
+                    {
+                        MessageBox.Show("Chaque composant doit avoir un système de coordonnées");
+                        return;
+                    }
 
                     List<Frame> FramesColl = new List<Frame>();
 
@@ -296,7 +310,7 @@ namespace OblaLio.Api.V251.Examples
                     OblaLio.Api.V251.Geometry.Matrix matrixTenon;
                     OblaLio.Api.V251.Geometry.Matrix matrixMortaise;
                     matrixTenon = OblaLio.Api.V251.Geometry.Matrix.CreateMapping(FramesColl[0]);
-                    matrixMortaise = OblaLio.Api.V251.Geometry.Matrix.CreateMapping(FramesColl[1]);
+                    matrixMortaise = OblaLio.Api.V251.Geometry.Matrix.CreateMapping(FramesColl[tenonCoordColl.Count]);
 
                     Matrix matrixTenonMaster = ((IDocObject)designObject).TransformToMaster;
                     Matrix placementTenon = designObject.Master.Placement;
@@ -309,7 +323,7 @@ namespace OblaLio.Api.V251.Examples
                     Profile profile2 = new Profile(Plan1.Shape.Geometry, list);
                     Profile profile3 = new Profile(Plan1.Shape.Geometry, list2);
 
-                    OblaLio.Api.V251.Modeler.Body pipe2 = OblaLio.Api.V251.Modeler.Body.ExtrudeProfile(profile2, Distance1 + tenonTubeMultipleHeigth);
+                    OblaLio.Api.V251.Modeler.Body pipe2 = OblaLio.Api.V251.Modeler.Body.ExtrudeProfile(profile2, Distance1 + Math.Sign(Distance1) * tenonTubeMultipleHeigth);
                     OblaLio.Api.V251.Modeler.Body pipe3 = OblaLio.Api.V251.Modeler.Body.ExtrudeProfile(profile3, DistanceToExtrude);
 
                     pipe3.Transform(matrixTenon);
