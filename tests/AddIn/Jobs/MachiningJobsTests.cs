@@ -429,5 +429,64 @@ namespace Manufacturing.Tests.AddIn.Jobs
             Assert.True(Near(mortise.Size, 0.042, 0.021, 0.01));
             Assert.Equal(new[] { "Traverse", "mortaise" }, rail.Parent.Bodies.Select(b => b.Name));
         }
+
+        // one tenon 40 mm long on the post's top edge into the rail, gaps 1 mm, the height from the rail, the typed height and hole
+        // diameter left empty (both unused); the post has a hole in its top face and a second coordinate system
+        static DesignBody[] OneTenon(Body railBody)
+        {
+            Document doc = Document.Create();
+            DesignBody post = InComponent(doc, "Montant", Block(Point.Origin, Point.Create(0.3, 0.02, 0.1), 0.15, 0.01, 0.005));
+            DesignBody rail = InComponent(doc, "Traverse", railBody);
+            CoordinateSystem.Create(post.Parent, "Usinage", Frame.Create(Point.Create(0.05, 0, 0), Direction.DirX, Direction.DirY));
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TenonMultipleLength", 40);
+            AddInHost.SetSpinBox("Manufacturing_v25r1.TenonMultipleQty", 1);
+            foreach (string box in new[] { "GapLength", "GapWidth", "GapHeigth" }) Cmd("TenonMultiple" + box + "TextBox").Text = "1";
+            Cmd("TenonMultipleHeightTextBox").Text = Cmd("TenonMultipleHoleDiameterCornerTextBox").Text = "";
+            Cmd("HoleDiameterCornerCheck").IsChecked = Cmd("HeightCheck").IsChecked = false;
+            Pick(At(post.Faces.Single(f => f.Shape.Geometry is Plane && Math.Abs(BoxOf(f).Size.Y) < 1e-9 && BoxOf(f).Center.Y < 0.01), 0.1, 0, 0.099),
+                At(rail.Faces.First(f => f.Shape.Geometry is Plane && BoxOf(f).MaxCorner.Z < 0.1 + 1e-9), 0.1, 0, 0.1));
+            return new[] { post, rail };
+        }
+
+        // each body goes by the first coordinate system of its own component: the mortise stays under the tenon
+        [Fact]
+        public void TenonMultipleMatrixPlacesEachBodyByTheCoordinateSystemOfItsOwnComponent()
+        {
+            AddInHost.Load();
+            DesignBody[] parts = OneTenon(Block(Point.Create(-0.05, -0.1, 0.1), Point.Create(0.35, 0.12, 0.125)));
+            Cmd("TenonMultipleMatrixValidate").Execute();
+            Assert.True(Near(BoxOf(parts[0].Parent.Bodies.Single(b => b.Name == "tenon")).Center, 0.15, 0.01, 0.112));
+            Assert.True(Near(BoxOf(parts[1].Parent.Bodies.Single(b => b.Name == "mortaise")).Center, 0.15, 0.01, 0.1125));
+        }
+
+        // what the job cannot use: a message, nothing made; with no document open the validate is disabled
+        [Fact]
+        public void TenonMultipleMatrixTellsWhatItCannotUse()
+        {
+            AddInHost.Load();
+            Func<string> run = () => MessageBoxes.Answer(() => Cmd("TenonMultipleMatrixValidate").Execute()).Single();
+            DesignBody[] parts = OneTenon(Block(Point.Create(-0.05, -0.1, 0.1), Point.Create(0.35, 0.12, 0.125)));
+            Cmd("TenonMultipleGapWidthTextBox").Text = "";
+            Assert.Equal("Veuillez saisir des valeurs numériques", run());
+            Cmd("TenonMultipleGapWidthTextBox").Text = "1";
+            InteractionContext context = Window.ActiveWindow.ActiveContext;
+            context.Selection = context.Selection.ToList(); // selected again in the tree: no click point
+            Assert.Equal("Veuillez cliquer la face près de l'arête", run());
+            Pick(At(parts[0].Faces.Single(f => f.Shape.Geometry is Plane && BoxOf(f).MinCorner.Z > 0.1 - 1e-9), 0.156, 0.01, 0.1), At(parts[1].Faces.First(f => BoxOf(f).MaxCorner.Z < 0.1 + 1e-9), 0.1, 0, 0.1));
+            Assert.Equal("Veuillez cliquer près d'une arête droite", run());
+            // a rail whose top slopes: no face parallel to its bottom
+            var p = new[] { Point.Create(-0.05, 0.12, 0.1), Point.Create(0.35, 0.12, 0.1), Point.Create(0.35, 0.12, 0.125), Point.Create(-0.05, 0.12, 0.14) };
+            parts = OneTenon(Body.ExtrudeProfile(new Profile(Plane.Create(Frame.Create(p[0], Direction.DirX, Direction.DirZ)), Enumerable.Range(0, 4).Select(i => (ITrimmedCurve)CurveSegment.Create(p[i], p[(i + 1) % 4])).ToList()), 0.22));
+            Assert.Equal("Aucune face ou arête parallèle trouvée", run());
+            // the rail's part without a coordinate system
+            parts = OneTenon(Block(Point.Create(-0.05, -0.1, 0.1), Point.Create(0.35, 0.12, 0.125)));
+            parts[1].Parent.GetChildren<CoordinateSystem>().Single().Delete();
+            Assert.Equal("Chaque composant doit avoir un système de coordonnées", run());
+            Assert.All(parts, d => Assert.Single(d.Parent.Bodies));
+            while (OblaLio.UserInterface.InteractionWindow.Windows.Count > 0) OblaLio.UserInterface.InteractionWindow.Close(OblaLio.UserInterface.InteractionWindow.Windows[0]);
+            Cmd("TenonMultipleMatrixValidate").Update();
+            Assert.False(Cmd("TenonMultipleMatrixValidate").IsEnabled);
+            Document.Create();
+        }
     }
 }

@@ -30,7 +30,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
 
     protected override void OnUpdate(Command command)
     {
-        command.IsEnabled = Window.ActiveWindow.GetAllSelectedIDesignFaces().Count == 2;
+        command.IsEnabled = Window.ActiveWindow != null && Window.ActiveWindow.GetAllSelectedIDesignFaces().Count == 2;
     }
 
     
@@ -54,11 +54,16 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
          int Qty = TenonMultipleQtySpinBox.Value;
 
 
-        double GapLength = double.Parse(TenonMultipleGapLengthTextBox.Command.Text) / 1000;
-        double GapWidth = double.Parse(TenonMultipleGapWidthTextBox.Command.Text) / 1000;
-         double GapHeigth= double.Parse(TenonMultipleGapHeigthTextBox.Command.Text) / 1000;
-         double HeightTenon= double.Parse(TenonMultipleHeightTextBox.Command.Text) / 1000;
-         double HoleDiameterCorner = double.Parse(TenonMultipleHoleDiameterCornerTextBox.Command.Text) / 1000;
+        double GapLength, GapWidth, GapHeigth, HeightTenon = 0, HoleDiameterCorner = 0;
+        if (!double.TryParse(TenonMultipleGapLengthTextBox.Command.Text, out GapLength) || !double.TryParse(TenonMultipleGapWidthTextBox.Command.Text, out GapWidth)
+            || !double.TryParse(TenonMultipleGapHeigthTextBox.Command.Text, out GapHeigth)
+            || CheckBoxHeight.Command.IsChecked == true && !double.TryParse(TenonMultipleHeightTextBox.Command.Text, out HeightTenon)
+            || HoleDiameterCornerCheckBox.Command.IsChecked == true && !double.TryParse(TenonMultipleHoleDiameterCornerTextBox.Command.Text, out HoleDiameterCorner))
+        {
+            MessageBox.Show("Veuillez saisir des valeurs numériques");
+            return;
+        }
+        GapLength /= 1000; GapWidth /= 1000; GapHeigth /= 1000; HeightTenon /= 1000; HoleDiameterCorner /= 1000;
          
          Window window = Window.ActiveWindow;
          ICollection<IDocObject> selection= window.ActiveContext.Selection;
@@ -84,6 +89,16 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
              return;
              
          }
+         if (component1.Content.CoordinateSystems.Count == 0 || component2.Content.CoordinateSystems.Count == 0)
+         {
+             MessageBox.Show("Chaque composant doit avoir un système de coordonnées");
+             return;
+         }
+         if (Window.ActiveWindow.ActiveContext.GetSelectionPoint(faceReplaced) == null)
+         {
+             MessageBox.Show("Veuillez cliquer la face près de l'arête");
+             return;
+         }
          
          //Find the closest edge
          Point magicPoint = Window.ActiveWindow.ActiveContext.GetSelectionPoint(faceReplaced).Value;
@@ -105,6 +120,11 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
 
          }
          IDesignEdge edge_updated = dim_edge;
+         if (edge_updated.Shape.GetGeometry<Line>() == null)
+         {
+             MessageBox.Show("Veuillez cliquer près d'une arête droite");
+             return;
+         }
      
          
          //mise à jour de ma surface sélecitonnée
@@ -238,6 +258,11 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
               }
           }
 
+          if (DirMatrixFinds.Count == 0 || Distancefinds.Count == 0)
+          {
+              MessageBox.Show("Aucune face ou arête parallèle trouvée");
+              return;
+          }
           DirMatrixFinds.Sort();
           var DirMatrix = DirMatrixFinds[0];
           var EdgeMatrix = Distancefinds[0];
@@ -436,7 +461,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
           Matrix matrix1ComponentFirst_Ass= component1.Master.Placement;
           Matrix matrix2CooSys = Matrix.CreateMapping(cooSysUsgFrame[0]);
              
-          Matrix matrix2CooSys2 = Matrix.CreateMapping(cooSysUsgFrame[1]);
+          Matrix matrix2CooSys2 = Matrix.CreateMapping(cooSysUsgFrame[coordinateSystemFirst_Ass.Count]);
           
           myBodyTenon.Transform(matrix2CooSys.Inverse);
 
