@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using OblaLio.Api.V251.Extensibility;
 using OblaLio.Api.V251.Geometry;
@@ -98,7 +99,7 @@ namespace OblaLio.Api.V251.Examples
 
 
 
-            if (points1.Count == 0)
+            if (points1.Count == 0 && part1.GetDescendants<IComponent>().All(cp => cp.Content.Master.GetDescendants<DatumPoint>().Count == 0))
             {
                 MessageBox.Show("no points");
             }
@@ -288,7 +289,7 @@ namespace OblaLio.Api.V251.Examples
 
             ICollection<ICurvePoint> curvePoints = part1.GetDescendants<ICurvePoint>();
 
-            if (curvePoints.Count == 0)
+            if (curvePoints.Count == 0 && part1.GetDescendants<IComponent>().All(cp => cp.Content.Master.GetDescendants<ICurvePoint>().Count == 0))
             {
                 MessageBox.Show("no points");
             }
