@@ -41,11 +41,11 @@ namespace OblaLio.Api.V251.Examples
                 double largeB = TremieDecentreAllStartLargeurSpinBox.Value * 0.001;
                 double deplX1 = TremieDecentreAllCenterXSpinBox.Value * 0.001;
                 double deplY1 = TremieDecentreAllCenterYSpinBox.Value * 0.001;
-                double deplR1 = TremieDecentreAllDiametreSpinBox.Value * 0.001;
+                double diametre = TremieDecentreAllDiametreSpinBox.Value * 0.001;
                 double deplH = TremieDecentreAllHauteurSpinBox.Value * 0.001;
                 double deplAngle0 = TremieDecentreAllAngleSpinBox.Value * Math.PI / 180;
                 double deplAngle1 = TremieDecentreAllAngle1SpinBox.Value * Math.PI / 180;
-                double faceEp = (deplR1 / 2) - 0.001;
+                double faceEp = (diametre / 2) - 0.001;
                 double arcR = TremieDecentreAllRayonSpinBox.Value * 0.001;
                 int croquage = TremieDecentreAllCroquageSpinBox.Value;
 
@@ -77,18 +77,18 @@ namespace OblaLio.Api.V251.Examples
                 Point p10 = Point.Create(-longA / 2.0 + arcR, -largeB / 2.0 + arcR, 0);
                 Point p11 = Point.Create(longA / 2.0 - arcR, -largeB / 2.0 + arcR, 0);
 
-                Point r0 = Point.Create(deplR1 / 2.0, deplR1 / 2.0 - faceEp, deplH);
-                Point r1 = Point.Create(deplR1 / 2.0 - faceEp, deplR1 / 2.0, deplH);
-                Point r2 = Point.Create(-deplR1 / 2.0 + faceEp, deplR1 / 2.0, deplH);
-                Point r3 = Point.Create(-deplR1 / 2.0, deplR1 / 2.0 - faceEp, deplH);
-                Point r4 = Point.Create(-deplR1 / 2.0, -deplR1 / 2.0 + faceEp, deplH);
-                Point r5 = Point.Create(-deplR1 / 2.0 + faceEp, -deplR1 / 2.0, deplH);
-                Point r6 = Point.Create(deplR1 / 2.0 - faceEp, -deplR1 / 2.0, deplH);
-                Point r7 = Point.Create(deplR1 / 2.0, -deplR1 / 2.0 + faceEp, deplH);
-                Point r8 = Point.Create(deplR1 / 2.0 - faceEp, deplR1 / 2.0 - faceEp, deplH);
-                Point r9 = Point.Create(-deplR1 / 2.0 + faceEp, deplR1 / 2.0 - faceEp, deplH);
-                Point r10 = Point.Create(-deplR1 / 2.0 + faceEp, -deplR1 / 2.0 + faceEp, deplH);
-                Point r11 = Point.Create(deplR1 / 2.0 - faceEp, -deplR1 / 2.0 + faceEp, deplH);
+                Point r0 = Point.Create(diametre / 2.0, diametre / 2.0 - faceEp, deplH);
+                Point r1 = Point.Create(diametre / 2.0 - faceEp, diametre / 2.0, deplH);
+                Point r2 = Point.Create(-diametre / 2.0 + faceEp, diametre / 2.0, deplH);
+                Point r3 = Point.Create(-diametre / 2.0, diametre / 2.0 - faceEp, deplH);
+                Point r4 = Point.Create(-diametre / 2.0, -diametre / 2.0 + faceEp, deplH);
+                Point r5 = Point.Create(-diametre / 2.0 + faceEp, -diametre / 2.0, deplH);
+                Point r6 = Point.Create(diametre / 2.0 - faceEp, -diametre / 2.0, deplH);
+                Point r7 = Point.Create(diametre / 2.0, -diametre / 2.0 + faceEp, deplH);
+                Point r8 = Point.Create(diametre / 2.0 - faceEp, diametre / 2.0 - faceEp, deplH);
+                Point r9 = Point.Create(-diametre / 2.0 + faceEp, diametre / 2.0 - faceEp, deplH);
+                Point r10 = Point.Create(-diametre / 2.0 + faceEp, -diametre / 2.0 + faceEp, deplH);
+                Point r11 = Point.Create(diametre / 2.0 - faceEp, -diametre / 2.0 + faceEp, deplH);
 
                 Point[] planx_1 = { p0, p1, p2, p3, p4, p5, p6, p7 };
                 Point[] planx_2 = { r0, r1, r2, r3, r4, r5, r6, r7 };
@@ -99,11 +99,11 @@ namespace OblaLio.Api.V251.Examples
                 bases.Add(CurveSegment.Create(planx_1[5], planx_1[6]));
                 bases.Add(CurveSegment.Create(planx_1[7], planx_1[0]));
                 //transformation
-                Matrix matrixTranslation0 = Matrix.CreateRotation(Line.Create(originH, Direction.DirX), deplAngle0);
+                Matrix matrixRotationX = Matrix.CreateRotation(Line.Create(originH, Direction.DirX), deplAngle0);
                 Matrix matrixTranslation1 = Matrix.CreateTranslation(Vector.Create(deplX1, 0, 0));
                 Matrix matrixTranslation2 = Matrix.CreateTranslation(Vector.Create(0, deplY1, 0));
 
-                Matrix matrixTranslation3 = Matrix.CreateRotation(Line.Create(originH, Direction.DirY), deplAngle1);
+                Matrix matrixRotationY = Matrix.CreateRotation(Line.Create(originH, Direction.DirY), deplAngle1);
 
                 DesignCurve design1 = DesignCurve.Create(part, bases[0]);
                 DesignCurve design2 = DesignCurve.Create(part, bases[1]);
@@ -130,8 +130,8 @@ namespace OblaLio.Api.V251.Examples
                 List<ITrimmedCurve> trimmedCurves2 = new List<ITrimmedCurve>();
                 Point ptDepart = p1;
                 Point ptA = p1;
-                Point ptC = Point.Create(0, deplR1 / 2.0, deplH);
-                Point ptD = Point.Create(0, deplR1 / 2.0, deplH);
+                Point ptC = Point.Create(0, diametre / 2.0, deplH);
+                Point ptD = Point.Create(0, diametre / 2.0, deplH);
 
                 //------------------1-1--------------------
                 foreach (int i in Enumerable.Range(1, croquage))
@@ -147,7 +147,7 @@ namespace OblaLio.Api.V251.Examples
                     //rayon en largeur
                     double rX = arcR;
                     //rayon en hauteur
-                    double rY = deplR1 / 2.0;
+                    double rY = diametre / 2.0;
                     //coordonnees
                     double xs = x0 + rX * Math.Cos(angleX);
                     double ys = y0 + rX * Math.Sin(angleX);
@@ -161,10 +161,10 @@ namespace OblaLio.Api.V251.Examples
                     ptD = Point.Create(zs, zs1, deplH);
                     //on creer une courbe a partir des points ptC et ptD
                     DesignCurve curve11 = DesignCurve.Create(part, CurveSegment.Create(ptC, ptD));
-                    curve11.Transform(matrixTranslation0);
+                    curve11.Transform(matrixRotationX);
                     curve11.Transform(matrixTranslation1);
                     curve11.Transform(matrixTranslation2);
-                    curve11.Transform(matrixTranslation3);
+                    curve11.Transform(matrixRotationY);
                     //on cree les courbes de liaison
                     DesignCurve design111 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.StartPoint, ptDepart));
                     DesignCurve design112 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.EndPoint, ptDepart));
@@ -218,8 +218,8 @@ namespace OblaLio.Api.V251.Examples
                 //----------1-2--------------------
                 ptDepart = p2;
                 ptA = p2;
-                ptC = Point.Create(0, deplR1 / 2.0, deplH);
-                ptD = Point.Create(0, deplR1 / 2.0, deplH);
+                ptC = Point.Create(0, diametre / 2.0, deplH);
+                ptD = Point.Create(0, diametre / 2.0, deplH);
 
                 foreach (int i in Enumerable.Range(1, croquage))
                 {
@@ -234,7 +234,7 @@ namespace OblaLio.Api.V251.Examples
                     //rayon en largeur
                     double rX = arcR;
                     //rayon en hauteur
-                    double rY = deplR1 / 2.0;
+                    double rY = diametre / 2.0;
                     //coordonnees
                     double xs = x0 + rX * Math.Cos(angleX);
                     double ys = y0 + rX * Math.Sin(angleX);
@@ -248,10 +248,10 @@ namespace OblaLio.Api.V251.Examples
                     ptD = Point.Create(zs, zs1, deplH);
                     //on creer une courbe a partir des points ptC et ptD
                     DesignCurve curve11 = DesignCurve.Create(part, CurveSegment.Create(ptC, ptD));
-                    curve11.Transform(matrixTranslation0);
+                    curve11.Transform(matrixRotationX);
                     curve11.Transform(matrixTranslation1);
                     curve11.Transform(matrixTranslation2);
-                    curve11.Transform(matrixTranslation3);
+                    curve11.Transform(matrixRotationY);
                     //on cree les courbes de liaison
                     DesignCurve design111 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.StartPoint, ptDepart));
                     DesignCurve design112 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.EndPoint, ptDepart));
@@ -306,8 +306,8 @@ namespace OblaLio.Api.V251.Examples
                 //----------1-3--------------------
                 ptDepart = p5;
                 ptA = p5;
-                ptC = Point.Create(0, -deplR1 / 2.0, deplH);
-                ptD = Point.Create(0, -deplR1 / 2.0, deplH);
+                ptC = Point.Create(0, -diametre / 2.0, deplH);
+                ptD = Point.Create(0, -diametre / 2.0, deplH);
 
                 foreach (int i in Enumerable.Range(1, croquage))
                 {
@@ -322,7 +322,7 @@ namespace OblaLio.Api.V251.Examples
                     //rayon en largeur
                     double rX = arcR;
                     //rayon en hauteur
-                    double rY = deplR1 / 2.0;
+                    double rY = diametre / 2.0;
                     //coordonnees
                     double xs = x0 + rX * Math.Cos(angleX);
                     double ys = y0 + rX * Math.Sin(angleX);
@@ -336,10 +336,10 @@ namespace OblaLio.Api.V251.Examples
                     ptD = Point.Create(zs, zs1, deplH);
                     //on creer une courbe a partir des points ptC et ptD
                     DesignCurve curve11 = DesignCurve.Create(part, CurveSegment.Create(ptC, ptD));
-                    curve11.Transform(matrixTranslation0);
+                    curve11.Transform(matrixRotationX);
                     curve11.Transform(matrixTranslation1);
                     curve11.Transform(matrixTranslation2);
-                    curve11.Transform(matrixTranslation3);
+                    curve11.Transform(matrixRotationY);
                     //on cree les courbes de liaison
                     DesignCurve design111 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.StartPoint, ptDepart));
                     DesignCurve design112 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.EndPoint, ptDepart));
@@ -394,8 +394,8 @@ namespace OblaLio.Api.V251.Examples
                 //----------1-4--------------------
                 ptDepart = p6;
                 ptA = p6;
-                ptC = Point.Create(0, -deplR1 / 2.0, deplH);
-                ptD = Point.Create(0, -deplR1 / 2.0, deplH);
+                ptC = Point.Create(0, -diametre / 2.0, deplH);
+                ptD = Point.Create(0, -diametre / 2.0, deplH);
 
                 foreach (int i in Enumerable.Range(1, croquage))
                 {
@@ -410,7 +410,7 @@ namespace OblaLio.Api.V251.Examples
                     //rayon en largeur
                     double rX = arcR;
                     //rayon en hauteur
-                    double rY = deplR1 / 2.0;
+                    double rY = diametre / 2.0;
                     //coordonnees
                     double xs = x0 + rX * Math.Cos(angleX);
                     double ys = y0 + rX * Math.Sin(angleX);
@@ -424,10 +424,10 @@ namespace OblaLio.Api.V251.Examples
                     ptD = Point.Create(zs, zs1, deplH);
                     //on creer une courbe a partir des points ptC et ptD
                     DesignCurve curve11 = DesignCurve.Create(part, CurveSegment.Create(ptC, ptD));
-                    curve11.Transform(matrixTranslation0);
+                    curve11.Transform(matrixRotationX);
                     curve11.Transform(matrixTranslation1);
                     curve11.Transform(matrixTranslation2);
-                    curve11.Transform(matrixTranslation3);
+                    curve11.Transform(matrixRotationY);
                     //on cree les courbes de liaison
                     DesignCurve design111 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.StartPoint, ptDepart));
                     DesignCurve design112 = DesignCurve.Create(part, CurveSegment.Create(curve11.Shape.EndPoint, ptDepart));
@@ -493,8 +493,7 @@ namespace OblaLio.Api.V251.Examples
 
                 Window.ActiveWindow.InteractionMode = InteractionMode.Solid;
 
-                ICollection<DesignCurve> thisDesignCurves = part.Curves;
-                foreach (DesignCurve m in thisDesignCurves)
+                foreach (DesignCurve m in part.Curves)
                 {
                     m.Delete();
                 }
