@@ -70,7 +70,7 @@ namespace OblaLio.Api.V251.Examples
                 double height = TremieRondCarreInclineHauteurSpinBox.Value * 0.001;
                 double angle = TremieRondCarreInclineAngleSpinBox.Value * Math.PI / 180;
                 
-                double curvature = diameter/2 - 0.001;
+                double top_radius_corners = diameter/2 - 0.001;
                 double radius_corners = TremieRondCarreInclineRayonSpinBox.Value * 0.001;
 
                 DatumPlane.Create(part, "PlanYZ", Plane.PlaneYZ);
@@ -100,19 +100,19 @@ namespace OblaLio.Api.V251.Examples
                 Point O3 = Point.Create(-Longueur0 / 2 + radius_corners, - Largeur0 / 2 + radius_corners, 0);
                 Point O4 = Point.Create(Longueur0 / 2 - radius_corners, - Largeur0 / 2 + radius_corners, 0);
 
-                Point T1 = Point.Create(diameter / 2, diameter / 2 - curvature, height);
-                Point T2 = Point.Create(diameter / 2 - curvature, diameter / 2, height);
-                Point T3 = Point.Create(-diameter / 2 + curvature, diameter / 2, height);
-                Point T4 = Point.Create(-diameter / 2, diameter / 2 - curvature, height);
-                Point T5 = Point.Create(-diameter / 2, -diameter / 2 + curvature, height);
-                Point T6 = Point.Create(-diameter / 2 + curvature, -diameter / 2, height);
-                Point T7 = Point.Create(diameter / 2 - curvature, -diameter / 2, height);
-                Point T8 = Point.Create(diameter / 2, -diameter / 2 + curvature, height);
+                Point T1 = Point.Create(diameter / 2, diameter / 2 - top_radius_corners, height);
+                Point T2 = Point.Create(diameter / 2 - top_radius_corners, diameter / 2, height);
+                Point T3 = Point.Create(-diameter / 2 + top_radius_corners, diameter / 2, height);
+                Point T4 = Point.Create(-diameter / 2, diameter / 2 - top_radius_corners, height);
+                Point T5 = Point.Create(-diameter / 2, -diameter / 2 + top_radius_corners, height);
+                Point T6 = Point.Create(-diameter / 2 + top_radius_corners, -diameter / 2, height);
+                Point T7 = Point.Create(diameter / 2 - top_radius_corners, -diameter / 2, height);
+                Point T8 = Point.Create(diameter / 2, -diameter / 2 + top_radius_corners, height);
 
-                Point P1 = Point.Create(diameter / 2 - curvature, diameter / 2 - curvature, height);
-                Point P2 = Point.Create(-diameter / 2 + curvature, diameter / 2 - curvature, height);
-                Point P3 = Point.Create(-diameter / 2 + curvature, -diameter / 2 + curvature, height);
-                Point P4 = Point.Create(diameter / 2 - curvature, -diameter / 2 + curvature, height);
+                Point P1 = Point.Create(diameter / 2 - top_radius_corners, diameter / 2 - top_radius_corners, height);
+                Point P2 = Point.Create(-diameter / 2 + top_radius_corners, diameter / 2 - top_radius_corners, height);
+                Point P3 = Point.Create(-diameter / 2 + top_radius_corners, -diameter / 2 + top_radius_corners, height);
+                Point P4 = Point.Create(diameter / 2 - top_radius_corners, -diameter / 2 + top_radius_corners, height);
 
                 // Straight
                 Point[] S = new Point[8] { S1, S2, S3, S4, S5, S6, S7, S8 };
@@ -178,9 +178,9 @@ namespace OblaLio.Api.V251.Examples
 
                 Window.ActiveWindow.InteractionMode = InteractionMode.Solid;
 
-                foreach (DesignCurve curves in part.Curves)
+                foreach (DesignCurve curve in part.Curves)
                 {
-                    curves.Delete();
+                    curve.Delete();
                 }
 
                 //#########################################################################
