@@ -638,8 +638,7 @@ namespace OblaLio.Api.V251.Examples
                 Window.ActiveWindow.InteractionMode = InteractionMode.Solid;
 
                 // remove the helper curves used
-                var curves = part.Curves;
-                foreach (DesignCurve temp in curves)
+                foreach (DesignCurve temp in part.Curves)
                 {
                     temp.Delete();
                 }
