@@ -69,15 +69,15 @@ namespace OblaLio.Api.V251.Examples
             foreach (IDocObject Mysel in MySelection)
             {
                 
-                IDesignFace faceCurves = Mysel as IDesignFace;
-                if (faceCurves == null) continue;
+                IDesignFace face = Mysel as IDesignFace;
+                if (face == null) continue;
                
                 
 
                 
 
-                MessageBox.Show(faceCurves.Shape.IsReversed.ToString());
-                bool reverse = faceCurves.Shape.IsReversed;
+                MessageBox.Show(face.Shape.IsReversed.ToString());
+                bool reverse = face.Shape.IsReversed;
 
             }
 
