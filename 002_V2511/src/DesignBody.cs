@@ -145,7 +145,7 @@ namespace OblaLio.Api.V251
                     () =>
                     {
                         IColorMaterial colorMaterial;
-                        if (!SurfaceColor.TryGetSurfaceColorMaterial((IEvaluation)Subject, out colorMaterial))
+                        if (!SurfaceColor.TryGetSurfaceColorMaterial(Subject, out colorMaterial))
                             return null;
                         return GraphicsMaterialHelper.ToExternal(colorMaterial);
                     });
@@ -687,12 +687,12 @@ namespace OblaLio.Api.V251
 
         internal static IList<DesignBody> Wrap(IList<INominalBody> subjects)
         {
-            return CollectionHelper.ToArray((ICollection<INominalBody>)subjects, new Converter<INominalBody, DesignBody>(Wrap));
+            return CollectionHelper.ToArray(subjects, new Converter<INominalBody, DesignBody>(Wrap));
         }
 
         internal static INominalBody Unwrap(string argName, DesignBody wrapper)
         {
-            return (INominalBody)DocObject.Unwrap(argName, (DocObject)wrapper);
+            return (INominalBody)DocObject.Unwrap(argName, wrapper);
         }
 
         internal static ICollection<INominalBody> Unwrap(string argName, ICollection<DesignBody> wrappers)
@@ -702,7 +702,7 @@ namespace OblaLio.Api.V251
 
         internal static IList<INominalBody> Unwrap(string argName, IList<DesignBody> wrappers)
         {
-            return CollectionHelper.ToArray((ICollection<DesignBody>)wrappers, new Converter<DesignBody, INominalBody>(wrapper => Unwrap(argName, wrapper)));
+            return CollectionHelper.ToArray(wrappers, new Converter<DesignBody, INominalBody>(wrapper => Unwrap(argName, wrapper)));
         }
 
         /// <summary>
@@ -798,7 +798,7 @@ namespace OblaLio.Api.V251
                 RemoteObject.Execute(
                     RemoteObject.Access.Write,
                     RemoteObject.UseThread.Any,
-                    () => ((IHasModificationLock)Subject).ModificationLock = value ? ModificationLockType.Locked : ModificationLockType.None);
+                    () => Subject.ModificationLock = value ? ModificationLockType.Locked : ModificationLockType.None);
             }
         }
 
@@ -1205,7 +1205,7 @@ namespace OblaLio.Api.V251
                     RemoteObject.UseThread.Any,
                     () =>
                     {
-                        OblaLio.MassProperties? massProperties = NominalMassProperties.TryCreate((IEvaluation)Subject, true, null);
+                        OblaLio.MassProperties? massProperties = NominalMassProperties.TryCreate(Subject, true, null);
                         if (!massProperties.HasValue)
                             return null;
                         return OblaLio.Api.V251.MassProperties.Wrap(massProperties.Value.VolumeOrAreaProperties);
