@@ -695,14 +695,14 @@ namespace OblaLio.Api.V251.Modeler {
 
 
         private static OblaLio.Modeler.ISolidBody CreateSectionImprint(OblaLio.Geometry.IPlane plane, ICollection<OblaLio.Geometry.ITrimmedCurve> profile, bool allowNonManifold = false, bool deleteMergeableTopology = true, bool removeInnerRegions = true, IDictionary<OblaLio.Geometry.ITrimmedCurve, ICollection<OblaLio.Modeler.IEdge>> curvesToEdges = null) {
-            // tech140 - instead of using CreateRectangularBody, we start with CreateSheet
+            // instead of using CreateRectangularBody, we start with CreateSheet
             // because it doesn't have the limitations of an axis-aligned rectangle
             OblaLio.Modeler.ISolidBody body = OblaLio.Modeler.DefaultModeler.Modeler.CreateModel().CreateSheet(
                 plane,
                 new OblaLio.Geometry.BoxUV(new OblaLio.Geometry.ParamUV(-500, -500), new OblaLio.Geometry.ParamUV(500, 500)));
             OblaLio.Modeler.IEdge boundaryEdge = CollectionHelper.GetFirstMember(body.Edges);
 
-            // tech031 - copy profile before imprinting
+            // copy profile before imprinting
             if (profile.Where(c => c.Curve.Geometry is OblaLio.Geometry.IPolygon).Any()) {
                 List<OblaLio.Geometry.ITrimmedCurve> newProfile = new List<OblaLio.Geometry.ITrimmedCurve>();
                 foreach (OblaLio.Geometry.ITrimmedCurve c in profile) {
@@ -979,16 +979,16 @@ namespace OblaLio.Api.V251.Modeler {
                                                                                                          transBody.
                                                                                                              Transform)));
             OblaLio.Geometry.Matrix viewProjection = GetProjectionFromViewDir(OblaLio.Api.V251.Geometry.Direction.Unwrap("viewDir", viewDir));
-            OblaLio.Modeler.RenderingModeQualityFlags rmqf = OblaLio.Modeler.RenderingModeQualityFlags.NONE;
-            OblaLio.Modeler.DefaultModeler.Modeler.CreateWire(OblaLio.Modeler.RenderingMode.HIDDENLINE, rmqf, viewProjection, true, false, false, null, modelerBodies, out rmqf);
+            OblaLio.Modeler.RenderingModeQualityFlags qualityFlags = OblaLio.Modeler.RenderingModeQualityFlags.NONE;
+            OblaLio.Modeler.DefaultModeler.Modeler.CreateWire(OblaLio.Modeler.RenderingMode.HIDDENLINE, qualityFlags, viewProjection, true, false, false, null, modelerBodies, out qualityFlags);
             Dictionary<TransformedBody, BodyRendering> dictionary = new Dictionary<TransformedBody, BodyRendering>(count);
             for (int i = 0; i < count; i++) {
-                OblaLio.Modeler.BodyWithTransformation modeler = modelerBodies[i];
+                OblaLio.Modeler.BodyWithTransformation modelerBody = modelerBodies[i];
                 var edgeToEdgeRenderings = new Dictionary<OblaLio.Modeler.IEdge, List<EdgeRendering>>(
-                    modeler.Body.Edges.Count);
+                    modelerBody.Body.Edges.Count);
                 var faceToFaceRenderings = new Dictionary<OblaLio.Modeler.IFace, List<FaceRendering>>();
-                ICollection<OblaLio.Modeler.ExtendedWireRendering> renderings = modeler.WireRendering != null
-                                                                                       ? modeler.WireRendering.
+                ICollection<OblaLio.Modeler.ExtendedWireRendering> renderings = modelerBody.WireRendering != null
+                                                                                       ? modelerBody.WireRendering.
                                                                                              ExtendedWireRenderings
                                                                                        : null;
                 if (renderings != null) {
@@ -997,20 +997,20 @@ namespace OblaLio.Api.V251.Modeler {
                         bool visible = ((int)rendering.Visibility & 0xF80) != 0;
                         OblaLio.Modeler.IEdge edge = topology as OblaLio.Modeler.IEdge;
                         if (edge != null) {
-                            List<EdgeRendering> list2;
-                            if (!edgeToEdgeRenderings.TryGetValue(edge, out list2)) {
-                                edgeToEdgeRenderings[edge] = list2 = new List<EdgeRendering>();
+                            List<EdgeRendering> edgeRenderings;
+                            if (!edgeToEdgeRenderings.TryGetValue(edge, out edgeRenderings)) {
+                                edgeToEdgeRenderings[edge] = edgeRenderings = new List<EdgeRendering>();
                             }
-                            list2.Add(new EdgeRendering(visible, Interval.Wrap(rendering.Interval)));
+                            edgeRenderings.Add(new EdgeRendering(visible, Interval.Wrap(rendering.Interval)));
                         }
                         else {
                             OblaLio.Modeler.IFace face = topology as OblaLio.Modeler.IFace;
                             if (face != null) {
-                                List<FaceRendering> list2;
-                                if (!faceToFaceRenderings.TryGetValue(face, out list2)) {
-                                    faceToFaceRenderings[face] = list2 = new List<FaceRendering>();
+                                List<FaceRendering> faceRenderings;
+                                if (!faceToFaceRenderings.TryGetValue(face, out faceRenderings)) {
+                                    faceToFaceRenderings[face] = faceRenderings = new List<FaceRendering>();
                                 }
-                                list2.Add(new FaceRendering(visible, TrimmedCurve.Wrap(rendering.Segment), Array.ConvertAll<OblaLio.Geometry.Point3D, OblaLio.Api.V251.Geometry.Point>(
+                                faceRenderings.Add(new FaceRendering(visible, TrimmedCurve.Wrap(rendering.Segment), Array.ConvertAll<OblaLio.Geometry.Point3D, OblaLio.Api.V251.Geometry.Point>(
                                                                                                   rendering.Polyline,
                                                                                                   OblaLio.Api.V251.Geometry.Point.Wrap)));
                             }
@@ -1027,8 +1027,7 @@ namespace OblaLio.Api.V251.Modeler {
             OblaLio.Geometry.Direction zDir = viewDir;
             OblaLio.Geometry.Direction xDir = zDir.ArbitraryPerpendicular;
             OblaLio.Geometry.Direction yDir = OblaLio.Geometry.Direction.Cross(zDir, xDir);
-            OblaLio.Geometry.Matrix projection = OblaLio.Geometry.Matrix.CreateRotation(xDir, yDir).Inverse;
-            return projection;
+            return OblaLio.Geometry.Matrix.CreateRotation(xDir, yDir).Inverse;
         }
 
         public bool GetNormal(OblaLio.Modeler.ISolidBody body, OblaLio.Api.V251.Geometry.Point point, out Direction normal)
