@@ -57,21 +57,21 @@ namespace OblaLio.Api.V251.Modeler
 	{
 		public static ImprintOptionsStruct ToInternal(this ProjectionOptions options)
 		{
-			bool extent;
+			bool allFaces;
 
 			switch (options.Extent)
 			{
 				case ProjectionExtent.ClosestFaces:
-					extent = false;
+					allFaces = false;
 					break;
 
 				case ProjectionExtent.AllFaces:
 				default:
-					extent = true;
+					allFaces = true;
 					break;
 			}
 
-			return new ImprintOptionsStruct(extent, false, false, options.WrapCurves, options.ExtendCurves, 0);
+			return new ImprintOptionsStruct(allFaces, false, false, options.WrapCurves, options.ExtendCurves, 0);
 		}
 	}
 }
