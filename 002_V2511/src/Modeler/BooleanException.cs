@@ -352,15 +352,15 @@ namespace OblaLio.Api.V251.Modeler
         {
             string str = string.Format("CheckMessage: ID: {0}, Type {1}, ", MessageId, Type);
             var i = 0;
-            foreach(var body in ModelerEntities)
+            foreach(var entity in ModelerEntities)
             {
                 if (i == 0)
                     str += "Entity: ";
                 else
                     str += "SecondaryEntity: ";
-                var words = body.ToString().Split('.');
+                var words = entity.ToString().Split('.');
                 var name = words[words.Length - 1];
-                str += string.Format("{0}, ({1}) ", name, body.RawSubject.Key.Value);
+                str += string.Format("{0}, ({1}) ", name, entity.RawSubject.Key.Value);
                 str += "\"" + ModelerMessage + "\" ";
                 str += string.Format("\"({0})\" ", ScalarValue);
                 ++i;
