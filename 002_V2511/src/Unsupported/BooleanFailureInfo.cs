@@ -63,14 +63,14 @@ namespace OblaLio.Api.V251.Unsupported
         public static void Wrap(OblaLio.Modeler.BooleanFailureInfo info, ref BooleanFailureInfo retval)
         {
             retval.TargetEntities = new List<Topology>();
-            foreach (var id in info.TargetEntities)
+            foreach (var entity in info.TargetEntities)
             {
-                retval.TargetEntities.Add(Topology.Wrap(id));
+                retval.TargetEntities.Add(Topology.Wrap(entity));
             }
             retval.ToolEntities = new List<Topology>();
-            foreach (var id in info.ToolEntities)
+            foreach (var entity in info.ToolEntities)
             {
-                retval.ToolEntities.Add(Topology.Wrap(id));
+                retval.ToolEntities.Add(Topology.Wrap(entity));
             }
             retval.ProblemPoints = new List<Point>();
             foreach (var p in info.ProblemPoints)

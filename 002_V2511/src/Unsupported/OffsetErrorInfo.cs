@@ -85,9 +85,9 @@ namespace OblaLio.Api.V251.Unsupported
             }
 
             result.Message = scresult.Message;
-            foreach (var id in scresult.HintPoints)
+            foreach (var point in scresult.HintPoints)
             {
-                    result.HintPoints.Add(Point.Create(id.X, id.Y, id.Z));
+                    result.HintPoints.Add(Point.Create(point.X, point.Y, point.Z));
             }
             foreach (var e in scresult.ProblemEntities)
             {
