@@ -172,11 +172,11 @@ namespace OblaLio.Api.V251.Unsupported
             var coreTrimmedCurve = TrimmedCurve.Unwrap("curve", curve);
             if (face is Face)
             {
-                var wrappedFace = Face.Unwrap("face", (face as Face));
-                var wrappedTimmedCurve = OblaLio.Geometry.TrimCurveUpToHelper.ExtendCurvePointUpTo(coreTrimmedCurve, fromStart, wrappedFace);
-                if (wrappedTimmedCurve != null)
+                var coreFace = Face.Unwrap("face", (face as Face));
+                var extendedCurve = OblaLio.Geometry.TrimCurveUpToHelper.ExtendCurvePointUpTo(coreTrimmedCurve, fromStart, coreFace);
+                if (extendedCurve != null)
                 {
-                    result = TrimmedCurve.Wrap(wrappedTimmedCurve);
+                    result = TrimmedCurve.Wrap(extendedCurve);
                 }
             }
             return result;
@@ -194,11 +194,11 @@ namespace OblaLio.Api.V251.Unsupported
             ITrimmedCurve result = null;
 
             var coreTrimmedCurve = TrimmedCurve.Unwrap("curve", curve);
-            var coreFace = Plane.Unwrap("plane", plane);
-            var wrappedTimmedCurve = OblaLio.Geometry.TrimCurveUpToHelper.ExtendCurvePointUpTo(coreTrimmedCurve, fromStart, coreFace);
-            if (wrappedTimmedCurve != null)
+            var corePlane = Plane.Unwrap("plane", plane);
+            var extendedCurve = OblaLio.Geometry.TrimCurveUpToHelper.ExtendCurvePointUpTo(coreTrimmedCurve, fromStart, corePlane);
+            if (extendedCurve != null)
             {
-                result = TrimmedCurve.Wrap(wrappedTimmedCurve);
+                result = TrimmedCurve.Wrap(extendedCurve);
             }
             return result;
         }
@@ -211,12 +211,12 @@ namespace OblaLio.Api.V251.Unsupported
             ITrimmedCurve result = null;
 
             var coreTrimmedCurve = TrimmedCurve.Unwrap("curve", curve);
-            var local_S_M_scale = OblaLio.Geometry.Matrix.CreateTranslation(Vector.Unwrap("vector", vector));
-            var local_C_NewCurve = coreTrimmedCurve.CurveCreateTransformedCopy(local_S_M_scale);
+            var translation = OblaLio.Geometry.Matrix.CreateTranslation(Vector.Unwrap("vector", vector));
+            var translatedCurve = coreTrimmedCurve.CurveCreateTransformedCopy(translation);
 
-            if (local_C_NewCurve != null)
+            if (translatedCurve != null)
             {
-                result = TrimmedCurve.Wrap(OblaLio.Geometry.TrimmedCurve.Create(local_C_NewCurve, coreTrimmedCurve.Interval));
+                result = TrimmedCurve.Wrap(OblaLio.Geometry.TrimmedCurve.Create(translatedCurve, coreTrimmedCurve.Interval));
             }
 
             return result;
