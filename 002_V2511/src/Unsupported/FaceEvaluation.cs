@@ -70,8 +70,7 @@ namespace OblaLio.Api.V251.Unsupported
             Topology otherTopology = null;
             if (item.SecondaryTopology != null)
                 otherTopology = Topology.Wrap(item.SecondaryTopology);
-            var newItem = new FaceEvaluation(face, pointUv, point3d, normal, otherTopology);
-            return newItem;
+            return new FaceEvaluation(face, pointUv, point3d, normal, otherTopology);
         }
     }
 }

@@ -26,8 +26,7 @@ namespace OblaLio.Api.V251.Unsupported
 
                         foreach (var item in results)
                         {
-                            var pair = new Pair<double, PointUV>(item.First, new PointUV(item.Second.Param.U, item.Second.Param.V));
-                            retvals.Add(pair);
+                            retvals.Add(new Pair<double, PointUV>(item.First, new PointUV(item.Second.Param.U, item.Second.Param.V)));
                         }
                     }));
             return retvals;
@@ -52,8 +51,7 @@ namespace OblaLio.Api.V251.Unsupported
                         var row = new List<FaceEvaluation>();
                         foreach (var evaluation in collection)
                         {
-                            var item = FaceEvaluation.Wrap(evaluation);
-                            row.Add(item);
+                            row.Add(FaceEvaluation.Wrap(evaluation));
                         }
                         retval.Add(row);
                     }
