@@ -51,12 +51,12 @@ namespace OblaLio.Api.V251.Unsupported
                 else if (entity is DatumPoint)
                 {
                     var datum = entity as DatumPoint;
-                    target = DatumPoint.Unwrap("datum", datum) as IHasModificationLock;
+                    target = DatumPoint.Unwrap("datum", datum);
                 }
                 else if (entity is DatumLine)
                 {
                     var datum = entity as DatumLine;
-                    target = DatumLine.Unwrap("datum", datum) as IHasModificationLock;
+                    target = DatumLine.Unwrap("datum", datum);
                 }
                 else if (entity is CoordinateSystem)
                 {
