@@ -38,7 +38,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     private static ScriptGeneratedForwarder scriptGeneratedForwarder;
     private static ObjectsDeletedForwarder objectsDeletedForwarder;
     private static ObjectsDeletingForwarder objectsDeletingForwarder;
-    private static FeatureTrackCommandFinishedForwarder featureTrackCommandComplete;
+    private static FeatureTrackCommandFinishedForwarder featureTrackCommandCompleteForwarder;
     private static FeatureTrackMessageForwarder featureTrackMessageForwarder;
 
     /// <summary>
@@ -249,19 +249,19 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public IList<IDocObject> GetMeshingSuppressAttributedEntities(DocObject parentObjectMaster, bool b)
     {
-      var vorObject = new Set<IDocObject>();
+      var entities = new Set<IDocObject>();
 
       var parentObject = DocObject.Unwrap("parent", parentObjectMaster);
 
-      if ((parentObject is IBoundedGeometric) && MeshingAttributeHelper.GetSuppressedMeshingAttributedEntities(parentObject, b, out var vorObject2))
+      if ((parentObject is IBoundedGeometric) && MeshingAttributeHelper.GetSuppressedMeshingAttributedEntities(parentObject, b, out var attributedEntities))
       {
-        foreach (var de in vorObject2)
+        foreach (var de in attributedEntities)
         {
-          vorObject.Add(DocObject.Wrap(de));
+          entities.Add(DocObject.Wrap(de));
         }
       }
 
-      return vorObject.ToList();
+      return entities.ToList();
     }
 
     public bool UnSetMeshingSuppressAttribute(DocObject parentObject, bool allchildren)
@@ -278,9 +278,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
       {
         if (allchildren)
         {
-          foreach (var outer in (parentObject as DesignFace).Edges)
+          foreach (var edge in (parentObject as DesignFace).Edges)
           {
-            UnSetMeshingSuppressAttribute(outer, allchildren);
+            UnSetMeshingSuppressAttribute(edge, allchildren);
           }
         }
         return true;
@@ -291,9 +291,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         UnSetMeshingSuppressAttribute(dedge);
         if (allchildren)
         {
-          foreach (var outer in dedge.GetChildren<CurvePoint>())
+          foreach (var point in dedge.GetChildren<CurvePoint>())
           {
-            UnSetMeshingSuppressAttribute(outer, allchildren);
+            UnSetMeshingSuppressAttribute(point, allchildren);
           }
         }
         return true;
@@ -680,21 +680,21 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public RenderQuality GetRenderQuality(DesignBody desBody)
     {
-      var body = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
-      if (body == null)
+      var display = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
+      if (display == null)
       {
         throw new InvalidOperationException("Unable to get faceting information for body");
       }
-      var quality = body.TessellationQuality;
-      var customTessQuality = body.CustomTessQuality;
+      var quality = display.TessellationQuality;
+      var customTessQuality = display.CustomTessQuality;
       var result = new RenderQuality(quality, customTessQuality);
       return result;
     }
 
     public void SetRenderQuality(DesignBody desBody, RenderQuality renderQuality)
     {
-      var body = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
-      if (body == null)
+      var display = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
+      if (display == null)
       {
         throw new InvalidOperationException("Unable to get faceting information for body");
       }
@@ -710,7 +710,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         TessellationInfo.CustomNormalDeviation = renderQuality.CustomNormalTolerance.Value;
         TessellationInfo.CustomMaxEdgeLength = renderQuality.CustomMaxEdgeLength.Value;
       }
-      body.BuildBodyFaceting(true, renderQuality.Quality, 0.0, null);
+      display.BuildBodyFaceting(true, renderQuality.Quality, 0.0, null);
       if (renderQuality.IsCustom)
       {
         TessellationInfo.CustomSurfaceDeviation = oldSurfaceDeviation;
@@ -1203,8 +1203,8 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         {
           if (item.Target is ITopology)
           {
-            var unwrappedTopology = (item.Target is IFace) ? Topology.Wrap(item.Target as ITopology) : Topology.Wrap(item.Target as ITopology);
-            wrappedList.Add(new KeyValuePair<Topology, Api.V251.Geometry.Point>(unwrappedTopology, Api.V251.Geometry.Point.Wrap(item.Point)));
+            var topology = (item.Target is IFace) ? Topology.Wrap(item.Target as ITopology) : Topology.Wrap(item.Target as ITopology);
+            wrappedList.Add(new KeyValuePair<Topology, Api.V251.Geometry.Point>(topology, Api.V251.Geometry.Point.Wrap(item.Point)));
           }
         }
 
@@ -1235,20 +1235,20 @@ namespace OblaLio.Api.V251.Unsupported.Internal
             if (item is ISelectedFace)
             {
               var face = item as ISelectedFace;
-              var tologyFace = Face.Wrap(face.Face);
+              var wrappedFace = Face.Wrap(face.Face);
               ParamUV? param = face.UV;
               Api.V251.Geometry.PointUV? uvPoint = null;
               if (param.HasValue)
               {
                 uvPoint = Api.V251.Geometry.PointUV.Wrap(param.Value);
               }
-              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(tologyFace, Api.V251.Geometry.Point.Wrap(item.Point), uvPoint));
+              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(wrappedFace, Api.V251.Geometry.Point.Wrap(item.Point), uvPoint));
             }
 
             if (item is ISelectedEdge)
             {
-              var tologyEdge = Edge.Wrap((item as ISelectedEdge).Edge);
-              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(tologyEdge, Api.V251.Geometry.Point.Wrap(item.Point), null));
+              var wrappedEdge = Edge.Wrap((item as ISelectedEdge).Edge);
+              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(wrappedEdge, Api.V251.Geometry.Point.Wrap(item.Point), null));
             }
           }
         }
@@ -1554,7 +1554,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     {
       get
       {
-        return featureTrackCommandComplete ?? (featureTrackCommandComplete = new FeatureTrackCommandFinishedForwarder());
+        return featureTrackCommandCompleteForwarder ?? (featureTrackCommandCompleteForwarder = new FeatureTrackCommandFinishedForwarder());
       }
     }
 
