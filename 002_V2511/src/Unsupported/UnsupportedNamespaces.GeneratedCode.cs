@@ -118,9 +118,9 @@ namespace OblaLio.Api.V251.Unsupported
                     return list;
                 }
 
-                foreach(StatusInformationItem previous in statusInformation)
+                foreach(StatusInformationItem item in statusInformation)
                 {
-                    list.Add(new StatusItem(previous.Message, StatusMessageTypeHelper.GetExternalType(previous.Type)));
+                    list.Add(new StatusItem(item.Message, StatusMessageTypeHelper.GetExternalType(item.Type)));
                 }
 
                 return list;
@@ -182,9 +182,9 @@ namespace OblaLio.Api.V251.Unsupported
             }
 
             HashSet<string> groups = new HashSet<string>();
-            foreach(KeyValuePair<INamedScriptParameter, double> namedScriptParameter in parameterValues)
+            foreach(KeyValuePair<INamedScriptParameter, double> parameterValue in parameterValues)
             {
-                groups.AddRange<string>(from g in namedScriptParameter.Key.SetPendingValue(namedScriptParameter.Value)
+                groups.AddRange<string>(from g in parameterValue.Key.SetPendingValue(parameterValue.Value)
                 select ((g != null) ? g.Name : null) ?? string.Empty);
             }
 
