@@ -136,8 +136,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public int GetBodyID(Api.V251.Modeler.Body body)
     {
-      var body1 = Body.Unwrap("body", body);
-      return body1.Key.Value;
+      return Body.Unwrap("body", body).Key.Value;
     }
 
     public void SetDefaultTab(string commandName)
@@ -147,8 +146,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public void SetSystemName(string systemName)
     {
-      var m_currWin = OblaLio.UserInterface.InteractionWindow.ActiveWindow;
-      m_currWin.MelmedexSystemName = systemName;
+      OblaLio.UserInterface.InteractionWindow.ActiveWindow.MelmedexSystemName = systemName;
     }
 
     public void SetMeshForBody(DesignBody desBody, IList<Api.V251.Geometry.Point> vertices, IList<int> polygons, IList<int> edges)
@@ -176,7 +174,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     {
       var ret = false;
       IMeshingAttribute attr;
-      if (MeshingAttributeHelper.GetAttribute((IBoundedGeometric)DesignEdge.Unwrap("desEdge", desEdge), out attr))
+      if (MeshingAttributeHelper.GetAttribute(DesignEdge.Unwrap("desEdge", desEdge), out attr))
       {
         ret = (attr as IMeshingEdgeAttribute).IsSuppressed;
       }
@@ -687,8 +685,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
       }
       var quality = display.TessellationQuality;
       var customTessQuality = display.CustomTessQuality;
-      var result = new RenderQuality(quality, customTessQuality);
-      return result;
+      return new RenderQuality(quality, customTessQuality);
     }
 
     public void SetRenderQuality(DesignBody desBody, RenderQuality renderQuality)
@@ -899,8 +896,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           {
             try
             {
-              var wrappedObject = DocObjectGeneral.Wrap(evaluation);
-              wrappedObjects.Add(wrappedObject);
+              wrappedObjects.Add(DocObjectGeneral.Wrap(evaluation));
             }
             catch
             {
@@ -1302,8 +1298,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         List<FaceEvaluation> resultList = new List<FaceEvaluation>();
         foreach (var rayFaceEvaluation in rayFireResult.Results)
         {
-          var faceEvaluation = FaceEvaluation.Wrap(rayFaceEvaluation);
-          resultList.Add(faceEvaluation);
+          resultList.Add(FaceEvaluation.Wrap(rayFaceEvaluation));
         }
         resultLists.Add(resultList);
       }
@@ -1518,8 +1513,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           {
             try
             {
-              var wrappedObject = DocObjectGeneral.Wrap(evaluation);
-              wrappedObjects.Add(wrappedObject);
+              wrappedObjects.Add(DocObjectGeneral.Wrap(evaluation));
             }
             catch
             {
