@@ -38,7 +38,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     private static ScriptGeneratedForwarder scriptGeneratedForwarder;
     private static ObjectsDeletedForwarder objectsDeletedForwarder;
     private static ObjectsDeletingForwarder objectsDeletingForwarder;
-    private static FeatureTrackCommandFinishedForwarder featureTrackCommandComplete;
+    private static FeatureTrackCommandFinishedForwarder featureTrackCommandCompleteForwarder;
     private static FeatureTrackMessageForwarder featureTrackMessageForwarder;
 
     /// <summary>
@@ -136,8 +136,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public int GetBodyID(Api.V251.Modeler.Body body)
     {
-      var body1 = Body.Unwrap("body", body);
-      return body1.Key.Value;
+      return Body.Unwrap("body", body).Key.Value;
     }
 
     public void SetDefaultTab(string commandName)
@@ -147,8 +146,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public void SetSystemName(string systemName)
     {
-      var m_currWin = OblaLio.UserInterface.InteractionWindow.ActiveWindow;
-      m_currWin.MelmedexSystemName = systemName;
+      OblaLio.UserInterface.InteractionWindow.ActiveWindow.MelmedexSystemName = systemName;
     }
 
     public void SetMeshForBody(DesignBody desBody, IList<Api.V251.Geometry.Point> vertices, IList<int> polygons, IList<int> edges)
@@ -176,7 +174,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     {
       var ret = false;
       IMeshingAttribute attr;
-      if (MeshingAttributeHelper.GetAttribute((IBoundedGeometric)DesignEdge.Unwrap("desEdge", desEdge), out attr))
+      if (MeshingAttributeHelper.GetAttribute(DesignEdge.Unwrap("desEdge", desEdge), out attr))
       {
         ret = (attr as IMeshingEdgeAttribute).IsSuppressed;
       }
@@ -249,19 +247,19 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public IList<IDocObject> GetMeshingSuppressAttributedEntities(DocObject parentObjectMaster, bool b)
     {
-      var vorObject = new Set<IDocObject>();
+      var entities = new Set<IDocObject>();
 
       var parentObject = DocObject.Unwrap("parent", parentObjectMaster);
 
-      if ((parentObject is IBoundedGeometric) && MeshingAttributeHelper.GetSuppressedMeshingAttributedEntities(parentObject, b, out var vorObject2))
+      if ((parentObject is IBoundedGeometric) && MeshingAttributeHelper.GetSuppressedMeshingAttributedEntities(parentObject, b, out var attributedEntities))
       {
-        foreach (var de in vorObject2)
+        foreach (var de in attributedEntities)
         {
-          vorObject.Add(DocObject.Wrap(de));
+          entities.Add(DocObject.Wrap(de));
         }
       }
 
-      return vorObject.ToList();
+      return entities.ToList();
     }
 
     public bool UnSetMeshingSuppressAttribute(DocObject parentObject, bool allchildren)
@@ -278,9 +276,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
       {
         if (allchildren)
         {
-          foreach (var outer in (parentObject as DesignFace).Edges)
+          foreach (var edge in (parentObject as DesignFace).Edges)
           {
-            UnSetMeshingSuppressAttribute(outer, allchildren);
+            UnSetMeshingSuppressAttribute(edge, allchildren);
           }
         }
         return true;
@@ -291,9 +289,9 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         UnSetMeshingSuppressAttribute(dedge);
         if (allchildren)
         {
-          foreach (var outer in dedge.GetChildren<CurvePoint>())
+          foreach (var point in dedge.GetChildren<CurvePoint>())
           {
-            UnSetMeshingSuppressAttribute(outer, allchildren);
+            UnSetMeshingSuppressAttribute(point, allchildren);
           }
         }
         return true;
@@ -680,21 +678,20 @@ namespace OblaLio.Api.V251.Unsupported.Internal
 
     public RenderQuality GetRenderQuality(DesignBody desBody)
     {
-      var body = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
-      if (body == null)
+      var display = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
+      if (display == null)
       {
         throw new InvalidOperationException("Unable to get faceting information for body");
       }
-      var quality = body.TessellationQuality;
-      var customTessQuality = body.CustomTessQuality;
-      var result = new RenderQuality(quality, customTessQuality);
-      return result;
+      var quality = display.TessellationQuality;
+      var customTessQuality = display.CustomTessQuality;
+      return new RenderQuality(quality, customTessQuality);
     }
 
     public void SetRenderQuality(DesignBody desBody, RenderQuality renderQuality)
     {
-      var body = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
-      if (body == null)
+      var display = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
+      if (display == null)
       {
         throw new InvalidOperationException("Unable to get faceting information for body");
       }
@@ -710,7 +707,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         TessellationInfo.CustomNormalDeviation = renderQuality.CustomNormalTolerance.Value;
         TessellationInfo.CustomMaxEdgeLength = renderQuality.CustomMaxEdgeLength.Value;
       }
-      body.BuildBodyFaceting(true, renderQuality.Quality, 0.0, null);
+      display.BuildBodyFaceting(true, renderQuality.Quality, 0.0, null);
       if (renderQuality.IsCustom)
       {
         TessellationInfo.CustomSurfaceDeviation = oldSurfaceDeviation;
@@ -899,8 +896,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           {
             try
             {
-              var wrappedObject = DocObjectGeneral.Wrap(evaluation);
-              wrappedObjects.Add(wrappedObject);
+              wrappedObjects.Add(DocObjectGeneral.Wrap(evaluation));
             }
             catch
             {
@@ -1203,8 +1199,8 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         {
           if (item.Target is ITopology)
           {
-            var unwrappedTopology = (item.Target is IFace) ? Topology.Wrap(item.Target as ITopology) : Topology.Wrap(item.Target as ITopology);
-            wrappedList.Add(new KeyValuePair<Topology, Api.V251.Geometry.Point>(unwrappedTopology, Api.V251.Geometry.Point.Wrap(item.Point)));
+            var topology = (item.Target is IFace) ? Topology.Wrap(item.Target as ITopology) : Topology.Wrap(item.Target as ITopology);
+            wrappedList.Add(new KeyValuePair<Topology, Api.V251.Geometry.Point>(topology, Api.V251.Geometry.Point.Wrap(item.Point)));
           }
         }
 
@@ -1235,20 +1231,20 @@ namespace OblaLio.Api.V251.Unsupported.Internal
             if (item is ISelectedFace)
             {
               var face = item as ISelectedFace;
-              var tologyFace = Face.Wrap(face.Face);
+              var wrappedFace = Face.Wrap(face.Face);
               ParamUV? param = face.UV;
               Api.V251.Geometry.PointUV? uvPoint = null;
               if (param.HasValue)
               {
                 uvPoint = Api.V251.Geometry.PointUV.Wrap(param.Value);
               }
-              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(tologyFace, Api.V251.Geometry.Point.Wrap(item.Point), uvPoint));
+              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(wrappedFace, Api.V251.Geometry.Point.Wrap(item.Point), uvPoint));
             }
 
             if (item is ISelectedEdge)
             {
-              var tologyEdge = Edge.Wrap((item as ISelectedEdge).Edge);
-              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(tologyEdge, Api.V251.Geometry.Point.Wrap(item.Point), null));
+              var wrappedEdge = Edge.Wrap((item as ISelectedEdge).Edge);
+              wrappedList.Add(new Tuple<Topology, Api.V251.Geometry.Point, Api.V251.Geometry.PointUV?>(wrappedEdge, Api.V251.Geometry.Point.Wrap(item.Point), null));
             }
           }
         }
@@ -1302,8 +1298,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
         List<FaceEvaluation> resultList = new List<FaceEvaluation>();
         foreach (var rayFaceEvaluation in rayFireResult.Results)
         {
-          var faceEvaluation = FaceEvaluation.Wrap(rayFaceEvaluation);
-          resultList.Add(faceEvaluation);
+          resultList.Add(FaceEvaluation.Wrap(rayFaceEvaluation));
         }
         resultLists.Add(resultList);
       }
@@ -1518,8 +1513,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
           {
             try
             {
-              var wrappedObject = DocObjectGeneral.Wrap(evaluation);
-              wrappedObjects.Add(wrappedObject);
+              wrappedObjects.Add(DocObjectGeneral.Wrap(evaluation));
             }
             catch
             {
@@ -1554,7 +1548,7 @@ namespace OblaLio.Api.V251.Unsupported.Internal
     {
       get
       {
-        return featureTrackCommandComplete ?? (featureTrackCommandComplete = new FeatureTrackCommandFinishedForwarder());
+        return featureTrackCommandCompleteForwarder ?? (featureTrackCommandCompleteForwarder = new FeatureTrackCommandFinishedForwarder());
       }
     }
 
