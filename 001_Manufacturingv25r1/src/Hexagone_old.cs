@@ -55,7 +55,7 @@ namespace OblaLio.Api.V251.Examples
         
         //Global variables
 
-            double diam = 0;
+            double radius = 0;
             double thk = 100 * 0.001;
 
             double valueScrew = double.Parse(Settings.Default.textBoxHexagone);
@@ -70,26 +70,26 @@ namespace OblaLio.Api.V251.Examples
                 {
                     IDesignEdge edge = docobj as IDesignEdge;
                     if (edge == null || edge.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Circle>() == null) continue;
-                    diam = edge.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Circle>().Radius*1000;
+                    radius = edge.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Circle>().Radius*1000;
                     double d = 0;
                     double tet = 0;
 
-                if (Math.Round(diam, 2) == 1.65)
+                if (Math.Round(radius, 2) == 1.65)
                 { tet = 3 + valueScrew/2; d = 2 * tet / Math.Sqrt(3); }
 
-                if (Math.Round(diam, 1) == 2.1)
+                if (Math.Round(radius, 1) == 2.1)
                 { tet = 3.5 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
             
-                if (Math.Round(diam,1) == 2.5)
+                if (Math.Round(radius,1) == 2.5)
                 { tet = 4.5 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
 
-                if (Math.Round(diam,3) == 3.375)
+                if (Math.Round(radius,3) == 3.375)
                 { tet = 5.5 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
             
-                if (Math.Round(diam,2) == 4.25)
+                if (Math.Round(radius,2) == 4.25)
                 { tet = 6.5 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
 
-                if (Math.Round(diam,1) == 5.5)
+                if (Math.Round(radius,1) == 5.5)
                 { tet = 8 + valueScrew / 2; d = 2 * tet / Math.Sqrt(3); }
                 if (d == 0) { MessageBox.Show("Taille de trou non reconnue"); continue; }
 
