@@ -61,7 +61,7 @@ namespace OblaLio.Api.V251.Examples
         {
             Document doc = Window.ActiveWindow.Document;
             Part p = doc.MainPart;
-            double diameter = 0;
+            double radius = 0;
             double depth = Double.Parse(Properties.Settings.Default.textBoxHexagoneProfondeur) * 0.001; // default value
             double padding = Double.Parse(Properties.Settings.Default.textBoxHexagone);
             Window win = Window.ActiveWindow;
@@ -134,19 +134,19 @@ namespace OblaLio.Api.V251.Examples
 
 
                     //Radius of the circle
-                    diameter = edge.Shape.GetGeometry<Circle>().Radius * 1000;
+                    radius = edge.Shape.GetGeometry<Circle>().Radius * 1000;
 
-                    double diameterN = 0;
-                    double padding2 = 0;
-                    if (Math.Round(diameter, 2) == 1.65) padding2 = 3 + padding / 2; // M2
-                    if (Math.Round(diameter, 1) == 2.1) padding2 = 3.5 + padding / 2; //M2.5
-                    if (Math.Round(diameter, 1) == 2.5) padding2 = 4.5 + padding / 2; // M3
-                    if (Math.Round(diameter, 3) == 3.375) padding2 = 5.5 + padding / 2; // M4
-                    if (Math.Round(diameter, 2) == 4.25) padding2 = 6.5 + padding / 2; // M5
-                    if (Math.Round(diameter, 1) == 5.5) padding2 = 8 + padding / 2; // M6
-                    if (padding2 == 0) { MessageBox.Show("Taille de trou non reconnue"); continue; }
+                    double circumradius = 0;
+                    double halfWidth = 0;
+                    if (Math.Round(radius, 2) == 1.65) halfWidth = 3 + padding / 2; // M2
+                    if (Math.Round(radius, 1) == 2.1) halfWidth = 3.5 + padding / 2; //M2.5
+                    if (Math.Round(radius, 1) == 2.5) halfWidth = 4.5 + padding / 2; // M3
+                    if (Math.Round(radius, 3) == 3.375) halfWidth = 5.5 + padding / 2; // M4
+                    if (Math.Round(radius, 2) == 4.25) halfWidth = 6.5 + padding / 2; // M5
+                    if (Math.Round(radius, 1) == 5.5) halfWidth = 8 + padding / 2; // M6
+                    if (halfWidth == 0) { MessageBox.Show("Taille de trou non reconnue"); continue; }
 
-                    diameterN = (padding2 * 2) / Math.Sqrt(3);
+                    circumradius = (halfWidth * 2) / Math.Sqrt(3);
 
 
                     //Get body of the edge
@@ -190,7 +190,7 @@ namespace OblaLio.Api.V251.Examples
                     Point center = edge.Shape.GetGeometry<Circle>().Frame.Origin;
                     PointUV center2 = new PointUV();
                     center2 = PointUV.Origin;
-                    Profile hex = new RegularPolygonProfile(plane, 6, diameterN * 0.001, center2, 0);
+                    Profile hex = new RegularPolygonProfile(plane, 6, circumradius * 0.001, center2, 0);
 
 
                     //Create body from the hexagon
