@@ -197,12 +197,12 @@ namespace OblaLio.Api.V251.Examples
                     Body bodyHex = Body.ExtrudeProfile(hex, depth);
 
                     //Create a part
-                    var componentBool = (edge as IDocObject).GetAncestor<IComponent>();
+                    var component = edge.GetAncestor<IComponent>();
                     DesignBody myBody = null;
-                    if (componentBool != null)
+                    if (component != null)
                     {
                         //Create the hexagon part
-                        myBody = DesignBody.Create(componentBool.Content.Master, "Hexagone", bodyHex);
+                        myBody = DesignBody.Create(component.Content.Master, "Hexagone", bodyHex);
                         try
                         {
                             //Remove hexagon from the selection body
@@ -210,8 +210,8 @@ namespace OblaLio.Api.V251.Examples
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("Vérifier le composant : " + componentBool.Content.Master.Name);
-                            collection.Add(componentBool);
+                            System.Windows.Forms.MessageBox.Show("Vérifier le composant : " + component.Content.Master.Name);
+                            collection.Add(component);
                             collection.Add(docObj);
                             myBody.Delete();
                             Window.ActiveWindow.ActiveContext.Selection = collection;
@@ -219,7 +219,7 @@ namespace OblaLio.Api.V251.Examples
                         }
                     }
 
-                    if (componentBool == null)
+                    if (component == null)
                     {
                         myBody = DesignBody.Create(Window.ActiveWindow.ActiveContext.ActivePart.Master, "Hexagone", bodyHex);
                         //Remove hexagon from the selection body
