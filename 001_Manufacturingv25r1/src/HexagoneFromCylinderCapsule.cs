@@ -75,9 +75,9 @@ namespace OblaLio.Api.V251.Examples
 				if (s.GetType().Name.ToString() == "DesignEdgeGeneral" || s.GetType().Name.ToString() == "DesignEdge")
 				{
 					edge = s as IDesignEdge;
-					ICollection<IDesignFace> inum = edge.Faces;
+					ICollection<IDesignFace> edgeFaces = edge.Faces;
 
-					foreach (IDesignFace f in inum)
+					foreach (IDesignFace f in edgeFaces)
 					{
 						if (f.Shape.Geometry.GetType().Name.ToString() == "Plane")
 						{
@@ -136,9 +136,9 @@ namespace OblaLio.Api.V251.Examples
 					depth = -depth;
 				}
 				OblaLio.Api.V251.Geometry.Point pt = edge.Shape.GetGeometry<Circle>().Frame.Origin;
-				PointUV plane = PointUV.Origin;
-				RegularPolygonProfile hexagone = new RegularPolygonProfile(circlePlane, 6, (size * 0.001), plane, 0);
-				Body modeler = Body.ExtrudeProfile(hexagone, depth);
+				PointUV center = PointUV.Origin;
+				RegularPolygonProfile hexagone = new RegularPolygonProfile(circlePlane, 6, (size * 0.001), center, 0);
+				Body hexagoneBody = Body.ExtrudeProfile(hexagone, depth);
 				Direction hexagoneDir = edge.Shape.GetGeometry<Circle>().Frame.DirZ;
 				double dirX = hexagoneDir.UnitVector.X;
 				double dirY = hexagoneDir.UnitVector.Y;
@@ -148,10 +148,10 @@ namespace OblaLio.Api.V251.Examples
 				DesignBody body = null;
 				if (component != null)
 				{
-					body = DesignBody.Create(component.Content.Master, "Hexagone", modeler);
+					body = DesignBody.Create(component.Content.Master, "Hexagone", hexagoneBody);
 					try
 					{
-						designBody.Shape.Subtract(modeler);
+						designBody.Shape.Subtract(hexagoneBody);
 					}
 					catch (ArgumentException)
 					{
@@ -161,8 +161,8 @@ namespace OblaLio.Api.V251.Examples
 				}
 				if (component == null)
 				{
-					body = DesignBody.Create(Window.ActiveWindow.ActiveContext.ActivePart.Master, "Hexagone", modeler);
-					designBody.Shape.Subtract(modeler);
+					body = DesignBody.Create(Window.ActiveWindow.ActiveContext.ActivePart.Master, "Hexagone", hexagoneBody);
+					designBody.Shape.Subtract(hexagoneBody);
 				}
 			}
 		}
