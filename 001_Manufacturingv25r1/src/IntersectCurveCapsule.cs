@@ -80,7 +80,7 @@ namespace OblaLio.Api.V251.Examples
 
             List<IDocObject> selectedObjects = new List<IDocObject>();
             List<IDocObject> curves = new List<IDocObject>();
-            List<IDesignBody> bendPartsFaces = new List<IDesignBody>();
+            List<IDesignBody> bendBodies = new List<IDesignBody>();
 
 
             foreach (IDocObject curve in selection)
@@ -103,22 +103,22 @@ namespace OblaLio.Api.V251.Examples
                     {
                         CustomPartProperty intersectCustomProperty = CustomPartProperty.Create(bendPart.Content.Master, "curves", "ok"); // It is very important to check for each loop iteration, curve Part has already the custom note "curves"
                         ICollection<IDesignBody> _bendPartBodies = bendPart.Content.Bodies;
-                        bendPartsFaces.Clear();
+                        bendBodies.Clear();
                         foreach (IDesignBody _bendPartBody in _bendPartBodies)
                         {
 
-                            bendPartsFaces.Add(_bendPartBody);
+                            bendBodies.Add(_bendPartBody);
                         }
 
                         foreach (int i in Enumerable.Range(0, Math.Max(0, _bendPartBodies.Count<IDesignBody>() - 1)))
                         {
-                            ICollection<IDesignEdge> topOuterInner = bendPartsFaces[0 + i].Edges;
+                            ICollection<IDesignEdge> topOuterInner = bendBodies[0 + i].Edges;
                             List<double> topOneLevelCoord = new List<double>();
                             Dictionary<ICurvePoint, double> allCurvePointFaceOne = new Dictionary<ICurvePoint, double>();
 
-                            foreach (IDesignEdge body in topOuterInner)
+                            foreach (IDesignEdge edge in topOuterInner)
                             {
-                                ICollection<ICurvePoint> curvePts = body.GetChildren<ICurvePoint>();
+                                ICollection<ICurvePoint> curvePts = edge.GetChildren<ICurvePoint>();
                                 foreach (ICurvePoint curvePt in curvePts)
                                 {
                                     allCurvePointFaceOne.Add(curvePt, Math.Round(curvePt.Position.X, 5));
@@ -135,13 +135,13 @@ namespace OblaLio.Api.V251.Examples
                                 }
                             }
 
-                            ICollection<IDesignEdge> downBendInnerOuter = bendPartsFaces[1 + i].Edges;
+                            ICollection<IDesignEdge> downBendInnerOuter = bendBodies[1 + i].Edges;
                             List<double> downOneLevelCoord = new List<double>();
                             Dictionary<ICurvePoint, double> allCurvePointFaceTwo = new Dictionary<ICurvePoint, double>();
 
-                            foreach (IDesignEdge body in downBendInnerOuter)
+                            foreach (IDesignEdge edge in downBendInnerOuter)
                             {
-                                ICollection<ICurvePoint> curvePts = body.GetChildren<ICurvePoint>();
+                                ICollection<ICurvePoint> curvePts = edge.GetChildren<ICurvePoint>();
                                 foreach (ICurvePoint curvePt in curvePts)
                                 {
                                     allCurvePointFaceTwo.Add(curvePt, Math.Round(curvePt.Position.X, 5));
