@@ -54,10 +54,10 @@ namespace OblaLio.Api.V251.Examples
                 Part part = window.Document.MainPart;
                 Part selPart = window.ActiveContext.ActivePart.Master;
 
-                Point podo = Point.Origin;
+                Point sphereCenter = Point.Origin;
                 if (!new[] { GrugeageEdgeGapTextBox.Command.Text, GrugeageEdgeDiametreSphereTextBox.Command.Text, GrugeageEdgeTolTextBox.Command.Text }.All(t => double.TryParse(t, out double n))) { MessageBox.Show("Veuillez saisir des nombres"); return; }
                 double offset = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
-                double diam = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
+                double width = double.Parse(GrugeageEdgeGapTextBox.Command.Text)*0.001;
                 double rad = double.Parse(GrugeageEdgeDiametreSphereTextBox.Command.Text)*0.001/2;
                 double approx = double.Parse(GrugeageEdgeTolTextBox.Command.Text)*0.001;
 
@@ -88,9 +88,8 @@ namespace OblaLio.Api.V251.Examples
     // Get each face adjacent to the selected edge
                 foreach (IDesignFace face in identFaces)
                     {
-                IHasArea createFlatDesignFace = face;
         // Find the face area property
-                        h.Add(createFlatDesignFace.Area);
+                        h.Add(face.Area);
                     }
 
     // Sort the face area numbers
@@ -114,7 +113,7 @@ namespace OblaLio.Api.V251.Examples
                 Frame fr = Frame.Create(startPoint, direction);
                 List<ITrimmedCurve> points_list = new List<ITrimmedCurve>();
                 Plane plane = Plane.Create(fr);
-                RectangleProfile Rec = new RectangleProfile(plane, diam, offset, PointUV.Origin);
+                RectangleProfile Rec = new RectangleProfile(plane, width, offset, PointUV.Origin);
                 foreach (ITrimmedCurve b in Rec.Boundary)
                 {
                     points_list.Add(b);
@@ -155,10 +154,10 @@ namespace OblaLio.Api.V251.Examples
                     Point actPoint = v.Value;
 
                     if ((edge1.Shape.StartPoint-actPoint).Magnitude < (edge1.Shape.EndPoint-actPoint).Magnitude)
-                    { podo = edge1.Shape.StartPoint;}
+                    { sphereCenter = edge1.Shape.StartPoint;}
 
                     if ((edge1.Shape.StartPoint - actPoint).Magnitude > (edge1.Shape.EndPoint - actPoint).Magnitude) 
-                    { podo = edge1.Shape.EndPoint; }
+                    { sphereCenter = edge1.Shape.EndPoint; }
 
 	            //Sweep along selected edge
                     body2 = Body.SweepProfile(profile, curv);
@@ -169,15 +168,15 @@ namespace OblaLio.Api.V251.Examples
 
                 ICollection<Face> deleteFaceList = new List<Face>();
 
-                Dictionary<Face, double> dist = new Dictionary<Face, double>();
-                        foreach (var faces in ourFaces)
+                Dictionary<Face, double> faceAreas = new Dictionary<Face, double>();
+                        foreach (var face in ourFaces)
                         {
-                            dist.Add(faces, faces.Area);
+                            faceAreas.Add(face, face.Area);
                         }
 
 
 
-            var myListAsc = from entry in dist orderby entry.Value ascending select entry;
+            var myListAsc = from entry in faceAreas orderby entry.Value ascending select entry;
 
             Dictionary<Face, double> myDictAsc = myListAsc.OrderBy(d => d.Key.Area).Skip(0).Take(2).ToDictionary(k => k.Key, v => v.Value);
 
@@ -211,7 +210,7 @@ namespace OblaLio.Api.V251.Examples
         // Create a SPHERE internal surface to avoid adding material
                     Body sphereBody = null;
 
-                    Sphere sphere = Sphere.Create(Frame.Create(podo, Direction.DirZ), rad);
+                    Sphere sphere = Sphere.Create(Frame.Create(sphereCenter, Direction.DirZ), rad);
                     Surface su = sphere;
                     sphereBody = Body.CreateSurfaceBody(su);
                     
