@@ -199,13 +199,13 @@ namespace OblaLio.Api.V251.Examples
 
                 List<double> faceAireList = new List<double>();
                 IDesignFace selectedFaceAuPremierPlan = null;
-                double minAreaFaceSelectedIndex = double.PositiveInfinity;
+                double minArea = double.PositiveInfinity;
                 foreach (IDesignFace surface in selectedFaces)
                 {
-                    double distanceFace = surface.Shape.Area;
-                    if (distanceFace < minAreaFaceSelectedIndex)
+                    double area = surface.Shape.Area;
+                    if (area < minArea)
                     {
-                        minAreaFaceSelectedIndex = distanceFace;
+                        minArea = area;
                         selectedFaceAuPremierPlan = surface;
                     }
                 }
@@ -401,10 +401,10 @@ namespace OblaLio.Api.V251.Examples
 
 
                 Plane plane = faceAuPremierPlan.Shape.GetGeometry<Plane>();
-                DatumPlane arete = DatumPlane.Create(partObject, "monplan", plane);
-                arete.Transform(placementObject1.Inverse);
-                Profile profile1 = new Profile(arete.Shape.Geometry, pointsListTenon); 
-                Profile profile2 = new Profile(arete.Shape.Geometry, pointsListMortaise);
+                DatumPlane datumPlane = DatumPlane.Create(partObject, "monplan", plane);
+                datumPlane.Transform(placementObject1.Inverse);
+                Profile profile1 = new Profile(datumPlane.Shape.Geometry, pointsListTenon); 
+                Profile profile2 = new Profile(datumPlane.Shape.Geometry, pointsListMortaise);
 
                 Body tenon1 = Body.ExtrudeProfile(profile1, sizeTenonDistance1 + Math.Sign(sizeTenonDistance1) * jeu);
 
@@ -477,7 +477,7 @@ namespace OblaLio.Api.V251.Examples
                 // supprimer objets intermediaires 
                 axeTenon1.Delete();
                 axeTenon2.Delete();
-                arete.Delete();
+                datumPlane.Delete();
 
             }
 
