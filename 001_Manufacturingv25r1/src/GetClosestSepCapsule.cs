@@ -123,7 +123,7 @@ namespace OblaLio.Api.V251.Examples
             var d1 = de1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
             List<double> gap1 = new List<double>();
 
-            IDesignEdge g5 = null;
+            IDesignEdge nearestParallelEdge = null;
             double min3 = double.PositiveInfinity;
 
             foreach (IDesignEdge de2 in edges1)
@@ -149,7 +149,7 @@ namespace OblaLio.Api.V251.Examples
                         {
                             gap1.Add(gap2);
                             min3 = gap2;
-                            g5 = de2;
+                            nearestParallelEdge = de2;
                         }
                     }   
                 }
