@@ -210,7 +210,7 @@ namespace OblaLio.Api.V251.Examples
             Plane mycopyplane = OblaLio.Api.V251.Geometry.Plane.PlaneXY;
             #endregion
 
-            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateTapPanel", (Task)delegate()
+            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateTapPanel", delegate()
             {
                 ICollection<IDocObject> selection = activewindow.ActiveContext.Selection;
 
@@ -221,7 +221,7 @@ namespace OblaLio.Api.V251.Examples
                 }
                 foreach (IDocObject docObj in selection)
                 {
-                    if (((object)docObj).GetType().Name != "DesignEdgeGeneral" & ((object)docObj).GetType().Name != "DesignEdge")
+                    if (docObj.GetType().Name != "DesignEdgeGeneral" & docObj.GetType().Name != "DesignEdge")
                     {
                         MessageBox.Show("Veuillez sélectionner une arête");
                         return;
@@ -230,7 +230,7 @@ namespace OblaLio.Api.V251.Examples
                     IComponent myCT1 = null;
                     if (myCT != null)
                     {
-                        myCT1 = ((IDocObject)myCT).GetAncestor<IComponent>(); //Récupère le composant parent
+                        myCT1 = myCT.GetAncestor<IComponent>(); //Récupère le composant parent
                     }
                     Matrix matrix = Matrix.Identity;
                     if (myCT1 != null)
@@ -242,7 +242,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         matrix = myCT.Master.Placement;
                     }
-                    if (((object)docObj).GetType().Name != "DesignEdgeGeneral" & ((object)docObj).GetType().Name != "DesignEdge")
+                    if (docObj.GetType().Name != "DesignEdgeGeneral" & docObj.GetType().Name != "DesignEdge")
                     {
                         MessageBox.Show("Veuillez sélectionner une arête");
                         return;
@@ -253,14 +253,14 @@ namespace OblaLio.Api.V251.Examples
                         return;
                     }
 
-                    if (((object)docObj).GetType().Name == "DesignEdgeGeneral" || ((object)docObj).GetType().Name == "DesignEdge")
+                    if (docObj.GetType().Name == "DesignEdgeGeneral" || docObj.GetType().Name == "DesignEdge")
                     {
                         IDesignEdge designEdge = null;
 
                         foreach (IDesignEdge edge in new[] { docObj })
                         {
                             IDesignBody myDB = edge.GetAncestor<IDesignBody>();
-                            if (((object)edge.Shape.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Circle")
+                            if (edge.Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
                                 double radius = edge.Shape.Geometry.Evaluate(0.5).Curvature;
                                 double raduis2 = edge.Master.Shape.GetGeometry<Circle>().Radius;
@@ -521,12 +521,12 @@ namespace OblaLio.Api.V251.Examples
                                 foreach (IDesignFace face in DesignFaces)//Permet de dissocier les faces concaves et planes d'une arête
                                 {
                                     ITrimmedSurface surface = face.Shape;
-                                    if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                    if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                     {
                                         line = surface.GetGeometry<Cylinder>().Axis;
                                         direction = line.Direction;
                                     }
-                                    if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Plane")
+                                    if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
                                     {
                                         myplane = surface.GetGeometry<Plane>();
                                         SurfaceEvaluation Myplane = surface.Geometry.Evaluate(PointUV.Create(0, 0));
@@ -589,7 +589,7 @@ namespace OblaLio.Api.V251.Examples
                                 Frame frame = edge.Shape.GetGeometry<Circle>().Frame;
                                 Point origin = frame.Origin;
                                 List<ITrimmedCurve> trimmedCurves = new List<ITrimmedCurve>();
-                                ITrimmedCurve OpenSpaceDrillTap = CurveSegment.Create(((ICurveShape)edge.Shape).Geometry);
+                                ITrimmedCurve OpenSpaceDrillTap = CurveSegment.Create(edge.Shape.Geometry);
                                 Point imagine = edge.Shape.GetBoundingBox(Matrix.Identity).Center;
 
                                 Plane circlePlane = Plane.Create(frame);
@@ -702,7 +702,7 @@ namespace OblaLio.Api.V251.Examples
                                         myNewDB2.SetColor(null, bodyColor);
                                     }
                                     #endregion
-                                    ((IDeletable)myDB).Delete();
+                                    myDB.Delete();
                                 }
                                 #endregion
                             }
@@ -744,7 +744,7 @@ namespace OblaLio.Api.V251.Examples
             }
             else
             {
-                if (((object)aWindow.ActiveContext.SingleSelection).GetType().Name != "DesignEdgeGeneral" & ((object)aWindow.ActiveContext.SingleSelection).GetType().Name != "DesignEdge")
+                if (aWindow.ActiveContext.SingleSelection.GetType().Name != "DesignEdgeGeneral" & aWindow.ActiveContext.SingleSelection.GetType().Name != "DesignEdge")
                 {
                     MessageBox.Show("Veuillez sélectionner une arête");
                 }
@@ -851,7 +851,7 @@ namespace OblaLio.Api.V251.Examples
                             foreach (IDesignFace face in DesignFaces)
                             {
                                 ITrimmedSurface surface = face.Shape;
-                                if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                 {
                                     Line lines = surface.GetGeometry<Cylinder>().Axis;
                                     Interval myrange = surface.BoxUV.RangeV;
