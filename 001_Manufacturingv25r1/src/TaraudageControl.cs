@@ -262,8 +262,8 @@ namespace OblaLio.Api.V251.Examples
                             IDesignBody myDB = edge.GetAncestor<IDesignBody>();
                             if (edge.Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
-                                double radius = edge.Shape.Geometry.Evaluate(0.5).Curvature;
-                                double raduis2 = edge.Master.Shape.GetGeometry<Circle>().Radius;
+                                double curvature = edge.Shape.Geometry.Evaluate(0.5).Curvature;
+                                double radius = edge.Master.Shape.GetGeometry<Circle>().Radius;
 
                                 int index = comboBoxTap3.Text.IndexOf("x");
                                 if (index < 0)
@@ -284,7 +284,7 @@ namespace OblaLio.Api.V251.Examples
                                 double hauteurans = 0.002;
 
                                 int index2 = comboBoxTap3.Text.IndexOf("M");
-                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1), System.Globalization.CultureInfo.InvariantCulture)) > raduis2 * 1000 * 2)
+                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1), System.Globalization.CultureInfo.InvariantCulture)) > radius * 1000 * 2)
                                 {
                                     MessageBox.Show("La valeur du taraudage doit être inférieur au diamètre du perçage");
                                     return;
@@ -759,89 +759,89 @@ namespace OblaLio.Api.V251.Examples
                                 MessageBox.Show("Veuillez sélectionner une arête circulaire");
                                 return;
                             }
-                            double raduis2 = designEdge.Master.Shape.GetGeometry<Circle>().Radius;
+                            double radius = designEdge.Master.Shape.GetGeometry<Circle>().Radius;
 
-                            if (Math.Round(raduis2, 4) >= 0.0015 && Math.Round(raduis2, 4) < 0.00175)
+                            if (Math.Round(radius, 4) >= 0.0015 && Math.Round(radius, 4) < 0.00175)
                             {
                                 comboBoxTap2.Text = "M3";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00175 && Math.Round(raduis2, 4) < 0.0020)
+                            if (Math.Round(radius, 4) >= 0.00175 && Math.Round(radius, 4) < 0.0020)
                             {
                                 comboBoxTap2.Text = "M3.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.0020 && Math.Round(raduis2, 4) < 0.00225)
+                            if (Math.Round(radius, 4) >= 0.0020 && Math.Round(radius, 4) < 0.00225)
                             {
                                 comboBoxTap2.Text = "M4";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00225 && Math.Round(raduis2, 4) < 0.0025)
+                            if (Math.Round(radius, 4) >= 0.00225 && Math.Round(radius, 4) < 0.0025)
                             {
                                 comboBoxTap2.Text = "M4.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.0025 && Math.Round(raduis2, 4) < 0.00275)
+                            if (Math.Round(radius, 4) >= 0.0025 && Math.Round(radius, 4) < 0.00275)
                             {
                                 comboBoxTap2.Text = "M5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00275 && Math.Round(raduis2, 4) < 0.003)
+                            if (Math.Round(radius, 4) >= 0.00275 && Math.Round(radius, 4) < 0.003)
                             {
                                 comboBoxTap2.Text = "M5.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.003 && Math.Round(raduis2, 4) < 0.004)
+                            if (Math.Round(radius, 4) >= 0.003 && Math.Round(radius, 4) < 0.004)
                             {
                                 comboBoxTap2.Text = "M6";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.004 && Math.Round(raduis2, 4) < 0.005)
+                            if (Math.Round(radius, 4) >= 0.004 && Math.Round(radius, 4) < 0.005)
                             {
                                 comboBoxTap2.Text = "M8";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.005 && Math.Round(raduis2, 4) < 0.006)
+                            if (Math.Round(radius, 4) >= 0.005 && Math.Round(radius, 4) < 0.006)
                             {
                                 comboBoxTap2.Text = "M10";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.006 && Math.Round(raduis2, 4) < 0.008)
+                            if (Math.Round(radius, 4) >= 0.006 && Math.Round(radius, 4) < 0.008)
                             {
                                 comboBoxTap2.Text = "M12";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.008 && Math.Round(raduis2, 4) < 0.010)
+                            if (Math.Round(radius, 4) >= 0.008 && Math.Round(radius, 4) < 0.010)
                             {
                                 comboBoxTap2.Text = "M16";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.010 && Math.Round(raduis2, 4) < 0.012)
+                            if (Math.Round(radius, 4) >= 0.010 && Math.Round(radius, 4) < 0.012)
                             {
                                 comboBoxTap2.Text = "M20";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.012 && Math.Round(raduis2, 4) < 0.014)
+                            if (Math.Round(radius, 4) >= 0.012 && Math.Round(radius, 4) < 0.014)
                             {
                                 comboBoxTap2.Text = "M24";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.015 && Math.Round(raduis2, 4) < 0.020)
+                            if (Math.Round(radius, 4) >= 0.015 && Math.Round(radius, 4) < 0.020)
                             {
                                 comboBoxTap2.Text = "M30";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.020 && Math.Round(raduis2, 4) < 0.025)
+                            if (Math.Round(radius, 4) >= 0.020 && Math.Round(radius, 4) < 0.025)
                             {
                                 comboBoxTap2.Text = "M40";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.025 && Math.Round(raduis2, 4) < 0.030)
+                            if (Math.Round(radius, 4) >= 0.025 && Math.Round(radius, 4) < 0.030)
                             {
                                 comboBoxTap2.Text = "M50";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.030 && Math.Round(raduis2, 4) < 0.035)
+                            if (Math.Round(radius, 4) >= 0.030 && Math.Round(radius, 4) < 0.035)
                             {
                                 comboBoxTap2.Text = "M60";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.035 && Math.Round(raduis2, 4) < 0.040)
+                            if (Math.Round(radius, 4) >= 0.035 && Math.Round(radius, 4) < 0.040)
                             {
                                 comboBoxTap2.Text = "M70";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.040 && Math.Round(raduis2, 4) < 0.045)
+                            if (Math.Round(radius, 4) >= 0.040 && Math.Round(radius, 4) < 0.045)
                             {
                                 comboBoxTap2.Text = "M80";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.045 && Math.Round(raduis2, 4) < 0.050)
+                            if (Math.Round(radius, 4) >= 0.045 && Math.Round(radius, 4) < 0.050)
                             {
                                 comboBoxTap2.Text = "M90";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.050 && Math.Round(raduis2, 4) < 0.060)
+                            if (Math.Round(radius, 4) >= 0.050 && Math.Round(radius, 4) < 0.060)
                             {
                                 comboBoxTap2.Text = "M100";
                             }
