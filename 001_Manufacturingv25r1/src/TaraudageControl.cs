@@ -529,8 +529,8 @@ namespace OblaLio.Api.V251.Examples
                                     if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
                                     {
                                         myplane = surface.GetGeometry<Plane>();
-                                        SurfaceEvaluation Myplane = surface.Geometry.Evaluate(PointUV.Create(0, 0));
-                                        normaldir = Myplane.Normal;
+                                        SurfaceEvaluation planeEvaluation = surface.Geometry.Evaluate(PointUV.Create(0, 0));
+                                        normaldir = planeEvaluation.Normal;
                                         isreverse = surface.IsReversed;
                                         double normalmagnit = normaldir.UnitVector.Magnitude;
                                     }
@@ -575,11 +575,11 @@ namespace OblaLio.Api.V251.Examples
                                 #endregion
 
                                 #region Copy Plane de coupe
-                                UnitVector NormalMagnitude = normaldir.UnitVector;
+                                UnitVector unitNormal = normaldir.UnitVector;
 
-                                double side1 = NormalMagnitude.X * Profondeouverture3;
-                                double side2 = NormalMagnitude.Y * Profondeouverture3;
-                                double side3 = NormalMagnitude.Z * Profondeouverture3;
+                                double side1 = unitNormal.X * Profondeouverture3;
+                                double side2 = unitNormal.Y * Profondeouverture3;
+                                double side3 = unitNormal.Z * Profondeouverture3;
                                 Vector translateplane = Vector.Create(side1, side2, side3);
                                 mycopyplane = myplane.CreateTransformedCopy(Matrix.CreateTranslation(translateplane));
                                 #endregion
@@ -590,27 +590,27 @@ namespace OblaLio.Api.V251.Examples
                                 Point origin = frame.Origin;
                                 List<ITrimmedCurve> trimmedCurves = new List<ITrimmedCurve>();
                                 ITrimmedCurve OpenSpaceDrillTap = CurveSegment.Create(edge.Shape.Geometry);
-                                Point imagine = edge.Shape.GetBoundingBox(Matrix.Identity).Center;
+                                Point edgeCenter = edge.Shape.GetBoundingBox(Matrix.Identity).Center;
 
                                 Plane circlePlane = Plane.Create(frame);
                                 CircleProfile circleProfile = new CircleProfile(circlePlane, (tapDiameter - pitch) / 2, OblaLio.Api.V251.Geometry.PointUV.Origin, 0);
-                                Point nothing = Point.Origin;
+                                Point helixStart = Point.Origin;
                                 foreach (ITrimmedCurve curveT in circleProfile.Boundary)
                                 {
                                     trimmedCurves.Add(curveT);
-                                    nothing = curveT.StartPoint;
+                                    helixStart = curveT.StartPoint;
                                 }
                                 trimmedCurves.Add(OpenSpaceDrillTap);
 
-                                ITrimmedCurve OpenSpaceDrillLin = OblaLio.Api.V251.Geometry.CurveSegment.Create(origin, nothing);
+                                ITrimmedCurve OpenSpaceDrillLin = OblaLio.Api.V251.Geometry.CurveSegment.Create(origin, helixStart);
                                 Direction direction1 = OpenSpaceDrillLin.Shape.GetGeometry<Line>().Direction;
                                 Profile myCircleProfile = new Profile(myplane, trimmedCurves);
                                 Body body3 = Body.ExtrudeProfile(myCircleProfile, Profondeouverture4);
                                 #endregion
                                 #region Create Body
                                 body3.Transform(matrix.Inverse);
-                                ITrimmedCurve edge2 = CurveSegment.CreateHelix(line, nothing, tapOffset + hauteurans, pitch, 0, CircularSense.Clockwise);
-                                Line bodyLine = Line.Create(nothing, direction);
+                                ITrimmedCurve edge2 = CurveSegment.CreateHelix(line, helixStart, tapOffset + hauteurans, pitch, 0, CircularSense.Clockwise);
+                                Line bodyLine = Line.Create(helixStart, direction);
                                 ITrimmedCurve edge1 = CurveSegment.Create(bodyLine, Interval.Create(0, Profondeouverture1));
                                 CurveEvaluation evaluation2 = edge1.Shape.Geometry.Evaluate((edge1.Bounds.Start + edge1.Bounds.End) / 2);
                                 Point point = evaluation2.Point;
@@ -620,23 +620,23 @@ namespace OblaLio.Api.V251.Examples
                                 ITrimmedCurve edgeP = CurveSegment.Create(edge1.StartPoint, edgeM.EndPoint);
                                 ITrimmedCurve edgeT = CurveSegment.Create(edge1.EndPoint, edgeM.EndPoint);
                                 activewindow.ActiveContext.Selection = null;
-                                List<ITrimmedCurve> ooo = new List<ITrimmedCurve>();
-                                ooo.Add(edge1);
-                                ooo.Add(edgeP);
-                                ooo.Add(edgeT);
+                                List<ITrimmedCurve> profileCurves = new List<ITrimmedCurve>();
+                                profileCurves.Add(edge1);
+                                profileCurves.Add(edgeP);
+                                profileCurves.Add(edgeT);
 
                                 
-                                List<Point> myCurves = new List<Point>();
-                                myCurves.Add(edge1.StartPoint);
-                                myCurves.Add(edge1.EndPoint);
-                                myCurves.Add(edgeM.EndPoint);
+                                List<Point> profilePoints = new List<Point>();
+                                profilePoints.Add(edge1.StartPoint);
+                                profilePoints.Add(edge1.EndPoint);
+                                profilePoints.Add(edgeM.EndPoint);
                                 Plane myTestPlane = null;
-                                if (AddInHelper.TryCreatePlaneFromPoints(myCurves, out myTestPlane))
+                                if (AddInHelper.TryCreatePlaneFromPoints(profilePoints, out myTestPlane))
                                 {
-                                    Profile profile1 = new Profile(myTestPlane, ooo);
-                                    List<ITrimmedCurve> ou = new List<ITrimmedCurve>();
-                                    ou.Add(edge2);
-                                    Body body2 = Body.SweepProfile(profile1, ou);
+                                    Profile profile1 = new Profile(myTestPlane, profileCurves);
+                                    List<ITrimmedCurve> sweepPath = new List<ITrimmedCurve>();
+                                    sweepPath.Add(edge2);
+                                    Body body2 = Body.SweepProfile(profile1, sweepPath);
                                     #region explode edge
                                     // create a list of kvp<edge, roundRadius> pairs.
                                     List<KeyValuePair<Edge, EdgeRound>> list = new List<KeyValuePair<Edge, EdgeRound>>();
