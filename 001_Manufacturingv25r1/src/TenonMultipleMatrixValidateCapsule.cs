@@ -50,7 +50,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
         Part part = activeWindow.Document.MainPart;
         Debug.Assert(part != null, "part != null");
         
-        double LengthTenon = (double)TenonMultipleLengthSpinBox.Value / (double)1000;
+        double LengthTenon = TenonMultipleLengthSpinBox.Value / 1000;
          int Qty = TenonMultipleQtySpinBox.Value;
 
 
@@ -266,8 +266,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
           DirMatrixFinds.Sort();
           var DirMatrix = DirMatrixFinds[0];
           var EdgeMatrix = Distancefinds[0];
-          var surfaceInitialeToRemved = faceFinal.Shape;
-          var surfaceInitialReversed = surfaceInitialeToRemved.IsReversed;
+          var surfaceInitialReversed = faceFinal.Shape.IsReversed;
           double Translation = 0;
           double TranslationTenon = 0;
           
