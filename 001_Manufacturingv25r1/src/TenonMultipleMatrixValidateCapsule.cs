@@ -101,7 +101,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
          }
          
          //Find the closest edge
-         Point magicPoint = Window.ActiveWindow.ActiveContext.GetSelectionPoint(faceReplaced).Value;
+         Point clickPoint = Window.ActiveWindow.ActiveContext.GetSelectionPoint(faceReplaced).Value;
          IDesignEdge dim_edge= null;
          double distanceMin = double.PositiveInfinity;
          
@@ -109,8 +109,8 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
          foreach (IDesignEdge edge in edges)
          {
              
-             var test = edge.Shape.ProjectPoint(magicPoint);
-             var distance2 = (test.Point.Vector - magicPoint.Vector).Magnitude;
+             var projection = edge.Shape.ProjectPoint(clickPoint);
+             var distance2 = (projection.Point.Vector - clickPoint.Vector).Magnitude;
              if (distance2 < distanceMin)
              {
                  distanceMin = distance2;
@@ -217,7 +217,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                   
                   SurfaceEvaluation evalMain = dir_face.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                   Direction vectorMain = evalMain.Normal.UnitVector.Direction;
-                  var test23 = dir_face.Shape.GetGeometry<Plane>();
+                  var dirPlane = dir_face.Shape.GetGeometry<Plane>();
                   foreach (IDesignFace face in facess_Tenon)
                   {
 
@@ -232,7 +232,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                           SurfaceEvaluation eval = face.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                           Direction vectorFace = eval.Normal.UnitVector.Direction;
                           var PlaneSelecteds = face.Shape.GetGeometry<Plane>();
-                          if (test23.IsCoincident(PlaneSelecteds))
+                          if (dirPlane.IsCoincident(PlaneSelecteds))
                           {
                               
                               continue;
@@ -268,7 +268,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
           var EdgeMatrix = Distancefinds[0];
           var surfaceInitialReversed = faceFinal.Shape.IsReversed;
           double Translation = 0;
-          double TranslationTenon = 0;
+          double TranslationMortaise = 0;
           
           Point p1 = edge_updated.Shape.GetBoundingBox(Matrix.Identity).Center;
           Point p2 = edge_min.Shape.GetBoundingBox(Matrix.Identity).Center;
@@ -290,13 +290,13 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
               if (!(surfaceInitialReversed))
               {
                   Translation=DirMatrix - GapHeigth;
-                  TranslationTenon = DirMatrix;
+                  TranslationMortaise = DirMatrix;
               }
 
               if ((surfaceInitialReversed))
               {
                   Translation = -DirMatrix + GapHeigth;
-                  TranslationTenon = -DirMatrix;
+                  TranslationMortaise = -DirMatrix;
               }
           }
           
@@ -305,13 +305,13 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
               if (!(surfaceInitialReversed))
               {
                   Translation=-DirMatrix + GapHeigth;
-                  TranslationTenon = -DirMatrix;
+                  TranslationMortaise = -DirMatrix;
               }
 
               if ((surfaceInitialReversed))
               {
                   Translation = DirMatrix - GapHeigth;
-                  TranslationTenon = DirMatrix;
+                  TranslationMortaise = DirMatrix;
               }
           }
           
@@ -338,7 +338,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                 Profile profileTenon = new RectangleProfile( plane, LengthTenon, EdgeMatrix, PointUV.Create(0,0));
                 var ProfileTenonWithGapMortaisse = new RectangleProfile(plane,  LengthTenon+GapLength*2 , EdgeMatrix+GapWidth*2, PointUV.Create(0,0));
                 bodyTenon = Body.ExtrudeProfile(profileTenon, Translation);
-                bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationTenon);
+                bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationMortaise);
 
                 if (HoleDiameterCornerCheckBox.Command.IsChecked== true)
                 {
@@ -351,10 +351,10 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                   var  h4Pos = PointUV.Create(0-LengthTenon/2, 0+EdgeMatrix/2);
                   var  h4 = new CircleProfile(plane, HoleDiameterCorner/2, h4Pos);
 
-                  holem1 =Body.ExtrudeProfile(h1, TranslationTenon );
-                  holem2 = Body.ExtrudeProfile(h2, TranslationTenon);
-                  holem3 = Body.ExtrudeProfile(h3, TranslationTenon );
-                  holem4 = Body.ExtrudeProfile(h4, TranslationTenon);
+                  holem1 =Body.ExtrudeProfile(h1, TranslationMortaise );
+                  holem2 = Body.ExtrudeProfile(h2, TranslationMortaise);
+                  holem3 = Body.ExtrudeProfile(h3, TranslationMortaise );
+                  holem4 = Body.ExtrudeProfile(h4, TranslationMortaise);
               }
           }
 
@@ -369,7 +369,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                   bodyTenon = Body.ExtrudeProfile(profileTenon, Translation);
                   bodyTenon.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon/2)));
                        
-                  bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationTenon);
+                  bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationMortaise);
                   bodymortaise.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon/2)));
                 
               }
@@ -382,7 +382,7 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                   bodyTenon = Body.ExtrudeProfile(profileTenon, Translation);
                   bodyTenon.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon/2)));
                        
-                  bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationTenon);
+                  bodymortaise = Body.ExtrudeProfile(ProfileTenonWithGapMortaisse, TranslationMortaise);
                   bodymortaise.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon/2)));
                   
                   
@@ -395,10 +395,10 @@ partial class TenonMultipleMatrixValidateCapsule : CommandCapsule
                   var  h4Pos = PointUV.Create(edge_updated.Shape.Length / 2 , EdgeMatrix/2);
                   var  h4 = new CircleProfile(plane, HoleDiameterCorner/2, h4Pos);
 
-                  holem1 =Body.ExtrudeProfile(h1, TranslationTenon );
-                  holem2 = Body.ExtrudeProfile(h2, TranslationTenon);
-                  holem3 = Body.ExtrudeProfile(h3, TranslationTenon );
-                  holem4 = Body.ExtrudeProfile(h4, TranslationTenon);
+                  holem1 =Body.ExtrudeProfile(h1, TranslationMortaise );
+                  holem2 = Body.ExtrudeProfile(h2, TranslationMortaise);
+                  holem3 = Body.ExtrudeProfile(h3, TranslationMortaise );
+                  holem4 = Body.ExtrudeProfile(h4, TranslationMortaise);
                   
                   holem1.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon)));
                   holem2.Transform(Matrix.CreateTranslation(-vector * (LengthMatrix + LengthTenon)));
