@@ -61,11 +61,11 @@ namespace OblaLio.Api.V251.Examples
                     Part des2masterPart = des2Body.Master.Parent;
 
                 //Vérification surface
-                if (((ISurfaceShape)((IHasTrimmedSurface)des1).Shape).Geometry.GetType().Name != "Cylinder")
+                if (((IHasTrimmedSurface)des1).Shape.Geometry.GetType().Name != "Cylinder")
                 {
                     MessageBox.Show("La sélection 1 doit être une face cylindrique");
                 }
-                else if (!(((ISurfaceShape)((IHasTrimmedSurface)des2).Shape).Geometry.GetType().Name == "Plane"))
+                else if (!(((IHasTrimmedSurface)des2).Shape.Geometry.GetType().Name == "Plane"))
                 {
                     MessageBox.Show("La sélection 2 doit être une face plane");
                 }
@@ -133,7 +133,7 @@ namespace OblaLio.Api.V251.Examples
 
                     double edgeLength = arrayOfedge[0].Shape.Length;
 
-                    double tenonRadius = ((IShape)((IHasTrimmedSurface)des1).Shape).GetGeometry<Cylinder>().Radius;
+                    double tenonRadius = ((IHasTrimmedSurface)des1).Shape.GetGeometry<Cylinder>().Radius;
                     double AngleLarge = (tenonTubeMultipleLength / tenonRadius);
 
                     double AngleLargeWithGap = ((tenonTubeMultipleLength + tenonTubeMultipleGapLength / 2) / tenonRadius);
@@ -208,22 +208,22 @@ namespace OblaLio.Api.V251.Examples
                     double Lineardistance = double.PositiveInfinity;
                     List<double> distanceCurveList = new List<double>();
 
-                    SurfaceEvaluation eval = ((ISurfaceShape)((IHasTrimmedSurface)des2).Shape).Geometry.Evaluate(PointUV.Create(0, 0));
+                    SurfaceEvaluation eval = ((IHasTrimmedSurface)des2).Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                     Direction surfaceDirection = eval.Normal.UnitVector.Direction;
 
                     foreach (IDesignFace desFace in designFacesOnTenonFace)
                     {
-                        if (((ISurfaceShape)((IHasTrimmedSurface)desFace).Shape).Geometry.GetType().Name != "Plane")
+                        if (((IHasTrimmedSurface)desFace).Shape.Geometry.GetType().Name != "Plane")
                         { continue; }
 
-                        SurfaceEvaluation eval2 = ((ISurfaceShape)((IHasTrimmedSurface)desFace).Shape).Geometry.Evaluate(PointUV.Create(0, 0));
+                        SurfaceEvaluation eval2 = ((IHasTrimmedSurface)desFace).Shape.Geometry.Evaluate(PointUV.Create(0, 0));
 
                         if (!(eval2.Normal.UnitVector.Direction.IsParallel(surfaceDirection)))
                         {
                             continue;
                         }
 
-                        double distance = ((ITrimmedGeometry)((IHasTrimmedSurface)desFace).Shape).GetClosestSeparation(((ITrimmedGeometry)((IHasTrimmedSurface)des2).Shape)).Distance;
+                        double distance = ((IHasTrimmedSurface)desFace).Shape.GetClosestSeparation(((IHasTrimmedSurface)des2).Shape).Distance;
 
                         if (distance <= 0)
                         {
@@ -250,8 +250,8 @@ namespace OblaLio.Api.V251.Examples
                     ITrimmedSurface trimmedsurface1 = ((IHasTrimmedSurface)designFaceMinArea).Shape;
                     ITrimmedSurface trimmedsurface2 = ((IHasTrimmedSurface)des2).Shape;
 
-                    bool bIsReversed1 = ((IShape)trimmedsurface1).IsReversed;
-                    bool bIsReversed2 = ((IShape)trimmedsurface2).IsReversed;
+                    bool bIsReversed1 = trimmedsurface1.IsReversed;
+                    bool bIsReversed2 = trimmedsurface2.IsReversed;
 
                     double Distance1 = 0;
                     double DistanceToExtrude = 0;
@@ -312,11 +312,11 @@ namespace OblaLio.Api.V251.Examples
                     matrixTenon = OblaLio.Api.V251.Geometry.Matrix.CreateMapping(FramesColl[0]);
                     matrixMortaise = OblaLio.Api.V251.Geometry.Matrix.CreateMapping(FramesColl[tenonCoordColl.Count]);
 
-                    Matrix matrixTenonMaster = ((IDocObject)designObject).TransformToMaster;
+                    Matrix matrixTenonMaster = designObject.TransformToMaster;
                     Matrix placementTenon = designObject.Master.Placement;
                     Matrix placementMortaise = designObject2.Master.Placement;
 
-                    Plane GottenPlane = ((IShape)((IHasTrimmedSurface)designFaceMinArea).Shape).GetGeometry<Plane>();
+                    Plane GottenPlane = ((IHasTrimmedSurface)designFaceMinArea).Shape.GetGeometry<Plane>();
                     DatumPlane Plan1 = DatumPlane.Create(des1masterPart, "monplan", GottenPlane);
                     Plan1.Transform(placementTenon.Inverse);
 
@@ -329,7 +329,7 @@ namespace OblaLio.Api.V251.Examples
                     pipe3.Transform(matrixTenon);
                     pipe3.Transform(placementMortaise.Inverse);
 
-                    Line AxisTenon = ((IShape)((IHasTrimmedCurve)designEdge).Shape).GetGeometry<Circle>().Axis;
+                    Line AxisTenon = ((IHasTrimmedCurve)designEdge).Shape.GetGeometry<Circle>().Axis;
 
                     DatumLine AxisLineTenon = DatumLine.Create(part, "AxeTenon", AxisTenon);
                     AxisLineTenon.Transform(matrixTenon.Inverse);
@@ -360,9 +360,9 @@ namespace OblaLio.Api.V251.Examples
 
                     }
 
-                    ((DocObject)AxisLineTenon).Delete();
-                    ((DocObject)AxisLineMortaise).Delete();
-                    ((DocObject)Plan1).Delete();
+                    AxisLineTenon.Delete();
+                    AxisLineMortaise.Delete();
+                    Plan1.Delete();
                 }
             });
       
