@@ -55,8 +55,8 @@ namespace OblaLio.Api.V251.Examples
                     IDesignFace des2 = docobjs[1] as IDesignFace;
                     IDesignBody des1Body = des1.Parent;
                     IDesignBody des2Body = des2.Parent;
-                    OblaLio.Api.V251.Modeler.Body des1DesignBody = des1Body.Master.Shape;
-                    OblaLio.Api.V251.Modeler.Body des2DesignBody = des2Body.Master.Shape;
+                    OblaLio.Api.V251.Modeler.Body des1Shape = des1Body.Master.Shape;
+                    OblaLio.Api.V251.Modeler.Body des2Shape = des2Body.Master.Shape;
                     Part des1masterPart = des1Body.Master.Parent;
                     Part des2masterPart = des2Body.Master.Parent;
 
@@ -161,9 +161,9 @@ namespace OblaLio.Api.V251.Examples
 
                     if ((circleSegment1.StartPoint - circleSegment2.StartPoint).Magnitude > (circleSegment1.StartPoint - circleSegment2.EndPoint).Magnitude)
                     {
-                        CurveSegment circlesegment3 = circleSegment1.CreateReversedCopy();
-                        connectingEdge1 = CurveSegment.Create(circlesegment3.StartPoint, circleSegment2.StartPoint);
-                        connectingEdge2 = CurveSegment.Create(circlesegment3.EndPoint, circleSegment2.EndPoint);
+                        CurveSegment reversedSegment1 = circleSegment1.CreateReversedCopy();
+                        connectingEdge1 = CurveSegment.Create(reversedSegment1.StartPoint, circleSegment2.StartPoint);
+                        connectingEdge2 = CurveSegment.Create(reversedSegment1.EndPoint, circleSegment2.EndPoint);
                     }
 
                     if ((circleSegment1.StartPoint - circleSegment2.StartPoint).Magnitude < (circleSegment1.StartPoint - circleSegment2.EndPoint).Magnitude)
@@ -192,9 +192,9 @@ namespace OblaLio.Api.V251.Examples
 
                     if ((circleSegment3.StartPoint - circleSegment4.StartPoint).Magnitude > (circleSegment3.StartPoint - circleSegment4.EndPoint).Magnitude)
                     {
-                        CurveSegment circlesegment3 = circleSegment3.CreateReversedCopy();
-                        connectingEdge3 = CurveSegment.Create(circlesegment3.StartPoint, circleSegment4.StartPoint);
-                        connectingEdge4 = CurveSegment.Create(circlesegment3.EndPoint, circleSegment4.EndPoint);
+                        CurveSegment reversedSegment3 = circleSegment3.CreateReversedCopy();
+                        connectingEdge3 = CurveSegment.Create(reversedSegment3.StartPoint, circleSegment4.StartPoint);
+                        connectingEdge4 = CurveSegment.Create(reversedSegment3.EndPoint, circleSegment4.EndPoint);
                     }
 
                     if ((circleSegment3.StartPoint - circleSegment4.StartPoint).Magnitude < (circleSegment3.StartPoint - circleSegment4.EndPoint).Magnitude)
@@ -355,8 +355,8 @@ namespace OblaLio.Api.V251.Examples
                         DesignBody pipe3DesignBody = DesignBody.Create(des2masterPart, "mortaise", copyMortaise);
                         pipe3.Transform(matrix2bis);
 
-                        des1DesignBody.Unite(copyTenon);
-                        des2DesignBody.Subtract(copyMortaise);
+                        des1Shape.Unite(copyTenon);
+                        des2Shape.Subtract(copyMortaise);
 
                     }
 
