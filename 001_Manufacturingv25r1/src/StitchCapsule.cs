@@ -77,7 +77,7 @@ namespace OblaLio.Api.V251.Examples
             Part part = window.ActiveContext.ActivePart.Master;
             // the surface bodies of the part: facets, lofts
             List<DesignBody> surfaces = part.Bodies.Where(b => !b.Shape.IsClosed).ToList();
-            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            WriteBlock.ExecuteTask(CommandName, delegate ()
             {
                 Replace(part, surfaces, surfaces.Select(b => b.Shape.Copy()).ToList());
             });

@@ -77,7 +77,7 @@ namespace OblaLio.Api.V251.Examples
             List<DesignBody> bodies = new List<DesignBody>();
             List<Body> shapes = new List<Body>();
             Collect(part, Matrix.Identity, true, IsTriangulated, bodies, shapes);
-            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            WriteBlock.ExecuteTask(CommandName, delegate ()
             {
                 StitchCapsule.Replace(part, bodies, shapes);
             });

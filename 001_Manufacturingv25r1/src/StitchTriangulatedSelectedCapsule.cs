@@ -85,7 +85,7 @@ namespace OblaLio.Api.V251.Examples
             List<DesignBody> bodies = new List<DesignBody>();
             List<Body> shapes = new List<Body>();
             StitchTriangulatedCapsule.Collect(part, Matrix.Identity, false, selected.Contains, bodies, shapes);
-            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            WriteBlock.ExecuteTask(CommandName, delegate ()
             {
                 StitchCapsule.Replace(part, bodies, shapes);
             });

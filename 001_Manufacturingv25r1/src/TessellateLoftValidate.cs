@@ -33,7 +33,7 @@ namespace OblaLio.Api.V251.Examples
             int number = TessellateLoftNumberSpinBox.Value;
             List<DesignBody> lofts = SelectedBodies(window);
 
-            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            WriteBlock.ExecuteTask(CommandName, delegate ()
             {
                 // the loft is hidden, its facets beside it
                 foreach (DesignBody loft in lofts)

@@ -37,7 +37,7 @@ namespace OblaLio.Api.V251.Examples
             Part part = window.ActiveContext.ActivePart.Master;
             int number = (int)TessellateSpinBox.Value;
 
-            WriteBlock.ExecuteTask(CommandName, (Task)delegate ()
+            WriteBlock.ExecuteTask(CommandName, delegate ()
             {
                 // every body of the part and of its components becomes its faceted body, under the same name
                 foreach (Part p in Parts(part))
