@@ -210,7 +210,7 @@ namespace OblaLio.Api.V251.Examples
             Plane mycopyplane = OblaLio.Api.V251.Geometry.Plane.PlaneXY;
             #endregion
 
-            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateTapPanel", (Task)delegate()
+            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateTapPanel", delegate()
             {
                 ICollection<IDocObject> selection = activewindow.ActiveContext.Selection;
 
@@ -221,7 +221,7 @@ namespace OblaLio.Api.V251.Examples
                 }
                 foreach (IDocObject docObj in selection)
                 {
-                    if (((object)docObj).GetType().Name != "DesignEdgeGeneral" & ((object)docObj).GetType().Name != "DesignEdge")
+                    if (docObj.GetType().Name != "DesignEdgeGeneral" & docObj.GetType().Name != "DesignEdge")
                     {
                         MessageBox.Show("Veuillez sélectionner une arête");
                         return;
@@ -230,7 +230,7 @@ namespace OblaLio.Api.V251.Examples
                     IComponent myCT1 = null;
                     if (myCT != null)
                     {
-                        myCT1 = ((IDocObject)myCT).GetAncestor<IComponent>(); //Récupère le composant parent
+                        myCT1 = myCT.GetAncestor<IComponent>(); //Récupère le composant parent
                     }
                     Matrix matrix = Matrix.Identity;
                     if (myCT1 != null)
@@ -242,7 +242,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         matrix = myCT.Master.Placement;
                     }
-                    if (((object)docObj).GetType().Name != "DesignEdgeGeneral" & ((object)docObj).GetType().Name != "DesignEdge")
+                    if (docObj.GetType().Name != "DesignEdgeGeneral" & docObj.GetType().Name != "DesignEdge")
                     {
                         MessageBox.Show("Veuillez sélectionner une arête");
                         return;
@@ -253,17 +253,17 @@ namespace OblaLio.Api.V251.Examples
                         return;
                     }
 
-                    if (((object)docObj).GetType().Name == "DesignEdgeGeneral" || ((object)docObj).GetType().Name == "DesignEdge")
+                    if (docObj.GetType().Name == "DesignEdgeGeneral" || docObj.GetType().Name == "DesignEdge")
                     {
                         IDesignEdge designEdge = null;
 
                         foreach (IDesignEdge edge in new[] { docObj })
                         {
                             IDesignBody myDB = edge.GetAncestor<IDesignBody>();
-                            if (((object)edge.Shape.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Circle")
+                            if (edge.Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
-                                double radius = edge.Shape.Geometry.Evaluate(0.5).Curvature;
-                                double raduis2 = edge.Master.Shape.GetGeometry<Circle>().Radius;
+                                double curvature = edge.Shape.Geometry.Evaluate(0.5).Curvature;
+                                double radius = edge.Master.Shape.GetGeometry<Circle>().Radius;
 
                                 int index = comboBoxTap3.Text.IndexOf("x");
                                 if (index < 0)
@@ -284,7 +284,7 @@ namespace OblaLio.Api.V251.Examples
                                 double hauteurans = 0.002;
 
                                 int index2 = comboBoxTap3.Text.IndexOf("M");
-                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1), System.Globalization.CultureInfo.InvariantCulture)) > raduis2 * 1000 * 2)
+                                if ((Convert.ToDouble(comboBoxTap2.Text.Substring(index2 + 1), System.Globalization.CultureInfo.InvariantCulture)) > radius * 1000 * 2)
                                 {
                                     MessageBox.Show("La valeur du taraudage doit être inférieur au diamètre du perçage");
                                     return;
@@ -521,16 +521,16 @@ namespace OblaLio.Api.V251.Examples
                                 foreach (IDesignFace face in DesignFaces)//Permet de dissocier les faces concaves et planes d'une arête
                                 {
                                     ITrimmedSurface surface = face.Shape;
-                                    if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                    if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                     {
                                         line = surface.GetGeometry<Cylinder>().Axis;
                                         direction = line.Direction;
                                     }
-                                    if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Plane")
+                                    if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
                                     {
                                         myplane = surface.GetGeometry<Plane>();
-                                        SurfaceEvaluation Myplane = surface.Geometry.Evaluate(PointUV.Create(0, 0));
-                                        normaldir = Myplane.Normal;
+                                        SurfaceEvaluation planeEvaluation = surface.Geometry.Evaluate(PointUV.Create(0, 0));
+                                        normaldir = planeEvaluation.Normal;
                                         isreverse = surface.IsReversed;
                                         double normalmagnit = normaldir.UnitVector.Magnitude;
                                     }
@@ -575,11 +575,11 @@ namespace OblaLio.Api.V251.Examples
                                 #endregion
 
                                 #region Copy Plane de coupe
-                                UnitVector NormalMagnitude = normaldir.UnitVector;
+                                UnitVector unitNormal = normaldir.UnitVector;
 
-                                double side1 = NormalMagnitude.X * Profondeouverture3;
-                                double side2 = NormalMagnitude.Y * Profondeouverture3;
-                                double side3 = NormalMagnitude.Z * Profondeouverture3;
+                                double side1 = unitNormal.X * Profondeouverture3;
+                                double side2 = unitNormal.Y * Profondeouverture3;
+                                double side3 = unitNormal.Z * Profondeouverture3;
                                 Vector translateplane = Vector.Create(side1, side2, side3);
                                 mycopyplane = myplane.CreateTransformedCopy(Matrix.CreateTranslation(translateplane));
                                 #endregion
@@ -589,28 +589,28 @@ namespace OblaLio.Api.V251.Examples
                                 Frame frame = edge.Shape.GetGeometry<Circle>().Frame;
                                 Point origin = frame.Origin;
                                 List<ITrimmedCurve> trimmedCurves = new List<ITrimmedCurve>();
-                                ITrimmedCurve OpenSpaceDrillTap = CurveSegment.Create(((ICurveShape)edge.Shape).Geometry);
-                                Point imagine = edge.Shape.GetBoundingBox(Matrix.Identity).Center;
+                                ITrimmedCurve OpenSpaceDrillTap = CurveSegment.Create(edge.Shape.Geometry);
+                                Point edgeCenter = edge.Shape.GetBoundingBox(Matrix.Identity).Center;
 
                                 Plane circlePlane = Plane.Create(frame);
                                 CircleProfile circleProfile = new CircleProfile(circlePlane, (tapDiameter - pitch) / 2, OblaLio.Api.V251.Geometry.PointUV.Origin, 0);
-                                Point nothing = Point.Origin;
+                                Point helixStart = Point.Origin;
                                 foreach (ITrimmedCurve curveT in circleProfile.Boundary)
                                 {
                                     trimmedCurves.Add(curveT);
-                                    nothing = curveT.StartPoint;
+                                    helixStart = curveT.StartPoint;
                                 }
                                 trimmedCurves.Add(OpenSpaceDrillTap);
 
-                                ITrimmedCurve OpenSpaceDrillLin = OblaLio.Api.V251.Geometry.CurveSegment.Create(origin, nothing);
+                                ITrimmedCurve OpenSpaceDrillLin = OblaLio.Api.V251.Geometry.CurveSegment.Create(origin, helixStart);
                                 Direction direction1 = OpenSpaceDrillLin.Shape.GetGeometry<Line>().Direction;
                                 Profile myCircleProfile = new Profile(myplane, trimmedCurves);
                                 Body body3 = Body.ExtrudeProfile(myCircleProfile, Profondeouverture4);
                                 #endregion
                                 #region Create Body
                                 body3.Transform(matrix.Inverse);
-                                ITrimmedCurve edge2 = CurveSegment.CreateHelix(line, nothing, tapOffset + hauteurans, pitch, 0, CircularSense.Clockwise);
-                                Line bodyLine = Line.Create(nothing, direction);
+                                ITrimmedCurve edge2 = CurveSegment.CreateHelix(line, helixStart, tapOffset + hauteurans, pitch, 0, CircularSense.Clockwise);
+                                Line bodyLine = Line.Create(helixStart, direction);
                                 ITrimmedCurve edge1 = CurveSegment.Create(bodyLine, Interval.Create(0, Profondeouverture1));
                                 CurveEvaluation evaluation2 = edge1.Shape.Geometry.Evaluate((edge1.Bounds.Start + edge1.Bounds.End) / 2);
                                 Point point = evaluation2.Point;
@@ -620,23 +620,23 @@ namespace OblaLio.Api.V251.Examples
                                 ITrimmedCurve edgeP = CurveSegment.Create(edge1.StartPoint, edgeM.EndPoint);
                                 ITrimmedCurve edgeT = CurveSegment.Create(edge1.EndPoint, edgeM.EndPoint);
                                 activewindow.ActiveContext.Selection = null;
-                                List<ITrimmedCurve> ooo = new List<ITrimmedCurve>();
-                                ooo.Add(edge1);
-                                ooo.Add(edgeP);
-                                ooo.Add(edgeT);
+                                List<ITrimmedCurve> profileCurves = new List<ITrimmedCurve>();
+                                profileCurves.Add(edge1);
+                                profileCurves.Add(edgeP);
+                                profileCurves.Add(edgeT);
 
                                 
-                                List<Point> myCurves = new List<Point>();
-                                myCurves.Add(edge1.StartPoint);
-                                myCurves.Add(edge1.EndPoint);
-                                myCurves.Add(edgeM.EndPoint);
+                                List<Point> profilePoints = new List<Point>();
+                                profilePoints.Add(edge1.StartPoint);
+                                profilePoints.Add(edge1.EndPoint);
+                                profilePoints.Add(edgeM.EndPoint);
                                 Plane myTestPlane = null;
-                                if (AddInHelper.TryCreatePlaneFromPoints(myCurves, out myTestPlane))
+                                if (AddInHelper.TryCreatePlaneFromPoints(profilePoints, out myTestPlane))
                                 {
-                                    Profile profile1 = new Profile(myTestPlane, ooo);
-                                    List<ITrimmedCurve> ou = new List<ITrimmedCurve>();
-                                    ou.Add(edge2);
-                                    Body body2 = Body.SweepProfile(profile1, ou);
+                                    Profile profile1 = new Profile(myTestPlane, profileCurves);
+                                    List<ITrimmedCurve> sweepPath = new List<ITrimmedCurve>();
+                                    sweepPath.Add(edge2);
+                                    Body body2 = Body.SweepProfile(profile1, sweepPath);
                                     #region explode edge
                                     // create a list of kvp<edge, roundRadius> pairs.
                                     List<KeyValuePair<Edge, EdgeRound>> list = new List<KeyValuePair<Edge, EdgeRound>>();
@@ -702,7 +702,7 @@ namespace OblaLio.Api.V251.Examples
                                         myNewDB2.SetColor(null, bodyColor);
                                     }
                                     #endregion
-                                    ((IDeletable)myDB).Delete();
+                                    myDB.Delete();
                                 }
                                 #endregion
                             }
@@ -744,7 +744,7 @@ namespace OblaLio.Api.V251.Examples
             }
             else
             {
-                if (((object)aWindow.ActiveContext.SingleSelection).GetType().Name != "DesignEdgeGeneral" & ((object)aWindow.ActiveContext.SingleSelection).GetType().Name != "DesignEdge")
+                if (aWindow.ActiveContext.SingleSelection.GetType().Name != "DesignEdgeGeneral" & aWindow.ActiveContext.SingleSelection.GetType().Name != "DesignEdge")
                 {
                     MessageBox.Show("Veuillez sélectionner une arête");
                 }
@@ -759,89 +759,89 @@ namespace OblaLio.Api.V251.Examples
                                 MessageBox.Show("Veuillez sélectionner une arête circulaire");
                                 return;
                             }
-                            double raduis2 = designEdge.Master.Shape.GetGeometry<Circle>().Radius;
+                            double radius = designEdge.Master.Shape.GetGeometry<Circle>().Radius;
 
-                            if (Math.Round(raduis2, 4) >= 0.0015 && Math.Round(raduis2, 4) < 0.00175)
+                            if (Math.Round(radius, 4) >= 0.0015 && Math.Round(radius, 4) < 0.00175)
                             {
                                 comboBoxTap2.Text = "M3";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00175 && Math.Round(raduis2, 4) < 0.0020)
+                            if (Math.Round(radius, 4) >= 0.00175 && Math.Round(radius, 4) < 0.0020)
                             {
                                 comboBoxTap2.Text = "M3.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.0020 && Math.Round(raduis2, 4) < 0.00225)
+                            if (Math.Round(radius, 4) >= 0.0020 && Math.Round(radius, 4) < 0.00225)
                             {
                                 comboBoxTap2.Text = "M4";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00225 && Math.Round(raduis2, 4) < 0.0025)
+                            if (Math.Round(radius, 4) >= 0.00225 && Math.Round(radius, 4) < 0.0025)
                             {
                                 comboBoxTap2.Text = "M4.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.0025 && Math.Round(raduis2, 4) < 0.00275)
+                            if (Math.Round(radius, 4) >= 0.0025 && Math.Round(radius, 4) < 0.00275)
                             {
                                 comboBoxTap2.Text = "M5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.00275 && Math.Round(raduis2, 4) < 0.003)
+                            if (Math.Round(radius, 4) >= 0.00275 && Math.Round(radius, 4) < 0.003)
                             {
                                 comboBoxTap2.Text = "M5.5";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.003 && Math.Round(raduis2, 4) < 0.004)
+                            if (Math.Round(radius, 4) >= 0.003 && Math.Round(radius, 4) < 0.004)
                             {
                                 comboBoxTap2.Text = "M6";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.004 && Math.Round(raduis2, 4) < 0.005)
+                            if (Math.Round(radius, 4) >= 0.004 && Math.Round(radius, 4) < 0.005)
                             {
                                 comboBoxTap2.Text = "M8";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.005 && Math.Round(raduis2, 4) < 0.006)
+                            if (Math.Round(radius, 4) >= 0.005 && Math.Round(radius, 4) < 0.006)
                             {
                                 comboBoxTap2.Text = "M10";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.006 && Math.Round(raduis2, 4) < 0.008)
+                            if (Math.Round(radius, 4) >= 0.006 && Math.Round(radius, 4) < 0.008)
                             {
                                 comboBoxTap2.Text = "M12";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.008 && Math.Round(raduis2, 4) < 0.010)
+                            if (Math.Round(radius, 4) >= 0.008 && Math.Round(radius, 4) < 0.010)
                             {
                                 comboBoxTap2.Text = "M16";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.010 && Math.Round(raduis2, 4) < 0.012)
+                            if (Math.Round(radius, 4) >= 0.010 && Math.Round(radius, 4) < 0.012)
                             {
                                 comboBoxTap2.Text = "M20";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.012 && Math.Round(raduis2, 4) < 0.014)
+                            if (Math.Round(radius, 4) >= 0.012 && Math.Round(radius, 4) < 0.014)
                             {
                                 comboBoxTap2.Text = "M24";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.015 && Math.Round(raduis2, 4) < 0.020)
+                            if (Math.Round(radius, 4) >= 0.015 && Math.Round(radius, 4) < 0.020)
                             {
                                 comboBoxTap2.Text = "M30";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.020 && Math.Round(raduis2, 4) < 0.025)
+                            if (Math.Round(radius, 4) >= 0.020 && Math.Round(radius, 4) < 0.025)
                             {
                                 comboBoxTap2.Text = "M40";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.025 && Math.Round(raduis2, 4) < 0.030)
+                            if (Math.Round(radius, 4) >= 0.025 && Math.Round(radius, 4) < 0.030)
                             {
                                 comboBoxTap2.Text = "M50";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.030 && Math.Round(raduis2, 4) < 0.035)
+                            if (Math.Round(radius, 4) >= 0.030 && Math.Round(radius, 4) < 0.035)
                             {
                                 comboBoxTap2.Text = "M60";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.035 && Math.Round(raduis2, 4) < 0.040)
+                            if (Math.Round(radius, 4) >= 0.035 && Math.Round(radius, 4) < 0.040)
                             {
                                 comboBoxTap2.Text = "M70";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.040 && Math.Round(raduis2, 4) < 0.045)
+                            if (Math.Round(radius, 4) >= 0.040 && Math.Round(radius, 4) < 0.045)
                             {
                                 comboBoxTap2.Text = "M80";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.045 && Math.Round(raduis2, 4) < 0.050)
+                            if (Math.Round(radius, 4) >= 0.045 && Math.Round(radius, 4) < 0.050)
                             {
                                 comboBoxTap2.Text = "M90";
                             }
-                            if (Math.Round(raduis2, 4) >= 0.050 && Math.Round(raduis2, 4) < 0.060)
+                            if (Math.Round(radius, 4) >= 0.050 && Math.Round(radius, 4) < 0.060)
                             {
                                 comboBoxTap2.Text = "M100";
                             }
@@ -851,7 +851,7 @@ namespace OblaLio.Api.V251.Examples
                             foreach (IDesignFace face in DesignFaces)
                             {
                                 ITrimmedSurface surface = face.Shape;
-                                if (((object)surface.Geometry).ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                if (surface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                 {
                                     Line lines = surface.GetGeometry<Cylinder>().Axis;
                                     Interval myrange = surface.BoxUV.RangeV;
