@@ -367,12 +367,12 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     continue;
                                 }
-                                double txtTextResult = Convert.ToDouble(textBox1.Text) * 0.001;
-                                double boxItemResult = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1), System.Globalization.CultureInfo.InvariantCulture) * 0.001;
+                                double threadLength = Convert.ToDouble(textBox1.Text) * 0.001;
+                                double pitch = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1), System.Globalization.CultureInfo.InvariantCulture) * 0.001;
 
                                
                                 double d = 0;
-                                double longLim = boxItemResult - boxItemResult / 8;
+                                double longLim = pitch - pitch / 8;
                                 double ofs_shaft = 0;
                                 double offsetForId = 0;
                                 double offset = 0;
@@ -382,24 +382,24 @@ namespace OblaLio.Api.V251.Examples
                                 if (comboBoxThread3.Text == "M3x0.35")
                                 {
                                     d = 3.0 / 1000;
-                                    boxItemResult = 0.35 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.35 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.03 / 1000;
                                     offset = 0.3 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M3x0.5")
                                 {
                                     d = 3.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.03 / 1000;
                                     offset = 0.3 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M3.5x0.35")
                                 {
                                     d = 3.5 / 1000;
-                                    boxItemResult = 0.35 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.35 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.035 / 1000;
                                     offset = 0.35 / 1000;
                                 }
@@ -407,512 +407,512 @@ namespace OblaLio.Api.V251.Examples
                                 if (comboBoxThread3.Text == "M3.5x0.6")
                                 {
                                     d = 3.5 / 1000;
-                                    boxItemResult = 0.6 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.6 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.035 / 1000;
                                     offset = 0.35 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M4x0.5")
                                 {
                                     d = 4.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.04 / 1000;
                                     offset = 0.4 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M4x0.7")
                                 {
                                     d = 4.0 / 1000;
-                                    boxItemResult = 0.7 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.7 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.04 / 1000;
                                     offset = 0.4 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M5x0.7")
                                 {
                                     d = 5.0 / 1000;
-                                    boxItemResult = 0.7 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.7 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.05 / 1000;
                                     offset = 0.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M5x0.8")
                                 {
                                     d = 5.0 / 1000;
-                                    boxItemResult = 0.8 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.8 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.05 / 1000;
                                     offset = 0.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M6x0.75")
                                 {
                                     d = 6.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.06 / 1000;
                                     offset = 0.6 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M6x1")
                                 {
                                     d = 6.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.06 / 1000;
                                     offset = 0.6 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M7x0.75")
                                 {
                                     d = 7.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.07 / 1000;
                                     offset = 0.7 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M7x1")
                                 {
                                     d = 7.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.07 / 1000;
                                     offset = 0.7 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x0.5")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.08 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x0.75")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.08 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x1")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x1.25")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x0.75")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1.25")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1.5")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x0.75")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1.5")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1.75")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.25")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.5")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.75")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x2")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x1")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x1.5")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x2")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x1.5")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x2")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x2.5")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x1.5")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x2")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x2.5")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x1.5")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x2")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x2.5")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x3")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x2.5")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x3")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x3.5")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 3.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x2.5")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x3")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x3.5")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 3.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x2.5")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x3")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x4")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x2.5")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x3")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x4")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x5.5")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 5.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 5.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.4 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x3")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x4")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 1.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x3")
                                 {
                                     d = 80.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x4")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x3")
                                 {
                                     d = 90.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x4")
                                 {
                                     d = 90.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x3")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 3.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x4")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 3.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x6")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 4.0 / 1000;
                                 }
@@ -951,29 +951,29 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     if (isReversedNormal == false)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = -txtTextResult;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = -threadLength;
 
                                     }
                                     else if (isReversedNormal == true)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = txtTextResult - longLim;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = threadLength - longLim;
                                     }
                                 }
                                 if (circleDirection == planeNormal)
                                 {
                                     if (isReversedNormal == false)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = txtTextResult - longLim;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = threadLength - longLim;
 
                                         
                                     }
                                     else if (isReversedNormal == true)
                                     {
                                         circleDirection = -circleDirection;
-                                        cylinder_offset = txtTextResult + longLim;
+                                        cylinder_offset = threadLength + longLim;
                                     }
                                 }
 
@@ -1027,7 +1027,7 @@ namespace OblaLio.Api.V251.Examples
                                     triagliBody = Body.SweepProfile(profileTriagliSketch, pathTriagliProfile); // "Triangli"
                                 }
 
-                                ITrimmedCurve curve = CurveSegment.CreateHelix(circleAxis, startPt, txtTextResult, boxItemResult, 0, CircularSense.Clockwise);
+                                ITrimmedCurve curve = CurveSegment.CreateHelix(circleAxis, startPt, threadLength, pitch, 0, CircularSense.Clockwise);
 
                                 Line lineCylinder = Line.Create(startPt, circleDirection);
                                 ITrimmedCurve segmentOfCylinder = CurveSegment.Create(lineCylinder, Interval.Create(0, longLim));
