@@ -316,7 +316,7 @@ namespace OblaLio.Api.V251.Examples
 
             myplane = Plane.PlaneXY;
 
-            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateThreadPanel", (Task)delegate
+            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateThreadPanel", delegate
             {
                 ICollection<IDocObject> IDocObjectSelectionEdge = activewindow.ActiveContext.Selection;
                 if (IDocObjectSelectionEdge.Count == 0)
@@ -359,7 +359,7 @@ namespace OblaLio.Api.V251.Examples
                         {
                             //Recupere les edge circulaires
                             IDesignBody designBody = designEdge.GetAncestor<IDesignBody>();
-                            if (((ICurveShape)((IHasTrimmedCurve)designEdge).Shape).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
+                            if (((IHasTrimmedCurve)designEdge).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
                                 //recupere la hauteur du pas
                                 int P = comboBoxThread3.Text.IndexOf("x");
@@ -928,22 +928,22 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     ITrimmedSurface trimmedSurface = ((IHasTrimmedSurface)designFace).Shape;
                                     //Recupere l'axe du cylinder si il en existe un
-                                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                     {
                                         circleAxis = trimmedSurface.GetGeometry<Cylinder>().Axis;
                                         //la direction de l'axe du cylinder
                                         circleDirection = circleAxis.Direction;
                                     }
 
-                                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
+                                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
                                     {
                                         myplane = trimmedSurface.GetGeometry<Plane>();
-                                        SurfaceEvaluation trimEval = ((ISurfaceShape)trimmedSurface).Geometry.Evaluate(PointUV.Create(0, 0));
+                                        SurfaceEvaluation trimEval = trimmedSurface.Geometry.Evaluate(PointUV.Create(0, 0));
                                         //recupere le vecteur normal
                                         planeNormal = trimEval.Normal;
 
 
-                                        isReversedNormal = ((IShape)((IHasTrimmedSurface)designFace).Shape).IsReversed;
+                                        isReversedNormal = ((IHasTrimmedSurface)designFace).Shape.IsReversed;
                                     }
                                 }
 
@@ -988,11 +988,11 @@ namespace OblaLio.Api.V251.Examples
 
                                 //recupere le start et le pt de l'axe de harmonique
                                 Point startPt = ((IHasTrimmedCurve)designEdge).Shape.StartPoint;
-                                Frame circleFrame = ((IShape)((IHasTrimmedCurve)designEdge).Shape).GetGeometry<Circle>().Frame;
+                                Frame circleFrame = ((IHasTrimmedCurve)designEdge).Shape.GetGeometry<Circle>().Frame;
                                 Point circleOrigin = circleFrame.Origin;
                                 ITrimmedCurve segmentStartCenter = CurveSegment.Create(circleOrigin, startPt);
                                 // get the direction
-                                Direction startCenterDirection = ((IShape)(segmentStartCenter)).GetGeometry<Line>().Direction;
+                                Direction startCenterDirection = segmentStartCenter.GetGeometry<Line>().Direction;
 
 
 
@@ -1032,7 +1032,7 @@ namespace OblaLio.Api.V251.Examples
                                 Line lineCylinder = Line.Create(startPt, circleDirection);
                                 ITrimmedCurve segmentOfCylinder = CurveSegment.Create(lineCylinder, Interval.Create(0, longLim));
                                 //Get the mid parameter of that line or curve
-                                CurveEvaluation trimEval1 = ((ICurveShape)segmentOfCylinder).Geometry.Evaluate((segmentOfCylinder.Bounds.Start + segmentOfCylinder.Bounds.End) / 2);
+                                CurveEvaluation trimEval1 = segmentOfCylinder.Geometry.Evaluate((segmentOfCylinder.Bounds.Start + segmentOfCylinder.Bounds.End) / 2);
                                 //Get the mid point of that curve.
                                 Point midCPt = trimEval1.Point;
                                 Line lineHypo = Line.Create(midCPt, -startCenterDirection);
@@ -1292,13 +1292,12 @@ namespace OblaLio.Api.V251.Examples
                 foreach (IDesignFace designFace in designFaces)
                 {
                     ITrimmedSurface trimmedSurface = ((IHasTrimmedSurface)designFace).Shape;
-                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                     {
                         Line circleAxis = trimmedSurface.GetGeometry<Cylinder>().Axis;
                         Interval endv = trimmedSurface.BoxUV.RangeV;
 
-                        double longEdgeTxt = Math.Round(circleAxis.GetLength(endv) * 1000, 1);
-                        textBox1.Text = longEdgeTxt.ToString();
+                        textBox1.Text = Math.Round(circleAxis.GetLength(endv) * 1000, 1).ToString();
 
                     }
                 }
