@@ -332,13 +332,13 @@ namespace OblaLio.Api.V251.Examples
                     }
 
                     IComponent parentComponent = selectedEdge.GetAncestor<IComponent>();
-                    IComponent subAssemblyEdge = null;
+                    IComponent subAssembly = null;
                     if (parentComponent != null)
                     {
-                        subAssemblyEdge = parentComponent.GetAncestor<IComponent>();
+                        subAssembly = parentComponent.GetAncestor<IComponent>();
                     }
                     Matrix matParentWindow = Matrix.Identity;
-                    if (subAssemblyEdge != null)
+                    if (subAssembly != null)
                     {
                         MessageBox.Show("Veuillez ouvrir le sous assemblage");
                         return;
@@ -1070,20 +1070,20 @@ namespace OblaLio.Api.V251.Examples
 
 
 
-                                    Dictionary<Edge, Double> edgeNbr = new Dictionary<Edge, Double>();
+                                    Dictionary<Edge, Double> edgeLengths = new Dictionary<Edge, Double>();
                                     foreach (Edge edgeItem in edges)
                                     {
-                                        edgeNbr.Add(edgeItem, edgeItem.Length);
+                                        edgeLengths.Add(edgeItem, edgeItem.Length);
                                     }
 
-                                    var reqOrderEdgeBySJ_panel =
-                                        from entry in edgeNbr
+                                    var edgesByLength =
+                                        from entry in edgeLengths
                                         orderby entry.Value descending
                                         select entry;
 
                                     List<Edge> EdgeSorted = new List<Edge>();
 
-                                    foreach (var edgeEnuratorValue in reqOrderEdgeBySJ_panel)
+                                    foreach (var edgeEnuratorValue in edgesByLength)
                                     {
                                         EdgeSorted.Add(edgeEnuratorValue.Key);
                                     }
@@ -1107,14 +1107,14 @@ namespace OblaLio.Api.V251.Examples
                                         bodyCylinderDico.Add(entry, entry.Volume);
                                     }
 
-                                    var reqOrderBySJ_panelsolid =
+                                    var piecesByVolume =
                                         from entry in bodyCylinderDico
                                         orderby entry.Value descending
                                         select entry;
 
                                     List<Body> orderSortedSolid = new List<Body>();
 
-                                    foreach (var bodyEnuratorValue in reqOrderBySJ_panelsolid)
+                                    foreach (var bodyEnuratorValue in piecesByVolume)
                                     {
                                         orderSortedSolid.Add(bodyEnuratorValue.Key);
                                     }
