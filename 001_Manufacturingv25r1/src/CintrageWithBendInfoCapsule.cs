@@ -70,8 +70,8 @@ namespace OblaLio.Api.V251.Examples
             List<double> output = new List<double>();
             double SumLength = 0;
             double SumLength2 = 0;
-            double majorRadius = 0;
-            double minorRadius = 0;
+            double innerRadius = 0;
+            double outerRadius = 0;
             double frameCylRadius = 0;
             bool roundElbow = false;
             int number = 0;
@@ -86,8 +86,8 @@ namespace OblaLio.Api.V251.Examples
             }
                 
             List<IDocObject> currentSelectionList = new List<IDocObject>();
-            foreach (IDocObject number2 in currentSelection) {
-                currentSelectionList.Add(number2);
+            foreach (IDocObject selected in currentSelection) {
+                currentSelectionList.Add(selected);
             }
             
             //find the first tube of a multibend part
@@ -157,8 +157,8 @@ namespace OblaLio.Api.V251.Examples
                         }
                     }
                 roundElbowRadList.Sort();
-                majorRadius = roundElbowRadList[0];
-                minorRadius = roundElbowRadList[1];
+                innerRadius = roundElbowRadList[0];
+                outerRadius = roundElbowRadList[1];
                 }
 
 				if (designEdges.Count ==1){
@@ -202,7 +202,7 @@ namespace OblaLio.Api.V251.Examples
             //the torus faces required some specific treatment    
             if (face4.Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Torus")
                 {
-                Point tubeAxis = ((OblaLio.Api.V251.Geometry.Torus)face4.Shape.Geometry).Axis.Origin;
+                Point torusCenter = ((OblaLio.Api.V251.Geometry.Torus)face4.Shape.Geometry).Axis.Origin;
                 ICollection<IDesignEdge> FaceEdge2 = face4.Edges;
                 Line line = ((OblaLio.Api.V251.Geometry.Torus)face4.Shape.Geometry).Axis;
                 Direction d = line.Direction;
@@ -213,8 +213,8 @@ namespace OblaLio.Api.V251.Examples
                 Circle cir4 = ((Circle)FacetubeAxis2.Shape.Geometry);
                 Point center4 = cir4.Frame.Origin;
 
-                ITrimmedCurve compareVector1 = CurveSegment.CreateArc(tubeAxis, center3, center4, d);
-                ITrimmedCurve compareVector2 = CurveSegment.CreateArc(tubeAxis, center3, center4, -d);
+                ITrimmedCurve compareVector1 = CurveSegment.CreateArc(torusCenter, center3, center4, d);
+                ITrimmedCurve compareVector2 = CurveSegment.CreateArc(torusCenter, center3, center4, -d);
 
                 if (compareVector1.Length > compareVector2.Length)
                 {
@@ -257,9 +257,9 @@ namespace OblaLio.Api.V251.Examples
 
             //build a hollow tube body based on the two differentes initial radius face
             if (roundElbow == true){        
-            Circle Circlefirst = Circle.Create(Frame.World, majorRadius);
+            Circle Circlefirst = Circle.Create(Frame.World, innerRadius);
             ITrimmedCurve TrimCir1bis = CurveSegment.Create(Circlefirst);
-            Circle Circlesecond = Circle.Create(Frame.World, minorRadius);
+            Circle Circlesecond = Circle.Create(Frame.World, outerRadius);
             ITrimmedCurve TrimCir2bis = CurveSegment.Create(Circlesecond);
 
             var listEdge = new List<ITrimmedCurve>();
