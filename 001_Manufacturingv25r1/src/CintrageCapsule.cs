@@ -139,7 +139,7 @@ namespace OblaLio.Api.V251.Examples
                             // On pioche les rayons des cercle n parcourant les edges
                             if ((Edgz as IHasTrimmedCurve).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
-                                radzCoud.Add(((Edgz as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>().Radius);
+                                radzCoud.Add((Edgz as IHasTrimmedCurve).Shape.GetGeometry<Circle>().Radius);
                             }
                         }
                         radzCoud.Sort();
@@ -153,7 +153,7 @@ namespace OblaLio.Api.V251.Examples
                             // On pioche les rayons des cercle n parcourant les edges
                             if ((Edgz as IHasTrimmedCurve).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
-                                radius3 = ((Edgz as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>().Radius;
+                                radius3 = (Edgz as IHasTrimmedCurve).Shape.GetGeometry<Circle>().Radius;
                             }
                         }
 
@@ -168,11 +168,11 @@ namespace OblaLio.Api.V251.Examples
                 if ((cylindz as IHasTrimmedSurface).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder") // Verification si la géométrie correspond au design voulu
                 {
                     ICollection<IDesignEdge> Edgz = cylindz.Edges;
-                    Circle cir = ((Edgz.ToArray()[0] as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
+                    Circle cir = (Edgz.ToArray()[0] as IHasTrimmedCurve).Shape.GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
                     Point point = cir.Frame.Origin; // Récupération de l'origine
 
                     // Calcul de la longueur des cylindres à grand rayons.
-                    Circle cir2 = ((Edgz.ToArray()[1] as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
+                    Circle cir2 = (Edgz.ToArray()[1] as IHasTrimmedCurve).Shape.GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
                     Point point2 = cir2.Frame.Origin; // Récupération de l'origine
                     ITrimmedCurve oCurve = CurveSegment.Create(point, point2);
 
@@ -186,13 +186,13 @@ namespace OblaLio.Api.V251.Examples
                 if ((cylindz as IHasTrimmedSurface).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Torus") // Verification si la géométrie correspond au design voulu
                 {
 
-                    Point oPoint1 = ((cylindz as IHasTrimmedSurface).Shape as IShape).GetGeometry<Torus>().Axis.Origin;
+                    Point oPoint1 = (cylindz as IHasTrimmedSurface).Shape.GetGeometry<Torus>().Axis.Origin;
                     ICollection<IDesignEdge> Edgz = cylindz.Edges;
-                    Line Lin = ((cylindz as IHasTrimmedSurface).Shape as IShape).GetGeometry<Torus>().Axis; // Axe du torus
+                    Line Lin = (cylindz as IHasTrimmedSurface).Shape.GetGeometry<Torus>().Axis; // Axe du torus
                     Direction Direction = Lin.Direction;
-                    Circle cir = ((Edgz.ToArray()[0] as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
+                    Circle cir = (Edgz.ToArray()[0] as IHasTrimmedCurve).Shape.GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
                     Point oPoint2 = cir.Axis.Origin;
-                    Circle cir2 = ((Edgz.ToArray()[1] as IHasTrimmedCurve).Shape as IShape).GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
+                    Circle cir2 = (Edgz.ToArray()[1] as IHasTrimmedCurve).Shape.GetGeometry<Circle>(); // Création d'un cercle avec les MEON du cylindre
                     Point oPoint3 = cir2.Frame.Origin; // Récupération de l'origine
 
                     ITrimmedCurve oCurve1 = CurveSegment.CreateArc(oPoint1, oPoint2, oPoint3, Direction);
