@@ -192,8 +192,8 @@ namespace OblaLio.Api.V251.Examples
 
                             //Fonction pour nommer les plis sur lesquelles il y a quelque chose sélectionné.  
                             double ang = Angles[k];
-                            Note datumAxis = Note.Create(master, puv, LocationPoint.Undefined, 0.003, ang.ToString());
-                            datumAxis.Layer = layer;
+                            Note note = Note.Create(master, puv, LocationPoint.Undefined, 0.003, ang.ToString());
+                            note.Layer = layer;
                             k++;
                         }
 

@@ -207,15 +207,15 @@ namespace OblaLio.Api.V251.Examples
 
 		int i2 = 0;
 
-		foreach (Component kk in components2){
-			if (kk.Content.Master.CustomProperties.ContainsKey("angle")){
+		foreach (Component component in components2){
+			if (component.Content.Master.CustomProperties.ContainsKey("angle")){
 			}
-		else if (kk.Content.Master.Name.ToString() == "Multibend part" || kk.Content.Master.Name.ToString() == "Croquage")
+		else if (component.Content.Master.Name.ToString() == "Multibend part" || component.Content.Master.Name.ToString() == "Croquage")
 		{
 			
-			CustomPartProperty.Create(kk.Content.Master, "angle", "ok");
-			IAnnotationParentMaster iAnnotationParentMasterAngle = (IAnnotationParentMaster)DatumPlane.Create(kk.Content.Master, "Angle", Plane.PlaneXY);
-			ICollection<DesignCurve> DesBodyCurves = kk.Content.Master.Curves;
+			CustomPartProperty.Create(component.Content.Master, "angle", "ok");
+			IAnnotationParentMaster iAnnotationParentMasterAngle = (IAnnotationParentMaster)DatumPlane.Create(component.Content.Master, "Angle", Plane.PlaneXY);
+			ICollection<DesignCurve> DesBodyCurves = component.Content.Master.Curves;
 			
 			foreach (DesignCurve crv1 in DesBodyCurves)
 			{

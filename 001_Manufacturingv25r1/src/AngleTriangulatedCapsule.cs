@@ -173,16 +173,16 @@ namespace OblaLio.Api.V251.Examples
                 j++;
             }
 
-            ICollection<Component> bodies = rootUnit.Components;
+            ICollection<Component> components = rootUnit.Components;
             int indexBend = 0;
-            foreach (Component body in bodies)
+            foreach (Component component in components)
             {
-                if (body.Content.Master.Name.ToString() == "Multibend part" | body.Content.Master.Name.ToString() == "Croquage")
+                if (component.Content.Master.Name.ToString() == "Multibend part" | component.Content.Master.Name.ToString() == "Croquage")
                 {
                     {
-                        IAnnotationParentMaster part = DatumPlane.Create(body.Content.Master, "Angle", Geometry.Plane.PlaneXY);
+                        IAnnotationParentMaster datumPlane = DatumPlane.Create(component.Content.Master, "Angle", Geometry.Plane.PlaneXY);
 
-                        ICollection<DesignCurve> curves = body.Content.Master.Curves;
+                        ICollection<DesignCurve> curves = component.Content.Master.Curves;
 
                         foreach (DesignCurve curve in curves)
                         {
@@ -193,7 +193,7 @@ namespace OblaLio.Api.V251.Examples
                                 PointUV UV = PointUV.Create(point.X, point.Y);
                                 angle = ListAngle[indexBend];
 
-                                Note note = Note.Create(part, UV, LocationPoint.Center, 0.003, angle.ToString());
+                                Note note = Note.Create(datumPlane, UV, LocationPoint.Center, 0.003, angle.ToString());
                                 note.Layer = Layer_Angle;
 
                                 indexBend++;
