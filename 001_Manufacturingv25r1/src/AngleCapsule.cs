@@ -43,7 +43,7 @@ namespace OblaLio.Api.V251.Examples
                 ICollection<IDocObject> selectedItems = Window.ActiveWindow.ActiveContext.Selection;
                 if (selectedItems.Count != 1)
                     return;
-                if (((IDocObject)selectedItems.First()) is IDesignFace) command.IsEnabled = true;
+                if (selectedItems.First() is IDesignFace) command.IsEnabled = true;
                 }
             else {
                 var message = $"License is not activated: {result}";
@@ -128,7 +128,7 @@ namespace OblaLio.Api.V251.Examples
             }
 
             face.SetColor(null, Color.Blue);
-            ICollection<DesignFace> Faces = ((IDocObject)face).GetAncestor<DesignBody>().Faces;
+            ICollection<DesignFace> Faces = face.GetAncestor<DesignBody>().Faces;
             for (int j = 0; j < Faces.Count() - 1; j++)
             {
                 // Angle between face.Shape and its adjacent face

@@ -214,13 +214,13 @@ namespace OblaLio.Api.V251.Examples
 		{
 			
 			CustomPartProperty.Create(component.Content.Master, "angle", "ok");
-			IAnnotationParentMaster iAnnotationParentMasterAngle = (IAnnotationParentMaster)DatumPlane.Create(component.Content.Master, "Angle", Plane.PlaneXY);
+			IAnnotationParentMaster iAnnotationParentMasterAngle = DatumPlane.Create(component.Content.Master, "Angle", Plane.PlaneXY);
 			ICollection<DesignCurve> DesBodyCurves = component.Content.Master.Curves;
 			
 			foreach (DesignCurve crv1 in DesBodyCurves)
 			{
 				if (crv1.Layer == BendLayer && i2 < ListOfDegAngles.Count){
-					var pos = ((ICurveShape)crv1.Shape).Geometry.Evaluate((crv1.Shape.Bounds.Start + crv1.Shape.Bounds.End) / 2).Point;
+					var pos = crv1.Shape.Geometry.Evaluate((crv1.Shape.Bounds.Start + crv1.Shape.Bounds.End) / 2).Point;
 
 					
 					
