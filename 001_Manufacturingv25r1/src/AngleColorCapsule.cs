@@ -101,7 +101,7 @@ namespace OblaLio.Api.V251.Examples
 
 
             int j = 0;
-            int NbColoredFaces = listAllFaces.Count();
+            int NbFaces = listAllFaces.Count();
             double angle = 0;
 
             Direction f0normal = Direction.DirX;
@@ -109,12 +109,12 @@ namespace OblaLio.Api.V251.Examples
 
 
             DesignFace f1 = Listede[0] as DesignFace;
-            foreach (int i in Enumerable.Range(1, NbColoredFaces))
+            foreach (int i in Enumerable.Range(1, NbFaces))
             {
-                bool isReloversed = f1.Shape.IsReversed;
+                bool isF1Reversed = f1.Shape.IsReversed;
                 SurfaceEvaluation evalf1 = f1.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                 f0normal = evalf1.Normal.UnitVector.Direction;
-                if (isReloversed)
+                if (isF1Reversed)
                 {
                     f0normal = -f0normal;
                 }

@@ -122,11 +122,11 @@ namespace OblaLio.Api.V251.Examples
             double angle = 0;
             while (j < (TotalfaceNb - 1))
             {
-                bool isReloversed = ed.Shape.IsReversed;
+                bool isEdReversed = ed.Shape.IsReversed;
                 SurfaceEvaluation evalf1 = ed.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                 Direction f0normal = evalf1.Normal.UnitVector.Direction;
 
-                if (isReloversed)
+                if (isEdReversed)
                 {
                     f0normal = -f0normal;
                 }
