@@ -47,9 +47,9 @@ namespace OblaLio.Api.V251.Examples
 
         }
         protected override void OnExecute( Command command, ExecutionContext context, Rectangle buttonRect ) {
-            test();  
+            AlignToOrigin();  
         }
-        static void test()
+        static void AlignToOrigin()
         {
             Window window = Window.ActiveWindow;
             ICollection<IDocObject> selection1 = window.ActiveContext.Selection;
@@ -70,8 +70,8 @@ namespace OblaLio.Api.V251.Examples
                 System.Windows.Forms.MessageBox.Show("Les arêtes ne sont pas droites");
                 return;
             }
-            Direction d1 = ((IShape)e1.Shape).GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
-            Direction d2 = ((IShape)e2.Shape).GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
+            Direction d1 = e1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
+            Direction d2 = e2.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Line>().Direction;
 
             if (!d1.IsPerpendicular(d2))
             {
@@ -81,19 +81,19 @@ namespace OblaLio.Api.V251.Examples
             
 
             Frame orFrame = Frame.Create(orStart, d1, d2);
-            Matrix start = Matrix.CreateMapping(orFrame);
+            Matrix mapping = Matrix.CreateMapping(orFrame);
 
             
 
             if (comp != null)
             {
-                comp.Transform(start.Inverse);
+                comp.Transform(mapping.Inverse);
             }
             
             
             if (comp == null)
             {
-                db.Transform(start.Inverse);
+                db.Transform(mapping.Inverse);
             }
             
 
