@@ -64,13 +64,13 @@ namespace OblaLio.Api.V251.Examples
                 //Side 0
 
                 double trimvalue = 0;
-                double sideincrement = (Decimal.ToDouble(Decimal.One) / Decimal.ToDouble(n));
+                double sideincrement = 1.0 / n;
 
                 foreach (int i in Enumerable.Range(1, n))
                 {
                     Interval interval = Interval.Create(design0.Shape.Bounds.GetParameter(trimvalue), design0.Shape.Bounds.GetParameter(trimvalue + sideincrement));
                     CurveSegment trim = CurveSegment.Create(design0.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                    DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                    DesignCurve des = DesignCurve.Create(PartModifiable, trim);
                     trimvalue = trimvalue + sideincrement;
                     des.SetVisibility(null, false);
                     DesignEdges.Add(des);
@@ -90,7 +90,7 @@ namespace OblaLio.Api.V251.Examples
                     ITrimmedCurve trimmedCurve = CurveSegment.Create(pointOne, pointTwo);
                     trimmedCurves.Add(trimmedCurve);
 
-                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurve);
+                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable, trimmedCurve);
                     defaultdesignCurve.SetVisibility(null, false);
                 }
                 foreach (DesignCurve design in DesignEdges)
@@ -105,7 +105,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         Interval interval = Interval.Create(design1.Shape.Bounds.GetParameter(trimvalue), design1.Shape.Bounds.GetParameter(trimvalue + sideincrement));
                         CurveSegment trim = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                        DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                        DesignCurve des = DesignCurve.Create(PartModifiable, trim);
 
                         trimvalue = trimvalue + sideincrement;
                         des.SetVisibility(null, false);
@@ -121,7 +121,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         Interval interval = Interval.Create(reversed.Bounds.GetParameter(trimvalue), reversed.Bounds.GetParameter(trimvalue + sideincrement));
                         CurveSegment trim = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                        DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                        DesignCurve des = DesignCurve.Create(PartModifiable, trim);
 
                         trimvalue = trimvalue + sideincrement;
                         des.SetVisibility(null, false);
@@ -140,7 +140,7 @@ namespace OblaLio.Api.V251.Examples
                     Point pointTwo = Point.Create(P2.Position.X, P2.Position.Y, P2.Position.Z);
                     ITrimmedCurve trimmedCurve = CurveSegment.Create(pointOne, pointTwo);
                     sides.Add(trimmedCurve);
-                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurve);
+                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable, trimmedCurve);
                     defaultdesignCurve.SetVisibility(null, false);
                 }
                 foreach (DesignCurve design in back)
@@ -163,11 +163,11 @@ namespace OblaLio.Api.V251.Examples
 
 
 
-                    DesignCurve ec = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurves[i]);
+                    DesignCurve ec = DesignCurve.Create(PartModifiable, trimmedCurves[i]);
 
 
-                    DesignCurve ec0 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides0);
-                    DesignCurve ec1 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides1);
+                    DesignCurve ec0 = DesignCurve.Create(PartModifiable, sides0);
+                    DesignCurve ec1 = DesignCurve.Create(PartModifiable, sides1);
 
                     List<Point> points = new List<Point>();
 
@@ -201,11 +201,11 @@ namespace OblaLio.Api.V251.Examples
 
 
 
-                    DesignCurve ec = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurves[i]);
+                    DesignCurve ec = DesignCurve.Create(PartModifiable, trimmedCurves[i]);
 
 
-                    DesignCurve ec0 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides0);
-                    DesignCurve ec1 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides1);
+                    DesignCurve ec0 = DesignCurve.Create(PartModifiable, sides0);
+                    DesignCurve ec1 = DesignCurve.Create(PartModifiable, sides1);
 
                     List<Point> points = new List<Point>();
 

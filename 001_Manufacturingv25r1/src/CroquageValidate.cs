@@ -78,12 +78,12 @@ namespace OblaLio.Api.V251.Examples
 
             if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude > (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
             {
-                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.End, (double)trimmedCurve.Bounds.Start));
+                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create(trimmedCurve.Bounds.End, trimmedCurve.Bounds.Start));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);
             };
             if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude <= (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
             {
-                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.Start, trimmedCurve.Bounds.End));
+                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create(trimmedCurve.Bounds.Start, trimmedCurve.Bounds.End));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);
             };
 
@@ -93,7 +93,7 @@ namespace OblaLio.Api.V251.Examples
 
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
-                Interval Plage = Interval.Create(profile.Bounds.GetParameter((double)CurvePos), profile.Bounds.GetParameter((double)CurvePos + Croquage));
+                Interval Plage = Interval.Create(profile.Bounds.GetParameter(CurvePos), profile.Bounds.GetParameter(CurvePos + Croquage));
                 CurveSegment surface3 = CurveSegment.Create((profile.GetGeometry<Curve>()), Plage);
                 DesignCurve egde4 = DesignCurve.Create(p, surface3);
                 CurvePos = CurvePos + Croquage;
@@ -125,7 +125,7 @@ namespace OblaLio.Api.V251.Examples
             CurvePos = 0;
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
-                Interval Plage = Interval.Create(cs1.Bounds.GetParameter((double)CurvePos), cs1.Bounds.GetParameter((double)CurvePos + Croquage));
+                Interval Plage = Interval.Create(cs1.Bounds.GetParameter(CurvePos), cs1.Bounds.GetParameter(CurvePos + Croquage));
                 CurveSegment surface3 = CurveSegment.Create((cs1.GetGeometry<Curve>()), Plage);
                 DesignCurve egde4 = DesignCurve.Create(p, surface3);
                 CurvePos = CurvePos + Croquage;
