@@ -151,15 +151,15 @@ namespace OblaLio.Api.V251.Examples
                 foreach (int i in Enumerable.Range(0, n))
                 {
 
-                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> surfing = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
+                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> boundary = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
 
 
                     ITrimmedCurve sides0 = CurveSegment.Create(trimmedCurves[i].StartPoint, sides[i].StartPoint);
                     ITrimmedCurve sides1 = CurveSegment.Create(trimmedCurves[i].EndPoint, sides[i].StartPoint);
 
-                    surfing.Add(trimmedCurves[i]);
-                    surfing.Add(sides0);
-                    surfing.Add(sides1);
+                    boundary.Add(trimmedCurves[i]);
+                    boundary.Add(sides0);
+                    boundary.Add(sides1);
 
 
 
@@ -179,7 +179,7 @@ namespace OblaLio.Api.V251.Examples
 
                     if (AddInHelper.TryCreatePlaneFromPoints(points, out plane))
                     {
-                        Body body = Body.CreatePlanarBody(plane, surfing);
+                        Body body = Body.CreatePlanarBody(plane, boundary);
                         foreach (Body piece in body.SeparatePieces())
                             DesignBody.Create(PartModifiable, "croquage", piece);
                     }
@@ -189,15 +189,15 @@ namespace OblaLio.Api.V251.Examples
                 foreach (int i in Enumerable.Range(0, n))
                 {
 
-                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> surfing = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
+                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> boundary = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
 
 
                     ITrimmedCurve sides0 = CurveSegment.Create(sides[i].StartPoint, trimmedCurves[i].EndPoint);
                     ITrimmedCurve sides1 = CurveSegment.Create(sides[i].EndPoint, trimmedCurves[i].EndPoint);
 
-                    surfing.Add(sides[i]);
-                    surfing.Add(sides0);
-                    surfing.Add(sides1);
+                    boundary.Add(sides[i]);
+                    boundary.Add(sides0);
+                    boundary.Add(sides1);
 
 
 
@@ -217,7 +217,7 @@ namespace OblaLio.Api.V251.Examples
 
                     if (AddInHelper.TryCreatePlaneFromPoints(points, out plane))
                     {
-                        Body body = Body.CreatePlanarBody(plane, surfing);
+                        Body body = Body.CreatePlanarBody(plane, boundary);
                         foreach (Body piece in body.SeparatePieces())
                             DesignBody.Create(PartModifiable, "croquage", piece);
                     }

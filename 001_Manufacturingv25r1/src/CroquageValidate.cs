@@ -49,17 +49,17 @@ namespace OblaLio.Api.V251.Examples
             List<IDocObject> collectionCroquage2 = new List<IDocObject>();
             List<IDocObject> collection = new List<IDocObject>();
             List<IDocObject> collectionbiscurvepoint1 = new List<IDocObject>();
-            List<IDocObject> points1 = new List<IDocObject>();
+            List<IDocObject> selected = new List<IDocObject>();
             List<ITrimmedCurve> pt1 = new List<ITrimmedCurve>();
             List<ITrimmedCurve> pt2 = new List<ITrimmedCurve>();
 
             foreach (IDocObject doco in coll)
             {
-                points1.Add(doco);
+                selected.Add(doco);
             }
 
-            IDesignEdge edge = points1[0] as IDesignEdge;
-            IDesignEdge secondEdge = points1[1] as IDesignEdge;
+            IDesignEdge edge = selected[0] as IDesignEdge;
+            IDesignEdge secondEdge = selected[1] as IDesignEdge;
             if (edge == null) { MessageBox.Show("Veuillez sélectionner deux arêtes"); return; }
             IDesignBody myBody = edge.GetAncestor<IDesignBody>();
 
@@ -94,11 +94,11 @@ namespace OblaLio.Api.V251.Examples
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
                 Interval Plage = Interval.Create(profile.Bounds.GetParameter(CurvePos), profile.Bounds.GetParameter(CurvePos + Croquage));
-                CurveSegment surface3 = CurveSegment.Create((profile.GetGeometry<Curve>()), Plage);
-                DesignCurve egde4 = DesignCurve.Create(p, surface3);
+                CurveSegment segment = CurveSegment.Create((profile.GetGeometry<Curve>()), Plage);
+                DesignCurve segmentCurve = DesignCurve.Create(p, segment);
                 CurvePos = CurvePos + Croquage;
-                egde4.SetVisibility(null, false);
-                collectionCroquage1.Add(egde4);
+                segmentCurve.SetVisibility(null, false);
+                collectionCroquage1.Add(segmentCurve);
 
             }
 
@@ -126,11 +126,11 @@ namespace OblaLio.Api.V251.Examples
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
                 Interval Plage = Interval.Create(cs1.Bounds.GetParameter(CurvePos), cs1.Bounds.GetParameter(CurvePos + Croquage));
-                CurveSegment surface3 = CurveSegment.Create((cs1.GetGeometry<Curve>()), Plage);
-                DesignCurve egde4 = DesignCurve.Create(p, surface3);
+                CurveSegment segment = CurveSegment.Create((cs1.GetGeometry<Curve>()), Plage);
+                DesignCurve segmentCurve = DesignCurve.Create(p, segment);
                 CurvePos = CurvePos + Croquage;
-                egde4.SetVisibility(null, false);
-                collectionCroquage2.Add(egde4);
+                segmentCurve.SetVisibility(null, false);
+                collectionCroquage2.Add(segmentCurve);
             }
 
             foreach (int i in Enumerable.Range(0, collectionCroquage2.Count()))
