@@ -66,13 +66,13 @@ namespace OblaLio.Api.V251.Examples
                 if (enable)
                 {
                     CroquageNB = CroquageNBSpinBox.Value;
-                    CroquageNBSpinBox.Command.TextChanged += widthCommand_TextChanged;
+                    CroquageNBSpinBox.Command.TextChanged += croquageNBCommand_TextChanged;
                 }
                 else
-                    CroquageNBSpinBox.Command.TextChanged -= widthCommand_TextChanged;
+                    CroquageNBSpinBox.Command.TextChanged -= croquageNBCommand_TextChanged;
             }
 
-            private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            private void croquageNBCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
             {
                 CroquageNB = CroquageNBSpinBox.Value;
                 CroquageNBSpinBox.Value = CroquageNB;

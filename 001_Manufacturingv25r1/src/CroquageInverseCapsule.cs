@@ -117,13 +117,13 @@ namespace OblaLio.Api.V251.Examples
                 {
                     //Add a listener to the spinbox
                     CroquageNBInverse = CroquageNBInverseSpinBox.Value;
-                    CroquageNBInverseSpinBox.Command.TextChanged += widthCommand_TextChanged;
+                    CroquageNBInverseSpinBox.Command.TextChanged += croquageNBInverseCommand_TextChanged;
                 }
                 else
-                { CroquageNBInverseSpinBox.Command.TextChanged -= widthCommand_TextChanged; }
+                { CroquageNBInverseSpinBox.Command.TextChanged -= croquageNBInverseCommand_TextChanged; }
             }
 
-            private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            private void croquageNBInverseCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
             {
                 CroquageNBInverse = CroquageNBInverseSpinBox.Value;
                     CroquageNBInverseSpinBox.Value = CroquageNBInverse;
