@@ -69,16 +69,16 @@ namespace OblaLio.Api.V251.Examples
 
             ICollection<IDocObject> selection = window.ActiveContext.Selection;
 
-            List<IDocObject> factors = new List<IDocObject>();
+            List<IDocObject> selected = new List<IDocObject>();
 
 
-            foreach (IDocObject factor in selection)
+            foreach (IDocObject obj in selection)
             {
-                factors.Add(factor);
+                selected.Add(obj);
             }
 
-            if (factors.Count == 0 || !(factors[0] is DesignFace)) { System.Windows.Forms.MessageBox.Show("Sélectionnez une face"); return; }
-            DesignFace selectFace = factors[0] as DesignFace;
+            if (selected.Count == 0 || !(selected[0] is DesignFace)) { System.Windows.Forms.MessageBox.Show("Sélectionnez une face"); return; }
+            DesignFace selectFace = selected[0] as DesignFace;
 
             DesignBody bodyPart = selectFace.Parent;
             bodyPart.SetVisibility(null, false);
