@@ -26,8 +26,7 @@ namespace OblaLio.Api.V251.Examples
                 var circle = curve.Shape.GetGeometry<Circle>();
                 if (circle != null)
                 {
-                    double value = 2 * circle.Radius;
-                    return Window.ActiveWindow.Units.Length.Format(value);
+                    return Window.ActiveWindow.Units.Length.Format(2 * circle.Radius);
                 }
             }
             return null;
