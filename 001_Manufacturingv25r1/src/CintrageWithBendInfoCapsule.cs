@@ -183,11 +183,11 @@ namespace OblaLio.Api.V251.Examples
             if (face4.Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                 {
                     ICollection<IDesignEdge> FaceEdge2 = face4.Edges;
-                    IDesignEdge FacetubeAxis = FaceEdge2.ToArray()[0];
-                    Circle cir3 = ((Circle)FacetubeAxis.Shape.Geometry);
+                    IDesignEdge edge3 = FaceEdge2.ToArray()[0];
+                    Circle cir3 = ((Circle)edge3.Shape.Geometry);
                     Point center3 = cir3.Frame.Origin;
-                    IDesignEdge FacetubeAxis2 = FaceEdge2.ToArray()[1];
-                    Circle cir4 = ((Circle)FacetubeAxis2.Shape.Geometry);
+                    IDesignEdge edge4 = FaceEdge2.ToArray()[1];
+                    Circle cir4 = ((Circle)edge4.Shape.Geometry);
                     Point center4 = cir4.Frame.Origin;
                    
                     ITrimmedCurve segment = CurveSegment.Create(center3, center4);
@@ -206,36 +206,36 @@ namespace OblaLio.Api.V251.Examples
                 ICollection<IDesignEdge> FaceEdge2 = face4.Edges;
                 Line line = ((OblaLio.Api.V251.Geometry.Torus)face4.Shape.Geometry).Axis;
                 Direction d = line.Direction;
-                IDesignEdge FacetubeAxis = FaceEdge2.ToArray()[0];
-                Circle cir3 = ((Circle)FacetubeAxis.Shape.Geometry);
+                IDesignEdge edge3 = FaceEdge2.ToArray()[0];
+                Circle cir3 = ((Circle)edge3.Shape.Geometry);
                 Point center3 = cir3.Axis.Origin;
-                IDesignEdge FacetubeAxis2 = FaceEdge2.ToArray()[1];
-                Circle cir4 = ((Circle)FacetubeAxis2.Shape.Geometry);
+                IDesignEdge edge4 = FaceEdge2.ToArray()[1];
+                Circle cir4 = ((Circle)edge4.Shape.Geometry);
                 Point center4 = cir4.Frame.Origin;
 
-                ITrimmedCurve compareVector1 = CurveSegment.CreateArc(torusCenter, center3, center4, d);
-                ITrimmedCurve compareVector2 = CurveSegment.CreateArc(torusCenter, center3, center4, -d);
+                ITrimmedCurve arc1 = CurveSegment.CreateArc(torusCenter, center3, center4, d);
+                ITrimmedCurve arc2 = CurveSegment.CreateArc(torusCenter, center3, center4, -d);
 
-                if (compareVector1.Length > compareVector2.Length)
+                if (arc1.Length > arc2.Length)
                 {
-                    DesignCurve ProtectSegment = DesignCurve.Create(currentPart, compareVector2);
+                    DesignCurve ProtectSegment = DesignCurve.Create(currentPart, arc2);
                     elbowsCurvesList.Add(ProtectSegment);
-                    curvesLengthList.Add(compareVector2.Length);
-                    SumLength += compareVector2.Length / 2;
-                    lInt = lCyl + (compareVector2.Length / 2);
-                    lCyl += compareVector2.Length;
+                    curvesLengthList.Add(arc2.Length);
+                    SumLength += arc2.Length / 2;
+                    lInt = lCyl + (arc2.Length / 2);
+                    lCyl += arc2.Length;
                     pdicNumber = pdicNumber + 1;
                     MesureDictionnary.Add(number, SumLength * 1000);
                     pdic.Add(pdicNumber, lInt * 1000);
                 }
-                if (compareVector1.Length < compareVector2.Length)
+                if (arc1.Length < arc2.Length)
                 {
-                    DesignCurve ProtectSegment = DesignCurve.Create(currentPart, compareVector1);
+                    DesignCurve ProtectSegment = DesignCurve.Create(currentPart, arc1);
                     elbowsCurvesList.Add(ProtectSegment);
-                    curvesLengthList.Add(compareVector1.Length);
-                    SumLength += compareVector1.Length / 2;
-                    lInt = lCyl + (compareVector1.Length / 2);
-                    lCyl += compareVector1.Length;
+                    curvesLengthList.Add(arc1.Length);
+                    SumLength += arc1.Length / 2;
+                    lInt = lCyl + (arc1.Length / 2);
+                    lCyl += arc1.Length;
                     pdicNumber = pdicNumber + 1;
                     MesureDictionnary.Add(number, SumLength * 1000);
                     pdic.Add(pdicNumber, lInt * 1000);
