@@ -101,7 +101,7 @@ namespace OblaLio.Api.V251.Examples
 
 
             int j = 0;
-            int NbColoredFaces = listAllFaces.Count();
+            int NbFaces = listAllFaces.Count();
             double angle = 0;
 
             Direction f0normal = Direction.DirX;
@@ -109,12 +109,12 @@ namespace OblaLio.Api.V251.Examples
 
 
             DesignFace f1 = Listede[0] as DesignFace;
-            foreach (int i in Enumerable.Range(1, NbColoredFaces))
+            foreach (int i in Enumerable.Range(1, NbFaces))
             {
-                bool isReloversed = f1.Shape.IsReversed;
+                bool isF1Reversed = f1.Shape.IsReversed;
                 SurfaceEvaluation evalf1 = f1.Shape.Geometry.Evaluate(PointUV.Create(0, 0));
                 f0normal = evalf1.Normal.UnitVector.Direction;
-                if (isReloversed)
+                if (isF1Reversed)
                 {
                     f0normal = -f0normal;
                 }
@@ -165,16 +165,16 @@ namespace OblaLio.Api.V251.Examples
                 }
             }
 
-            ICollection<Component> bodies = rootUnit.Components;
+            ICollection<Component> components = rootUnit.Components;
             int indexBend = 0;
-            foreach (Component body in bodies)
+            foreach (Component component in components)
             {
-                if (body.Content.Master.Name.ToString() == "Multibend part" | body.Content.Master.Name.ToString() == "Croquage")
+                if (component.Content.Master.Name.ToString() == "Multibend part" | component.Content.Master.Name.ToString() == "Croquage")
                 {
                     {
-                        IAnnotationParentMaster part = DatumPlane.Create(body.Content.Master, "Angle", Geometry.Plane.PlaneXY);
+                        IAnnotationParentMaster datumPlane = DatumPlane.Create(component.Content.Master, "Angle", Geometry.Plane.PlaneXY);
 
-                        ICollection<DesignCurve> curves = body.Content.Master.Curves;
+                        ICollection<DesignCurve> curves = component.Content.Master.Curves;
 
                         foreach (DesignCurve curve in curves)
                         {
@@ -185,7 +185,7 @@ namespace OblaLio.Api.V251.Examples
                                 PointUV UV = PointUV.Create(point.X, point.Y);
                                 angle = ListAngle[indexBend];
 
-                                Note note = Note.Create(part, UV, LocationPoint.Center, 0.003, angle.ToString());
+                                Note note = Note.Create(datumPlane, UV, LocationPoint.Center, 0.003, angle.ToString());
                                 note.Layer = Layer_Angle;
 
                                 indexBend++;

@@ -64,13 +64,13 @@ namespace OblaLio.Api.V251.Examples
                 //Side 0
 
                 double trimvalue = 0;
-                double sideincrement = (Decimal.ToDouble(Decimal.One) / Decimal.ToDouble(n));
+                double sideincrement = 1.0 / n;
 
                 foreach (int i in Enumerable.Range(1, n))
                 {
                     Interval interval = Interval.Create(design0.Shape.Bounds.GetParameter(trimvalue), design0.Shape.Bounds.GetParameter(trimvalue + sideincrement));
                     CurveSegment trim = CurveSegment.Create(design0.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                    DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                    DesignCurve des = DesignCurve.Create(PartModifiable, trim);
                     trimvalue = trimvalue + sideincrement;
                     des.SetVisibility(null, false);
                     DesignEdges.Add(des);
@@ -90,7 +90,7 @@ namespace OblaLio.Api.V251.Examples
                     ITrimmedCurve trimmedCurve = CurveSegment.Create(pointOne, pointTwo);
                     trimmedCurves.Add(trimmedCurve);
 
-                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurve);
+                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable, trimmedCurve);
                     defaultdesignCurve.SetVisibility(null, false);
                 }
                 foreach (DesignCurve design in DesignEdges)
@@ -105,7 +105,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         Interval interval = Interval.Create(design1.Shape.Bounds.GetParameter(trimvalue), design1.Shape.Bounds.GetParameter(trimvalue + sideincrement));
                         CurveSegment trim = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                        DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                        DesignCurve des = DesignCurve.Create(PartModifiable, trim);
 
                         trimvalue = trimvalue + sideincrement;
                         des.SetVisibility(null, false);
@@ -121,7 +121,7 @@ namespace OblaLio.Api.V251.Examples
                     {
                         Interval interval = Interval.Create(reversed.Bounds.GetParameter(trimvalue), reversed.Bounds.GetParameter(trimvalue + sideincrement));
                         CurveSegment trim = CurveSegment.Create(design1.Shape.GetGeometry<OblaLio.Api.V251.Geometry.Curve>(), interval);
-                        DesignCurve des = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trim);
+                        DesignCurve des = DesignCurve.Create(PartModifiable, trim);
 
                         trimvalue = trimvalue + sideincrement;
                         des.SetVisibility(null, false);
@@ -140,7 +140,7 @@ namespace OblaLio.Api.V251.Examples
                     Point pointTwo = Point.Create(P2.Position.X, P2.Position.Y, P2.Position.Z);
                     ITrimmedCurve trimmedCurve = CurveSegment.Create(pointOne, pointTwo);
                     sides.Add(trimmedCurve);
-                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurve);
+                    DesignCurve defaultdesignCurve = DesignCurve.Create(PartModifiable, trimmedCurve);
                     defaultdesignCurve.SetVisibility(null, false);
                 }
                 foreach (DesignCurve design in back)
@@ -151,23 +151,23 @@ namespace OblaLio.Api.V251.Examples
                 foreach (int i in Enumerable.Range(0, n))
                 {
 
-                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> surfing = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
+                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> boundary = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
 
 
                     ITrimmedCurve sides0 = CurveSegment.Create(trimmedCurves[i].StartPoint, sides[i].StartPoint);
                     ITrimmedCurve sides1 = CurveSegment.Create(trimmedCurves[i].EndPoint, sides[i].StartPoint);
 
-                    surfing.Add(trimmedCurves[i]);
-                    surfing.Add(sides0);
-                    surfing.Add(sides1);
+                    boundary.Add(trimmedCurves[i]);
+                    boundary.Add(sides0);
+                    boundary.Add(sides1);
 
 
 
-                    DesignCurve ec = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurves[i]);
+                    DesignCurve ec = DesignCurve.Create(PartModifiable, trimmedCurves[i]);
 
 
-                    DesignCurve ec0 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides0);
-                    DesignCurve ec1 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides1);
+                    DesignCurve ec0 = DesignCurve.Create(PartModifiable, sides0);
+                    DesignCurve ec1 = DesignCurve.Create(PartModifiable, sides1);
 
                     List<Point> points = new List<Point>();
 
@@ -179,7 +179,7 @@ namespace OblaLio.Api.V251.Examples
 
                     if (AddInHelper.TryCreatePlaneFromPoints(points, out plane))
                     {
-                        Body body = Body.CreatePlanarBody(plane, surfing);
+                        Body body = Body.CreatePlanarBody(plane, boundary);
                         foreach (Body piece in body.SeparatePieces())
                             DesignBody.Create(PartModifiable, "croquage", piece);
                     }
@@ -189,23 +189,23 @@ namespace OblaLio.Api.V251.Examples
                 foreach (int i in Enumerable.Range(0, n))
                 {
 
-                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> surfing = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
+                    List<OblaLio.Api.V251.Geometry.ITrimmedCurve> boundary = new List<OblaLio.Api.V251.Geometry.ITrimmedCurve>();
 
 
                     ITrimmedCurve sides0 = CurveSegment.Create(sides[i].StartPoint, trimmedCurves[i].EndPoint);
                     ITrimmedCurve sides1 = CurveSegment.Create(sides[i].EndPoint, trimmedCurves[i].EndPoint);
 
-                    surfing.Add(sides[i]);
-                    surfing.Add(sides0);
-                    surfing.Add(sides1);
+                    boundary.Add(sides[i]);
+                    boundary.Add(sides0);
+                    boundary.Add(sides1);
 
 
 
-                    DesignCurve ec = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, trimmedCurves[i]);
+                    DesignCurve ec = DesignCurve.Create(PartModifiable, trimmedCurves[i]);
 
 
-                    DesignCurve ec0 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides0);
-                    DesignCurve ec1 = DesignCurve.Create(PartModifiable as IDesignCurveParentMaster, sides1);
+                    DesignCurve ec0 = DesignCurve.Create(PartModifiable, sides0);
+                    DesignCurve ec1 = DesignCurve.Create(PartModifiable, sides1);
 
                     List<Point> points = new List<Point>();
 
@@ -217,7 +217,7 @@ namespace OblaLio.Api.V251.Examples
 
                     if (AddInHelper.TryCreatePlaneFromPoints(points, out plane))
                     {
-                        Body body = Body.CreatePlanarBody(plane, surfing);
+                        Body body = Body.CreatePlanarBody(plane, boundary);
                         foreach (Body piece in body.SeparatePieces())
                             DesignBody.Create(PartModifiable, "croquage", piece);
                     }

@@ -49,17 +49,17 @@ namespace OblaLio.Api.V251.Examples
             List<IDocObject> collectionCroquage2 = new List<IDocObject>();
             List<IDocObject> collection = new List<IDocObject>();
             List<IDocObject> collectionbiscurvepoint1 = new List<IDocObject>();
-            List<IDocObject> points1 = new List<IDocObject>();
+            List<IDocObject> selected = new List<IDocObject>();
             List<ITrimmedCurve> pt1 = new List<ITrimmedCurve>();
             List<ITrimmedCurve> pt2 = new List<ITrimmedCurve>();
 
             foreach (IDocObject doco in coll)
             {
-                points1.Add(doco);
+                selected.Add(doco);
             }
 
-            IDesignEdge edge = points1[0] as IDesignEdge;
-            IDesignEdge secondEdge = points1[1] as IDesignEdge;
+            IDesignEdge edge = selected[0] as IDesignEdge;
+            IDesignEdge secondEdge = selected[1] as IDesignEdge;
             if (edge == null) { MessageBox.Show("Veuillez sélectionner deux arêtes"); return; }
             IDesignBody myBody = edge.GetAncestor<IDesignBody>();
 
@@ -78,12 +78,12 @@ namespace OblaLio.Api.V251.Examples
 
             if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude > (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
             {
-                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.End, (double)trimmedCurve.Bounds.Start));
+                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create(trimmedCurve.Bounds.End, trimmedCurve.Bounds.Start));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);
             };
             if ((trimmedCurve.StartPoint - profile.StartPoint).Magnitude <= (trimmedCurve.EndPoint - profile.StartPoint).Magnitude)
             {
-                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create((double)trimmedCurve.Bounds.Start, trimmedCurve.Bounds.End));
+                cs1 = CurveSegment.Create(trimmedCurve.GetGeometry<Curve>(), Interval.Create(trimmedCurve.Bounds.Start, trimmedCurve.Bounds.End));
                 DesignCurve curve1 = DesignCurve.Create(p, cs1);
             };
 
@@ -93,12 +93,12 @@ namespace OblaLio.Api.V251.Examples
 
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
-                Interval Plage = Interval.Create(profile.Bounds.GetParameter((double)CurvePos), profile.Bounds.GetParameter((double)CurvePos + Croquage));
-                CurveSegment surface3 = CurveSegment.Create((profile.GetGeometry<Curve>()), Plage);
-                DesignCurve egde4 = DesignCurve.Create(p, surface3);
+                Interval Plage = Interval.Create(profile.Bounds.GetParameter(CurvePos), profile.Bounds.GetParameter(CurvePos + Croquage));
+                CurveSegment segment = CurveSegment.Create((profile.GetGeometry<Curve>()), Plage);
+                DesignCurve segmentCurve = DesignCurve.Create(p, segment);
                 CurvePos = CurvePos + Croquage;
-                egde4.SetVisibility(null, false);
-                collectionCroquage1.Add(egde4);
+                segmentCurve.SetVisibility(null, false);
+                collectionCroquage1.Add(segmentCurve);
 
             }
 
@@ -125,12 +125,12 @@ namespace OblaLio.Api.V251.Examples
             CurvePos = 0;
             foreach (int i in Enumerable.Range(1, CroquageNB))
             {
-                Interval Plage = Interval.Create(cs1.Bounds.GetParameter((double)CurvePos), cs1.Bounds.GetParameter((double)CurvePos + Croquage));
-                CurveSegment surface3 = CurveSegment.Create((cs1.GetGeometry<Curve>()), Plage);
-                DesignCurve egde4 = DesignCurve.Create(p, surface3);
+                Interval Plage = Interval.Create(cs1.Bounds.GetParameter(CurvePos), cs1.Bounds.GetParameter(CurvePos + Croquage));
+                CurveSegment segment = CurveSegment.Create((cs1.GetGeometry<Curve>()), Plage);
+                DesignCurve segmentCurve = DesignCurve.Create(p, segment);
                 CurvePos = CurvePos + Croquage;
-                egde4.SetVisibility(null, false);
-                collectionCroquage2.Add(egde4);
+                segmentCurve.SetVisibility(null, false);
+                collectionCroquage2.Add(segmentCurve);
             }
 
             foreach (int i in Enumerable.Range(0, collectionCroquage2.Count()))

@@ -316,7 +316,7 @@ namespace OblaLio.Api.V251.Examples
 
             myplane = Plane.PlaneXY;
 
-            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateThreadPanel", (Task)delegate
+            WriteBlock.ExecuteTask("CommonTools_v24r2.CreateThreadPanel", delegate
             {
                 ICollection<IDocObject> IDocObjectSelectionEdge = activewindow.ActiveContext.Selection;
                 if (IDocObjectSelectionEdge.Count == 0)
@@ -332,13 +332,13 @@ namespace OblaLio.Api.V251.Examples
                     }
 
                     IComponent parentComponent = selectedEdge.GetAncestor<IComponent>();
-                    IComponent subAssemblyEdge = null;
+                    IComponent subAssembly = null;
                     if (parentComponent != null)
                     {
-                        subAssemblyEdge = parentComponent.GetAncestor<IComponent>();
+                        subAssembly = parentComponent.GetAncestor<IComponent>();
                     }
                     Matrix matParentWindow = Matrix.Identity;
-                    if (subAssemblyEdge != null)
+                    if (subAssembly != null)
                     {
                         MessageBox.Show("Veuillez ouvrir le sous assemblage");
                         return;
@@ -359,7 +359,7 @@ namespace OblaLio.Api.V251.Examples
                         {
                             //Recupere les edge circulaires
                             IDesignBody designBody = designEdge.GetAncestor<IDesignBody>();
-                            if (((ICurveShape)((IHasTrimmedCurve)designEdge).Shape).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
+                            if (((IHasTrimmedCurve)designEdge).Shape.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Circle")
                             {
                                 //recupere la hauteur du pas
                                 int P = comboBoxThread3.Text.IndexOf("x");
@@ -367,12 +367,12 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     continue;
                                 }
-                                double txtTextResult = Convert.ToDouble(textBox1.Text) * 0.001;
-                                double boxItemResult = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1), System.Globalization.CultureInfo.InvariantCulture) * 0.001;
+                                double threadLength = Convert.ToDouble(textBox1.Text) * 0.001;
+                                double pitch = Convert.ToDouble(comboBoxThread3.Text.Substring(P + 1), System.Globalization.CultureInfo.InvariantCulture) * 0.001;
 
                                
                                 double d = 0;
-                                double longLim = boxItemResult - boxItemResult / 8;
+                                double longLim = pitch - pitch / 8;
                                 double ofs_shaft = 0;
                                 double offsetForId = 0;
                                 double offset = 0;
@@ -382,24 +382,24 @@ namespace OblaLio.Api.V251.Examples
                                 if (comboBoxThread3.Text == "M3x0.35")
                                 {
                                     d = 3.0 / 1000;
-                                    boxItemResult = 0.35 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.35 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.03 / 1000;
                                     offset = 0.3 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M3x0.5")
                                 {
                                     d = 3.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.03 / 1000;
                                     offset = 0.3 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M3.5x0.35")
                                 {
                                     d = 3.5 / 1000;
-                                    boxItemResult = 0.35 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.35 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.035 / 1000;
                                     offset = 0.35 / 1000;
                                 }
@@ -407,512 +407,512 @@ namespace OblaLio.Api.V251.Examples
                                 if (comboBoxThread3.Text == "M3.5x0.6")
                                 {
                                     d = 3.5 / 1000;
-                                    boxItemResult = 0.6 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.6 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.035 / 1000;
                                     offset = 0.35 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M4x0.5")
                                 {
                                     d = 4.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.04 / 1000;
                                     offset = 0.4 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M4x0.7")
                                 {
                                     d = 4.0 / 1000;
-                                    boxItemResult = 0.7 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.7 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.04 / 1000;
                                     offset = 0.4 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M5x0.7")
                                 {
                                     d = 5.0 / 1000;
-                                    boxItemResult = 0.7 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.7 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.05 / 1000;
                                     offset = 0.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M5x0.8")
                                 {
                                     d = 5.0 / 1000;
-                                    boxItemResult = 0.8 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.8 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.05 / 1000;
                                     offset = 0.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M6x0.75")
                                 {
                                     d = 6.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.06 / 1000;
                                     offset = 0.6 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M6x1")
                                 {
                                     d = 6.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.06 / 1000;
                                     offset = 0.6 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M7x0.75")
                                 {
                                     d = 7.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.07 / 1000;
                                     offset = 0.7 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M7x1")
                                 {
                                     d = 7.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.07 / 1000;
                                     offset = 0.7 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x0.5")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 0.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.08 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x0.75")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.08 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x1")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M8x1.25")
                                 {
                                     d = 8.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 0.8 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x0.75")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1.25")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M10x1.5")
                                 {
                                     d = 10.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x0.75")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 0.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 0.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.1 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1.5")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M12x1.75")
                                 {
                                     d = 12.0 / 1000;
-                                    boxItemResult = 1.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.25")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.25 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.25 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.5")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x1.75")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 1.75 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.75 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M14x2")
                                 {
                                     d = 14.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x1")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 1.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x1.5")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.2 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M16x2")
                                 {
                                     d = 16.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x1.5")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x2")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M18x2.5")
                                 {
                                     d = 18.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x1.5")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x2")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M20x2.5")
                                 {
                                     d = 20.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x1.5")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 1.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 1.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.15 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x2")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 2.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x2.5")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M24x3")
                                 {
                                     d = 24.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x2.5")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x3")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M30x3.5")
                                 {
                                     d = 30.0 / 1000;
-                                    boxItemResult = 3.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x2.5")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x3")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M40x3.5")
                                 {
                                     d = 40.0 / 1000;
-                                    boxItemResult = 3.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x2.5")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x3")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M50x4")
                                 {
                                     d = 50.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x2.5")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 2.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 2.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x3")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x4")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M60x5.5")
                                 {
                                     d = 60.0 / 1000;
-                                    boxItemResult = 5.5 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 5.5 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.4 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x3")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x4")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 1.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M70x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 1.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x3")
                                 {
                                     d = 80.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x4")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M80x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 2.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x3")
                                 {
                                     d = 90.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x4")
                                 {
                                     d = 90.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M90x6")
                                 {
                                     d = 70.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 2.5 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x3")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 3.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 3.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.25 / 1000;
                                     offset = 3.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x4")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 4.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 4.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.3 / 1000;
                                     offset = 3.0 / 1000;
                                 }
                                 if (comboBoxThread3.Text == "M100x6")
                                 {
                                     d = 100.0 / 1000;
-                                    boxItemResult = 6.0 / 1000;
-                                    ofs_shaft = (d - (d - 1.2268 * boxItemResult)) / 2 + (0.866 * boxItemResult) / 6;
+                                    pitch = 6.0 / 1000;
+                                    ofs_shaft = (d - (d - 1.2268 * pitch)) / 2 + (0.866 * pitch) / 6;
                                     offsetForId = 0.45 / 1000;
                                     offset = 4.0 / 1000;
                                 }
@@ -928,22 +928,22 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     ITrimmedSurface trimmedSurface = ((IHasTrimmedSurface)designFace).Shape;
                                     //Recupere l'axe du cylinder si il en existe un
-                                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                                     {
                                         circleAxis = trimmedSurface.GetGeometry<Cylinder>().Axis;
                                         //la direction de l'axe du cylinder
                                         circleDirection = circleAxis.Direction;
                                     }
 
-                                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
+                                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Plane")
                                     {
                                         myplane = trimmedSurface.GetGeometry<Plane>();
-                                        SurfaceEvaluation trimEval = ((ISurfaceShape)trimmedSurface).Geometry.Evaluate(PointUV.Create(0, 0));
+                                        SurfaceEvaluation trimEval = trimmedSurface.Geometry.Evaluate(PointUV.Create(0, 0));
                                         //recupere le vecteur normal
                                         planeNormal = trimEval.Normal;
 
 
-                                        isReversedNormal = ((IShape)((IHasTrimmedSurface)designFace).Shape).IsReversed;
+                                        isReversedNormal = ((IHasTrimmedSurface)designFace).Shape.IsReversed;
                                     }
                                 }
 
@@ -951,29 +951,29 @@ namespace OblaLio.Api.V251.Examples
                                 {
                                     if (isReversedNormal == false)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = -txtTextResult;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = -threadLength;
 
                                     }
                                     else if (isReversedNormal == true)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = txtTextResult - longLim;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = threadLength - longLim;
                                     }
                                 }
                                 if (circleDirection == planeNormal)
                                 {
                                     if (isReversedNormal == false)
                                     {
-                                        txtTextResult = -txtTextResult;
-                                        cylinder_offset = txtTextResult - longLim;
+                                        threadLength = -threadLength;
+                                        cylinder_offset = threadLength - longLim;
 
                                         
                                     }
                                     else if (isReversedNormal == true)
                                     {
                                         circleDirection = -circleDirection;
-                                        cylinder_offset = txtTextResult + longLim;
+                                        cylinder_offset = threadLength + longLim;
                                     }
                                 }
 
@@ -988,11 +988,11 @@ namespace OblaLio.Api.V251.Examples
 
                                 //recupere le start et le pt de l'axe de harmonique
                                 Point startPt = ((IHasTrimmedCurve)designEdge).Shape.StartPoint;
-                                Frame circleFrame = ((IShape)((IHasTrimmedCurve)designEdge).Shape).GetGeometry<Circle>().Frame;
+                                Frame circleFrame = ((IHasTrimmedCurve)designEdge).Shape.GetGeometry<Circle>().Frame;
                                 Point circleOrigin = circleFrame.Origin;
                                 ITrimmedCurve segmentStartCenter = CurveSegment.Create(circleOrigin, startPt);
                                 // get the direction
-                                Direction startCenterDirection = ((IShape)(segmentStartCenter)).GetGeometry<Line>().Direction;
+                                Direction startCenterDirection = segmentStartCenter.GetGeometry<Line>().Direction;
 
 
 
@@ -1027,12 +1027,12 @@ namespace OblaLio.Api.V251.Examples
                                     triagliBody = Body.SweepProfile(profileTriagliSketch, pathTriagliProfile); // "Triangli"
                                 }
 
-                                ITrimmedCurve curve = CurveSegment.CreateHelix(circleAxis, startPt, txtTextResult, boxItemResult, 0, CircularSense.Clockwise);
+                                ITrimmedCurve curve = CurveSegment.CreateHelix(circleAxis, startPt, threadLength, pitch, 0, CircularSense.Clockwise);
 
                                 Line lineCylinder = Line.Create(startPt, circleDirection);
                                 ITrimmedCurve segmentOfCylinder = CurveSegment.Create(lineCylinder, Interval.Create(0, longLim));
                                 //Get the mid parameter of that line or curve
-                                CurveEvaluation trimEval1 = ((ICurveShape)segmentOfCylinder).Geometry.Evaluate((segmentOfCylinder.Bounds.Start + segmentOfCylinder.Bounds.End) / 2);
+                                CurveEvaluation trimEval1 = segmentOfCylinder.Geometry.Evaluate((segmentOfCylinder.Bounds.Start + segmentOfCylinder.Bounds.End) / 2);
                                 //Get the mid point of that curve.
                                 Point midCPt = trimEval1.Point;
                                 Line lineHypo = Line.Create(midCPt, -startCenterDirection);
@@ -1070,20 +1070,20 @@ namespace OblaLio.Api.V251.Examples
 
 
 
-                                    Dictionary<Edge, Double> edgeNbr = new Dictionary<Edge, Double>();
+                                    Dictionary<Edge, Double> edgeLengths = new Dictionary<Edge, Double>();
                                     foreach (Edge edgeItem in edges)
                                     {
-                                        edgeNbr.Add(edgeItem, edgeItem.Length);
+                                        edgeLengths.Add(edgeItem, edgeItem.Length);
                                     }
 
-                                    var reqOrderEdgeBySJ_panel =
-                                        from entry in edgeNbr
+                                    var edgesByLength =
+                                        from entry in edgeLengths
                                         orderby entry.Value descending
                                         select entry;
 
                                     List<Edge> EdgeSorted = new List<Edge>();
 
-                                    foreach (var edgeEnuratorValue in reqOrderEdgeBySJ_panel)
+                                    foreach (var edgeEnuratorValue in edgesByLength)
                                     {
                                         EdgeSorted.Add(edgeEnuratorValue.Key);
                                     }
@@ -1107,14 +1107,14 @@ namespace OblaLio.Api.V251.Examples
                                         bodyCylinderDico.Add(entry, entry.Volume);
                                     }
 
-                                    var reqOrderBySJ_panelsolid =
+                                    var piecesByVolume =
                                         from entry in bodyCylinderDico
                                         orderby entry.Value descending
                                         select entry;
 
                                     List<Body> orderSortedSolid = new List<Body>();
 
-                                    foreach (var bodyEnuratorValue in reqOrderBySJ_panelsolid)
+                                    foreach (var bodyEnuratorValue in piecesByVolume)
                                     {
                                         orderSortedSolid.Add(bodyEnuratorValue.Key);
                                     }
@@ -1292,13 +1292,12 @@ namespace OblaLio.Api.V251.Examples
                 foreach (IDesignFace designFace in designFaces)
                 {
                     ITrimmedSurface trimmedSurface = ((IHasTrimmedSurface)designFace).Shape;
-                    if (((ISurfaceShape)trimmedSurface).Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
+                    if (trimmedSurface.Geometry.ToString() == "OblaLio.Api.V251.Geometry.Cylinder")
                     {
                         Line circleAxis = trimmedSurface.GetGeometry<Cylinder>().Axis;
                         Interval endv = trimmedSurface.BoxUV.RangeV;
 
-                        double longEdgeTxt = Math.Round(circleAxis.GetLength(endv) * 1000, 1);
-                        textBox1.Text = longEdgeTxt.ToString();
+                        textBox1.Text = Math.Round(circleAxis.GetLength(endv) * 1000, 1).ToString();
 
                     }
                 }
