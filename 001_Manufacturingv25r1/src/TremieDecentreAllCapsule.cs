@@ -115,14 +115,14 @@ namespace OblaLio.Api.V251.Examples
 				{
 					TremieDecentreAllStartLongueur = TremieDecentreAllStartLongueurSpinBox.Value;
 					TremieDecentreAllStartLongueurSpinBox.Command.TextChanged +=
-						widthCommand_TextChanged;
+						startLongueurCommand_TextChanged;
 				}
 				else
 					TremieDecentreAllStartLongueurSpinBox.Command.TextChanged -=
-						widthCommand_TextChanged;
+						startLongueurCommand_TextChanged;
 			}
 
-			private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+			private void startLongueurCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
 			{
 				TremieDecentreAllStartLongueur = TremieDecentreAllStartLongueurSpinBox.Value;
 				TremieDecentreAllStartLongueurSpinBox.Value = TremieDecentreAllStartLongueur;

@@ -104,13 +104,13 @@ namespace OblaLio.Api.V251.Examples
                 if (enable)
                 {
                     TremieRectangleStartLongueur = TremieRectangleStartLongueurSpinBox.Value;
-                    TremieRectangleStartLongueurSpinBox.Command.TextChanged += this.widthCommand_TextChanged;
+                    TremieRectangleStartLongueurSpinBox.Command.TextChanged += this.startLongueurCommand_TextChanged;
                 }
                 else
-                    TremieRectangleStartLongueurSpinBox.Command.TextChanged -= this.widthCommand_TextChanged;
+                    TremieRectangleStartLongueurSpinBox.Command.TextChanged -= this.startLongueurCommand_TextChanged;
             }
 
-            private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            private void startLongueurCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
             {
                 TremieRectangleStartLongueur = TremieRectangleStartLongueurSpinBox.Value;
                 TremieRectangleStartLongueurSpinBox.Value = TremieRectangleStartLongueur;

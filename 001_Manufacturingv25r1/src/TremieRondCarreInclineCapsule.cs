@@ -101,13 +101,13 @@ namespace OblaLio.Api.V251.Examples
                 if (enable)
                 {
                     TremieRondCarreInclineStartLongueur = TremieRondCarreInclineStartLongueurSpinBox.Value;
-                    TremieRondCarreInclineStartLongueurSpinBox.Command.TextChanged += this.widthCommand_TextChanged;
+                    TremieRondCarreInclineStartLongueurSpinBox.Command.TextChanged += this.startLongueurCommand_TextChanged;
                 }
                 else
-                    TremieRondCarreInclineStartLongueurSpinBox.Command.TextChanged -= this.widthCommand_TextChanged;
+                    TremieRondCarreInclineStartLongueurSpinBox.Command.TextChanged -= this.startLongueurCommand_TextChanged;
             }
 
-            private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            private void startLongueurCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
             {
                 TremieRondCarreInclineStartLongueur = TremieRondCarreInclineStartLongueurSpinBox.Value;
                 TremieRondCarreInclineStartLongueurSpinBox.Value = TremieRondCarreInclineStartLongueur;

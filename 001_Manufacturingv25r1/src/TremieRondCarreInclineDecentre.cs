@@ -461,14 +461,14 @@ namespace OblaLio.Api.V251.Examples
                 {
                     TremieRondCarreInclineDecentreStartLongueur = TremieRondCarreInclineDecentreStartLongueurSpinBox.Value;
 
-                    TremieRondCarreInclineDecentreStartLongueurSpinBox.Command.TextChanged += widthCommand_TextChanged;
+                    TremieRondCarreInclineDecentreStartLongueurSpinBox.Command.TextChanged += startLongueurCommand_TextChanged;
 
                 }
                 else
-                    TremieRondCarreInclineDecentreStartLongueurSpinBox.Command.TextChanged -= widthCommand_TextChanged;
+                    TremieRondCarreInclineDecentreStartLongueurSpinBox.Command.TextChanged -= startLongueurCommand_TextChanged;
             }
 
-            private void widthCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
+            private void startLongueurCommand_TextChanged(object sender, CommandTextChangedEventArgs e)
             {
                 TremieRondCarreInclineDecentreStartLongueur = TremieRondCarreInclineDecentreStartLongueurSpinBox.Value;
                 TremieRondCarreInclineDecentreStartLongueurSpinBox.Value = TremieRondCarreInclineDecentreStartLongueur;
